@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// Build has no body.
+/// </summary>
+public class AutoBuild : MonoBehaviour {
+
+    public void Build() {
+    }
+
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// Internal, so only code in this assembly can use it.
+/// </summary>
+internal enum BotSounds{
+    Attack,
+    GetHit,
+    Death,
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class CanvasUrl: MonoBehaviour{
+    public GameObject btnRateUs;
+    
+    void OnEnable () {
+    }
+
+   }

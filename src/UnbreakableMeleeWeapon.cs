@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class UnbreakableMeleeWeapon : MeleeWeapon
+{
+    public override void UpdateInterface ()
+    {
+        base.UpdateInterface ();
+        // Cleared after the base update, so no durability percentage shows.
+        wc.weaponPercentText.text = string.Empty;
+    }
+}

@@ -1,0 +1,80 @@
+using UnityEngine;
+
+public class WeaponsStrenght : MonoBehaviour
+{
+    private static WeaponsStrenght _instance;
+    public WeaponController WC;
+    public float strenght = 10f;
+    public float strenghtMax = 10f;
+    public ScreenItem screenItem;
+    bool flag;
+    float t;
+    ItemType itcurrent;
+
+    /// <summary>
+    /// Searched with FindObjectOfType until found, then cached.
+    /// </summary>
+    public static WeaponsStrenght Instance { 
+        get {
+            if (_instance == null && _instance == null) {
+                _instance = FindObjectOfType<WeaponsStrenght> ();
+            }
+            return _instance;
+        }
+    }
+
+    public void Start ()
+    {
+        if (WC == null) {
+            WC = GetComponentInParent<WeaponController> ();
+        }
+    }
+
+    /// <summary>
+    /// Fists never wear. Once durability reaches zero, flag blocks further damage until BreakWeapon
+    /// runs after the one-second timer.
+    /// </summary>
+    public void Breaking (float damage)
+    {
+        if (!flag && GameController.Instance.weaponController.currentWeaponType != ItemType.Fists) {
+            Weapon weapon = WeaponController.Instance.currentWeapon;
+            weapon.durability -= damage;
+            if (weapon.durability <= 0) {
+                weapon.isEnchanted = false;
+                flag = true;
+                t = 1;
+            }
+
+        }
+        
+
+    }
+
+    public void UpdateScreenImage ()
+    {
+
+    }
+
+    void BreakWeapon (ItemType it)
+    {
+        Weapon weapon = WeaponController.Instance.currentWeapon;
+        // Durability is refilled so this weapon is not left at zero.
+        weapon.durability = weapon.durabilityMax;
+        GameController.Instance.Equip(ItemType.Fists);
+        GameController.Instance.ConsumeItem (it);
+        LootJournal.Instance.AddText (it.ToString () + " is broken", ItemsSetup.Instance.GetItemSprite (it));
+        flag = false;
+    }
+
+    public void Update ()
+    {
+        if (flag) {
+            t -= Time.deltaTime;
+            if (t < 0) {
+                // The type is read when the timer expires, not when durability hit zero.
+                BreakWeapon (GameController.Instance.weaponController.currentWeaponType);
+            }
+        }
+    }
+
+}
