@@ -76,7 +76,7 @@ public class BotController : MonoBehaviour
 	public float lastSeenPlayer = 0f;
 
 	//other
-	BotHealthBar botHealthBar;
+	HealthBarResources botHealthBar;
 	Transform pltr;
 	Quaternion tq;
 	AudioSource sound;
@@ -157,7 +157,7 @@ public class BotController : MonoBehaviour
 	// Update is called once per frame
 	void Update()
 	{
-		if (GameController.Instance.playerData.gameState != GameState.InGame) return;
+		if (GameController.Instance.playerData.gameState != GameState.Play) return;
 		if (isAlive)
 		{
 			if (HealthCurrent > 0)

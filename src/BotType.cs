@@ -5,4 +5,5 @@ public enum BotType{
   Ground = 0,
   Bird,
   Fish,
+  Simple,
 }

@@ -211,7 +211,7 @@ public class InventoryItemPart : InventoryItem
     {
         // The bare fist cannot be enchanted. TakeEnchant runs only when the player confirms in the
         // dialog.
-        if (WeaponController.Instance.currentWeaponType != ItemType.Fist)
+        if (WeaponController.Instance.currentWeaponType != ItemType.Fists)
             ModalWindow.Instance.ShowWindow("This tool in your hands become magical. Are your sure that you want to do it ?", TakeEnchant);
     }
     void TakeEnchant()

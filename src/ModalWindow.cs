@@ -23,7 +23,7 @@ public class ModalWindow : MonoBehaviour {
             return _instance;
         }
     }
-    public void ShowWindow(string warning, UnityAction accept, UnityAction denial) {
+    public void ShowWindow(string warning, UnityAction accept, UnityAction denial = null) {
         window.SetActive( true );
         warningText.text = warning;
         onAccept = accept;

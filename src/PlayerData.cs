@@ -338,12 +338,12 @@ public class PlayerData : MonoBehaviour
 
     /// <summary>
     /// Meant to run once per physics step, since the cached rates are per fixedDeltaTime. Stats
-    /// only drain or regenerate in Story mode.
+    /// only drain or regenerate while the game is in play.
     /// </summary>
     public void UpdateStats()
     {
         UpdateHealth();
-        if (gameState == GameState.Story)
+        if (gameState == GameState.Play)
         {
             if (useEnergy)
             {

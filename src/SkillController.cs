@@ -113,15 +113,15 @@ public class SkillController : MonoBehaviour
         switch (skill.skillType)
         {
             case Skills.Health:
-                GameController.Instance.playerData.ChangeMaxStats(10, 0, 0, 0, 0);
+                GameController.Instance.playerData.ChangeMaxStats(10, 0, 0, 0, 0, 0);
                 break;
 
             case Skills.Stamina:
-                GameController.Instance.playerData.ChangeMaxStats(10, 0, 0, 0, 0);
+                GameController.Instance.playerData.ChangeMaxStats(0, 10, 0, 0, 0, 0);
                 break;
 
             case Skills.Starve:
-                GameController.Instance.playerData.ChangeMaxStats(0, 0, 0, 0, 10);
+                GameController.Instance.playerData.ChangeMaxStats(0, 0, 0, 0, 10, 0);
                 break;
         }
     }

@@ -1,0 +1,95 @@
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// The chosen recipe: its result, one row for each ingredient and each needed item, and the craft
+/// button, which crafts only while every row has enough and the player level is high enough.
+/// </summary>
+public class RecipeDetails : MonoBehaviour
+{
+    private static RecipeDetails _instance;
+
+    public static RecipeDetails Instance
+    {
+        get
+        {
+            if (_instance == null)
+            {
+                _instance = FindObjectOfType<RecipeDetails>();
+            }
+            return _instance;
+        }
+    }
+
+    public GameObject ingredientItemPrefab;
+    public Transform ingredientsTrf;
+    public Text resultText;
+    public Image resultIcon;
+    public Button craftButton;
+
+    private CraftingRecipe craftingRecipe;
+    private List<IngredientItem> ingredientItems = new List<IngredientItem>();
+    private List<IngredientItem> needItems = new List<IngredientItem>();
+    private bool canCraft;
+
+    public void Set(CraftingRecipe recipe)
+    {
+        craftingRecipe = recipe;
+
+        foreach (IngredientItem i in ingredientItems) Destroy(i.gameObject);
+        foreach (IngredientItem i in needItems) Destroy(i.gameObject);
+        ingredientItems.Clear();
+        needItems.Clear();
+
+        resultText.text = ItemsSetup.Instance.GetName(recipe.result) + " x" + recipe.resultCount;
+        resultIcon.sprite = ItemsSetup.Instance.GetItemSprite(recipe.result);
+
+        foreach (CraftingIngredient ingr in recipe.ingredients)
+        {
+            IngredientItem row = AddRow(ingredientItems);
+            row.Set(ingr);
+        }
+        foreach (ItemType type in recipe.needItems)
+        {
+            IngredientItem row = AddRow(needItems);
+            row.Set(type);
+        }
+
+        UpdateButton();
+    }
+
+    private IngredientItem AddRow(List<IngredientItem> list)
+    {
+        IngredientItem row = Instantiate(ingredientItemPrefab, ingredientsTrf).GetComponent<IngredientItem>();
+        list.Add(row);
+        return row;
+    }
+
+    /// <summary>
+    /// Recounts the rows from the backpack, after the player gains or loses items.
+    /// </summary>
+    public void UpdateCount()
+    {
+        foreach (IngredientItem i in ingredientItems) i.UpdateCount();
+        foreach (IngredientItem i in needItems) i.UpdateContains();
+
+        UpdateButton();
+    }
+
+    private void UpdateButton()
+    {
+        canCraft = craftingRecipe != null &&
+                   GameController.Instance.playerData.playerLVL >= craftingRecipe.LvlNeed;
+        foreach (IngredientItem i in ingredientItems) canCraft = canCraft && i.isEnough;
+        foreach (IngredientItem i in needItems) canCraft = canCraft && i.isEnough;
+
+        craftButton.interactable = canCraft;
+    }
+
+    public void Craft() //OnClick
+    {
+        if (canCraft)
+            GameController.Instance.CraftItem(craftingRecipe);
+    }
+}

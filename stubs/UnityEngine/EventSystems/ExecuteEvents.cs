@@ -1,0 +1,106 @@
+// Stand-in for part of the Unity engine's UnityEngine.EventSystems: event dispatch and what the input module sends.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine.EventSystems
+{
+	internal static class ExecuteEvents
+	{
+		/// The components of the object that would get the event: those implementing T, a behaviour
+		/// only while it is active and enabled.
+		internal static List<T> Handlers<T>(GameObject target) where T : class, IEventSystemHandler
+		{
+			List<T> list = new List<T>();
+			if (target == null) return list;
+			foreach (Component c in target.m_Components.ToArray())
+			{
+				if (!(c is T) || c.m_Destroyed) continue;
+				Behaviour b = c as Behaviour;
+				if (b != null && !(b.enabled && target.activeInHierarchy)) continue;
+				list.Add((T)(object)c);
+			}
+			return list;
+		}
+
+		/// Sends the event to every handler on the object; true when there was one.
+		internal static bool Execute<T>(GameObject target, PointerEventData eventData, Action<T, PointerEventData> functor) where T : class, IEventSystemHandler
+		{
+			List<T> handlers = Handlers<T>(target);
+			foreach (T h in handlers) functor(h, eventData);
+			return handlers.Count > 0;
+		}
+
+		/// The object itself or the nearest parent that handles T.
+		internal static GameObject GetEventHandler<T>(GameObject root) where T : class, IEventSystemHandler
+		{
+			for (Transform t = root == null ? null : root.transform; t != null; t = t.m_Parent)
+				if (Handlers<T>(t.gameObject).Count > 0) return t.gameObject;
+			return null;
+		}
+
+		/// Sends the event to the nearest object up the hierarchy that handles it, and returns that object.
+		internal static GameObject ExecuteHierarchy<T>(GameObject root, PointerEventData eventData, Action<T, PointerEventData> functor) where T : class, IEventSystemHandler
+		{
+			GameObject handler = GetEventHandler<T>(root);
+			if (handler != null) Execute(handler, eventData, functor);
+			return handler;
+		}
+	}
+
+	/// What the input module sends when a finger taps or drags over UI objects. The pointer is over
+	/// the object given (no raycast); its position is that object's position.
+	internal static class PointerInput
+	{
+		/// A tap: enter, down, up, click (when the press and release hit the same handler), exit.
+		internal static void Click(GameObject target)
+		{
+			PointerEventData data = new PointerEventData(target.transform.position);
+			Hover(null, target, data);
+			GameObject press = Press(target, data);
+			ExecuteEvents.Execute<IPointerUpHandler>(press, data, (h, d) => h.OnPointerUp(d));
+			if (press != null && press == ExecuteEvents.GetEventHandler<IPointerClickHandler>(target))
+				ExecuteEvents.Execute<IPointerClickHandler>(press, data, (h, d) => h.OnPointerClick(d));
+			Hover(target, null, data);
+		}
+
+		/// A drag from one object onto another: press on the first, begin drag and drag to the second,
+		/// release there: up, drop (before end drag, as Unity sends them), end drag.
+		internal static void Drag(GameObject from, GameObject to)
+		{
+			PointerEventData data = new PointerEventData(from.transform.position);
+			Hover(null, from, data);
+			GameObject press = Press(from, data);
+			GameObject drag = ExecuteEvents.GetEventHandler<IDragHandler>(from);
+			if (drag != null) ExecuteEvents.Execute<IBeginDragHandler>(drag, data, (h, d) => h.OnBeginDrag(d));
+			data.position = to.transform.position;
+			Hover(from, to, data);
+			if (drag != null) ExecuteEvents.Execute<IDragHandler>(drag, data, (h, d) => h.OnDrag(d));
+			ExecuteEvents.Execute<IPointerUpHandler>(press, data, (h, d) => h.OnPointerUp(d));
+			if (drag != null)
+			{
+				ExecuteEvents.ExecuteHierarchy<IDropHandler>(to, data, (h, d) => h.OnDrop(d));
+				ExecuteEvents.Execute<IEndDragHandler>(drag, data, (h, d) => h.OnEndDrag(d));
+			}
+			Hover(to, null, data);
+		}
+
+		static GameObject Press(GameObject target, PointerEventData data)
+		{
+			GameObject press = ExecuteEvents.ExecuteHierarchy<IPointerDownHandler>(target, data, (h, d) => h.OnPointerDown(d));
+			return press ?? ExecuteEvents.GetEventHandler<IPointerClickHandler>(target);
+		}
+
+		/// The pointer leaves one object for another: exit up to their common parent, then enter.
+		static void Hover(GameObject from, GameObject to, PointerEventData data)
+		{
+			Transform common = null;
+			for (Transform a = from == null ? null : from.transform; a != null && common == null; a = a.m_Parent)
+				for (Transform b = to == null ? null : to.transform; b != null; b = b.m_Parent)
+					if (a == b) { common = a; break; }
+			for (Transform t = from == null ? null : from.transform; t != null && t != common; t = t.m_Parent)
+				ExecuteEvents.Execute<IPointerExitHandler>(t.gameObject, data, (h, d) => h.OnPointerExit(d));
+			for (Transform t = to == null ? null : to.transform; t != null && t != common; t = t.m_Parent)
+				ExecuteEvents.Execute<IPointerEnterHandler>(t.gameObject, data, (h, d) => h.OnPointerEnter(d));
+		}
+	}
+}

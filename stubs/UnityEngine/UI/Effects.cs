@@ -1,0 +1,30 @@
+// Stand-in for part of the Unity engine's UI (UnityEngine.UI): Shadow, Outline and Mask, which only hold values.
+using UnityEngine.EventSystems;
+
+namespace UnityEngine.UI
+{
+	public abstract class BaseMeshEffect : UIBehaviour { }
+
+	public class Shadow : BaseMeshEffect
+	{
+		[SerializeField] Color m_EffectColor = new Color(0f, 0f, 0f, 0.5f);
+		[SerializeField] Vector2 m_EffectDistance = new Vector2(1f, -1f);
+
+		public Color effectColor
+		{
+			get { return m_EffectColor; }
+			set { m_EffectColor = value; }
+		}
+
+		public Vector2 effectDistance
+		{
+			get { return m_EffectDistance; }
+			set { m_EffectDistance = value; }
+		}
+	}
+
+	public class Outline : Shadow { }
+
+	[RequireComponent(typeof(RectTransform))]
+	public class Mask : UIBehaviour { }
+}
