@@ -68,10 +68,22 @@ public class Host
 
 	static float Number(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
 
-	/// The objects of the loaded scenes with that name, the active ones first.
+	/// The objects of the loaded scenes with that name, the active ones first. "PANEL/ITEM" names
+	/// what shows ITEM (its name, picture or text) under the object PANEL, as a tile in a panel.
 	static List<GameObject> Named(string name)
 	{
-		return PlayerLoop.SceneObjects().Where(g => g.name == name).OrderBy(g => g.activeInHierarchy ? 0 : 1).ToList();
+		int slash = name.LastIndexOf('/');
+		IEnumerable<GameObject> found = slash < 0 ? PlayerLoop.SceneObjects().Where(g => g.name == name)
+			: Named(name.Substring(0, slash)).SelectMany(p => p.SelfAndDescendants().Skip(1))
+				.Where(g => Shows(g, name.Substring(slash + 1)));
+		return found.OrderBy(g => g.activeInHierarchy ? 0 : 1).ToList();
+	}
+
+	static bool Shows(GameObject go, string what)
+	{
+		Image image = go.GetComponent<Image>();
+		Text text = go.GetComponent<Text>();
+		return go.name == what || image != null && image.sprite != null && image.sprite.name == what || text != null && text.text == what;
 	}
 
 	GameObject Active(string name)

@@ -104,7 +104,7 @@ namespace UnityEngine
 		{
 			if (t.IsPrimitive || t.IsEnum || t == typeof(string) || typeof(Object).IsAssignableFrom(t)) return true;
 			if (t.IsArray) return t.GetArrayRank() == 1 && Serializable(t.GetElementType());
-			if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) return Serializable(t.GetGenericArguments()[0]);
+			if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) return !t.GetGenericArguments()[0].IsArray && !t.GetGenericArguments()[0].IsGenericType && Serializable(t.GetGenericArguments()[0]);
 			if (typeof(Delegate).IsAssignableFrom(t) || t.IsInterface || t.IsAbstract || t.IsGenericTypeDefinition) return false;
 			if (t.IsGenericType) return false;
 			return (t.Attributes & TypeAttributes.Serializable) != 0 || t.Namespace != null && t.Namespace.StartsWith("UnityEngine") && t.IsValueType;

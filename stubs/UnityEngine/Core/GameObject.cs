@@ -60,7 +60,7 @@ namespace UnityEngine
 		{
 			if (m_IsActive == value) return;
 			m_IsActive = value;
-			if (value) PlayerLoop.Activated(this);
+			PlayerLoop.Activated(this);
 		}
 
 		public T AddComponent<T>() where T : Component

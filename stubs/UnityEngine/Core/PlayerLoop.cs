@@ -164,6 +164,7 @@ namespace UnityEngine
 			Time.s_Time += Time.s_DeltaTime;
 			Time.s_UnscaledTime += dt;
 
+			RunStarts();
 			Action[] posted = s_Posted.ToArray();
 			s_Posted.Clear();
 			foreach (Action a in posted)
