@@ -143,7 +143,7 @@ static partial class GameScene
 			p.name = Label(row, "Name");
 			p.level = Label(row, "Level");
 			p.bar = Bar(row, "Steps", false);
-			p.button = Add<EventTrigger>(Obj("Up", row));
+			p.button = Add<EventTrigger>(row);
 			p.button.triggers.Add(new EventTrigger.Entry());
 		});
 		s.skillRowPrefab = row;

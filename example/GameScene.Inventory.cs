@@ -25,7 +25,7 @@ static partial class GameScene
 		EmptyPrefab = Prefab("Empty");
 		Add<Image>(EmptyPrefab);
 
-		Panel<InventoryHotPanel>(Playing, "InventoryHotPanel", false);
+		Panel<InventoryHotPanel>(Gui, "InventoryHotPanel", false);
 		c.inventoryPanel = Obj("InventoryPanel", Gui);
 		GameObject window = c.inventorywindow = Obj("InventoryWindow", c.inventoryPanel);
 		Panel<InventoryBackpack>(window, "InventoryBackpack");

@@ -27,8 +27,8 @@ static partial class GameScene
 		Survival();
 		Looting();
 		Crafting();
-		Market();
 		Combat();
+		Market();
 		Building();
 		Travel();
 		Helpers();

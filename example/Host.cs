@@ -52,6 +52,7 @@ public class Host
 				case "wait": Wait(Number(w[1])); return true;
 				case "show": Show(Rest(w, 1)); return true;
 				case "click": Click(Rest(w, 1)); break;
+				case "hold": Hold(w[1], Number(w[2])); break;
 				case "drag": Drag(w[1], w[2]); break;
 				case "axis": CrossPlatformInputManager.SetAxis(w[1], Number(w[2])); break;
 				case "goto": Goto(Number(w[1]), Number(w[2]), Number(w[3])); break;
@@ -105,6 +106,18 @@ public class Host
 		else PointerInput.Click(go);
 	}
 
+	/// Keeps a finger on the object for that long: pointer down, the frames, pointer up.
+	public void Hold(string name, float seconds)
+	{
+		GameObject go = Active(name);
+		if (go == null) return;
+		PointerEventData data = new PointerEventData(go.transform.position);
+		GameObject press = ExecuteEvents.ExecuteHierarchy<IPointerDownHandler>(go, data, (h, d) => h.OnPointerDown(d));
+		if (press == null) { output.WriteLine(name + " has nothing to press"); return; }
+		Wait(seconds);
+		ExecuteEvents.Execute<IPointerUpHandler>(press, data, (h, d) => h.OnPointerUp(d));
+	}
+
 	static bool Clickable(GameObject go)
 	{
 		return ExecuteEvents.GetEventHandler<IPointerClickHandler>(go) != null || ExecuteEvents.GetEventHandler<IPointerDownHandler>(go) != null
@@ -124,7 +137,7 @@ public class Host
 		player.transform.position = new Vector3(x, y, z);
 	}
 
-	/// Prints what the screen shows under that object: its active texts, fills and images.
+	/// Prints what the screen shows under that object: its active texts, fills, images and colours.
 	public void Show(string name)
 	{
 		List<GameObject> found = Named(name);
@@ -139,7 +152,7 @@ public class Host
 
 	static void Describe(Transform t, string path, List<string> lines)
 	{
-		if (!t.gameObject.activeSelf) return;
+		if (!t.gameObject.activeSelf || t.localScale.sqrMagnitude == 0) return;
 		string at = path.Length == 0 ? "" : path + ": ";
 		Text text = t.GetComponent<Text>();
 		if (text != null && text.enabled && !string.IsNullOrEmpty(text.text)) lines.Add(at + "\"" + text.text.Replace("\n", "\\n") + "\"");
@@ -148,9 +161,11 @@ public class Host
 		{
 			if (image.fillAmount < 1) lines.Add(at + "fill " + image.fillAmount.ToString("0.00", CultureInfo.InvariantCulture));
 			if (image.sprite != null) lines.Add(at + "image " + image.sprite.name);
+			if (!Color.Same(image.color, Color.white)) lines.Add(at + "color " + image.color);
 		}
 		Selectable s = t.GetComponent<Selectable>();
 		if (s != null && !s.interactable) lines.Add(at + "(not interactable)");
+		if (s != null && !Color.Same(s.colors.normalColor, Color.white)) lines.Add(at + "tint " + s.colors.normalColor);
 		for (int i = 0; i < t.childCount; i++)
 			Describe(t.GetChild(i), path.Length == 0 ? t.GetChild(i).name : path + "/" + t.GetChild(i).name, lines);
 	}

@@ -3,7 +3,7 @@ using System.Globalization;
 
 /// <summary>
 /// Starts the game as a player does: the menu scene first, then the typed commands, one a line
-/// (click NAME, drag FROM TO, axis NAME VALUE, goto X Y Z, wait SECONDS, show NAME, quit).
+/// (click NAME, hold NAME SECONDS, drag FROM TO, axis NAME VALUE, goto X Y Z, wait SECONDS, show NAME, quit).
 /// </summary>
 static class Program
 {

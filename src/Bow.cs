@@ -58,7 +58,6 @@ public class Bow : Weapon {
             // only when it is shot.
             Arrow arrow = arrowObject.GetComponentInChildren<Arrow>();
             arrow.Shoot();
-            InventoryBackpack.Instance.RemoveItem(arrowType, 1);
             GameController.Instance.ConsumeItem(arrowType);
         }
     }

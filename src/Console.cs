@@ -577,11 +577,25 @@ public class Console : MonoBehaviour
 	#region Основные методы unity
 	void Awake()
     {
+    	InitOpenButton();
+    	InitLogHolder();
+    	LoadLogs();
+    	InitInfoHolder();
+    	Application.logMessageReceived += HandleUnityLog;
     }
     
     
     void Update()
     {
+    	UpdateOpenButtonStuff();
+    	UpdateVariableListeners();
+    	UpdateLogs();
+    	UpdateInfo();
+    }
+    
+    void OnDestroy()
+    {
+    	Application.logMessageReceived -= HandleUnityLog;
     }
     #endregion
     
@@ -1068,12 +1082,9 @@ public class Console : MonoBehaviour
     	if (saveLogs){
 	    	// The stored count is what LoadLogs and DeleteLogs walk over, so it must be written
 	    	// together with the per-index keys.
-	    	PlayerPrefs.SetInt("Console_logCount", textList.Count);
+	    	PlayerPrefs.SetInt("Console_logCount", Mathf.Min(LOG_SAVE_MAX + 1, textList.Count));
 	    	
-	    	// Saves at most LOG_SAVE_MAX + 1 entries (indices 0..100), always the oldest ones,
-	    	// while the count key stores the full list size. With 250 logs the count is 250 but
-	    	// only keys 0..100 are written, so a later load reads keys past 100 that were never
-	    	// set by this call.
+	    	// Saves at most LOG_SAVE_MAX + 1 entries (indices 0..100), always the oldest ones.
 	    	for (int i = Mathf.Min(LOG_SAVE_MAX, textList.Count - 1); i >= 0; i--)
 	    	{
 	    		PlayerPrefs.SetString("Console_log" + i, textList[i].text);

@@ -40,6 +40,7 @@ public class DataLoader : MonoBehaviour
 				for (int i = 0; i < recipes.Length; i++)
 				{
 					strLine = strLines[i].Split('\t');
+					recipes[i] = new CraftingRecipe();
 				}
 			}
 			else if (k == 50)
@@ -72,6 +73,7 @@ public class DataLoader : MonoBehaviour
 					for (int j = 0; j < (strLine.Length - 1) / 2; j++)
 					{
 						// Pair j sits at fields 2j+1 and 2j+2, e.g. j 1 reads fields 3 and 4.
+						recipes[i].ingredients[j] = new CraftingIngredient();
 						recipes[i].ingredients[j].type = (ItemType)Enum.Parse(typeof(ItemType), strLine[j * 2 + 1]);
 						recipes[i].ingredients[j].count = int.Parse(strLine[j * 2 + 2]);
 					}

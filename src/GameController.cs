@@ -828,7 +828,7 @@ public class GameController : MonoBehaviour
 		if (canloot)
 		{
 			inventoryBackpack.UpdateItemCount(type, count);
-			InventoryHotPanel.Instance.UpdateItemCount(type, count);
+			InventoryHotPanel.Instance.UpdateItemCount(type, allcount);
 
 			if(RecipeDetails.Instance)
 				RecipeDetails.Instance.UpdateCount();

@@ -180,6 +180,7 @@ public class GameSaver : MonoBehaviour
 			fp.mapaPoint.ChangeTo ((MapPointHolder.MapPointType)PlayerPrefs.GetInt ("StarPoint" + fp.ident, (int)fp.mapaPoint.type));
 			fp.UpdateState ();
 		}
+		FindObjectOfType<FogOfWar> ().LoadMask (gm.LoadTextureFromFile ("fogOfWar"));
 		
 		// The four basic tools are always granted if missing, so the hot panel lookups below find
 		// a dictionary entry.
@@ -324,6 +325,7 @@ public class GameSaver : MonoBehaviour
 		foreach (var fp in GameObject.FindObjectsOfType<FlyingStarPoint>()) {
 			PlayerPrefs.SetInt ("StarPoint" + fp.ident, (int)fp.mapaPoint.type);
 		}
+		gm.SaveTextureToFile (FindObjectOfType<FogOfWar> ().mask, "fogOfWar");
 
 		var hotp = InventoryHotPanel.Instance;
 		int m2 = 0;

@@ -84,6 +84,10 @@ public class InventoryItem : MonoBehaviour, IBeginDragHandler, IDragHandler, IEn
     }
 
     public void OnBeginDrag(PointerEventData eventData) {
+        InventoryItemPart part = this as InventoryItemPart;
+        itemBeingDragged = part != null ? part.parent : (InventoryItemParent)this;
+        MakeItemFloating();
+        transform.SetParent(floatingParent);
     }
 
     IEnumerator PrepareToDrag() {
@@ -94,7 +98,13 @@ public class InventoryItem : MonoBehaviour, IBeginDragHandler, IDragHandler, IEn
     }
 
     public void OnDrag(PointerEventData eventData) {
+        transform.position = eventData.position;
     }
 
-    public void OnEndDrag(PointerEventData eventData) { }
+    public void OnEndDrag(PointerEventData eventData) {
+        itemBeingDragged = null;
+        canvasGroup.blocksRaycasts = true;
+        transform.SetParent(startParent);
+        transform.position = startPosition;
+    }
 }

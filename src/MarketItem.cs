@@ -190,6 +190,7 @@ public class MarketItem : MonoBehaviour {
             WeaponController.Instance.weapons[4].weaponModelObject.SetActive (true);
             WeaponController.Instance.weapons[4].baseDamage = ItemsSetup.Instance.GetStats (type).damageWeapon;
             GameController.Instance.Equip (ItemType.FishingPole);
+            GameController.Instance.CloseMarketWindow ();
         }
     }
     bool IsBuild (int n) {

@@ -33,13 +33,13 @@ public class MeleeWeapon : Weapon {
 
 			var armyBot = trig.GetComponentInTrigger<BotController>();
             var objB = trig.GetComponentInTrigger<TreeController>();
-            // Hitting a bot counts as a hit but the rolled damage is not applied to it.
             if (armyBot != null)
             {
                 if (armyBot != null)
                 {
                     miss = false;
 					float ch = Random.Range(damage * 0.75f, damage);
+					if (armyBot.GetHit(ch)) trig.RemoveItem(armyBot.gameObject);
 				}
             } else
             if (objB != null)

@@ -433,7 +433,7 @@ public class PlayerData : MonoBehaviour
             if (healthInfoTimer > 0)
             {
                 healthInfoTimer -= Time.deltaTime;
-                if (healthInfoTimer < 0)
+                if (healthInfoTimer <= 0)
                 {
                     healthInfoTimer = LOW_HEALTH_INFO_TIME;
 

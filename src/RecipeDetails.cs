@@ -4,7 +4,8 @@ using UnityEngine.UI;
 
 /// <summary>
 /// The chosen recipe: its result, one row for each ingredient and each needed item, and the craft
-/// button, which crafts only while every row has enough and the player level is high enough.
+/// button, which crafts only while every row has enough and the player level is high enough, after
+/// the craft cooldown (the game stays paused behind the window).
 /// </summary>
 public class RecipeDetails : MonoBehaviour
 {
@@ -89,7 +90,10 @@ public class RecipeDetails : MonoBehaviour
 
     public void Craft() //OnClick
     {
-        if (canCraft)
-            GameController.Instance.CraftItem(craftingRecipe);
+        if (canCraft && !GameController.Instance.cooldown.isCooldown)
+        {
+            CraftingRecipe recipe = craftingRecipe;
+            GameController.Instance.cooldown.StartCooldown(() => GameController.Instance.CraftItem(recipe), GameController.Instance.craftCooldown, false);
+        }
     }
 }

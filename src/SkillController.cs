@@ -58,8 +58,8 @@ public class SkillController : MonoBehaviour
             SkillPrefab sp = go.GetComponent<SkillPrefab>();
             sp.name.text = skills[i].name;
             sp.level.text = skills[i].level.ToString();
-            sp.bar.SetCurrent(skills[i].steps);
             sp.bar.SetMax(stepsCap[0]);
+            sp.bar.SetCurrent(skills[i].steps);
 
             skills[i].prefab = sp;
 

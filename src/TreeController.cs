@@ -106,6 +106,7 @@ public class TreeController : MonoBehaviour {
 	private void TakeLoot(){
 		if (!skillModified) {
 			SkillController.Instance.ModifyLoot (loot, skill, true);
+			skillModified = true;
 		}
 		for (int i = 0; i < loot.Count; i++) {
 			// minCount is the rolled amount, because randomizing sets min and max equal.

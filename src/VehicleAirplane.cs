@@ -37,7 +37,7 @@ public class VehicleAirplane : MonoBehaviour
         inAirplane = false;
         pltr.GetComponent<Rigidbody>().useGravity = true;
         pltr.GetComponent<FirstPersonController>().m_UseHeadBob = true;
-        pltr.GetComponent<CharacterController>().enabled = false;
+        pltr.GetComponent<CharacterController>().enabled = true;
         btn.transform.localScale = new Vector3(0, 0, 0);
         pltr.rotation = Quaternion.Euler(0, pltr.rotation.eulerAngles.y, 0);
     }

@@ -33,7 +33,7 @@ public class VehicleCar : MonoBehaviour
         pltr.GetComponent<Rigidbody>().useGravity = true;
         pltr.GetComponent<FirstPersonController>().m_UseHeadBob = true;
         btn.transform.localScale = new Vector3(0f,0f,0f);
-        pltr.rotation = Quaternion.Euler(0f, pltr.rotation.y, 0f);
+        pltr.rotation = Quaternion.Euler(0f, pltr.rotation.eulerAngles.y, 0f);
 
     }
     void Awake() {

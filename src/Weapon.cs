@@ -258,6 +258,7 @@ public class Weapon : MonoBehaviour {
                 // copy.
                 durability = durabilityMax;
                 InventoryBackpack.Instance.RemoveItem(itemType, 1);
+                InventoryHotPanel.Instance.RemoveItem(itemType, 1);
                 LootJournal.Instance.AddText(itemType.ToString() + " is broken", ItemsSetup.Instance.GetItemSprite(itemType));
                 // Falls back to fists only when no copy of this weapon is left.
                 if(WeaponController.Instance.currentWeapon.itemType == itemType && !InventoryBackpack.Instance.HaveItem(itemType)){

@@ -1,9 +1,11 @@
 using System;
 using System.IO;
+using System.Linq;
 using AnalyticsPack;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
+using UnityStandardAssets.Characters.FirstPerson;
 using Xunit;
 
 /// <summary>
@@ -33,6 +35,15 @@ public class MenuTests
 			Assert.Contains("EXoLoaderController: book Book read, 4 sheets", play.Output.ToString());
 			Assert.True(play.Named("Start").GetComponent<Button>().interactable);
 			Assert.False(play.Named("LoadingDataPanel").activeSelf);
+			play.Run("click Start", "wait 0.1");
+			FirstPersonController player = play.Find<FirstPersonController>();
+			Assert.Equal(new[] { 7f, 8f }, new[] { player.m_JumpSpeed, player.m_RunSpeed });
+			Assert.Equal(new[] { 3, 4, 2 }, new[] { "treeH", "rockH", "leafH" }.Select(k => PlayerPrefs.GetInt(k)));
+			Assert.Equal(new[] { 6, 3, 4, 5, 6 }, play.Find<MarketContainer>().list.Select(page => page.Count));
+			Assert.Equal(new[] { 6, 8, 10, 15, 25 }, GameController.Instance.topsWoods);
+			Assert.Equal(new[] { 5, 15, 20 }, GameController.Instance.topsStones);
+			Assert.Equal(new[] { 5, 10 }, GameController.Instance.topsLeafs);
+			Assert.Equal("", play.Exceptions);
 		}
 		With("GAME_BOOK_DIR", Path.Combine(Path.GetTempPath(), "no-book-" + Guid.NewGuid().ToString("N")), () =>
 		{
@@ -72,14 +83,15 @@ public class MenuTests
 	public void ClearingProgressDropsTheSaveSoTheNextStartIsNew()
 	{
 		string folder = TempFolder();
+		using (Play play = new Play(folder)) play.Run("click Start", "wait 0.1");
 		using (Play play = new Play(folder))
 		{
-			PlayerPrefs.SetInt("gameStart", 1);
-			PlayerPrefs.SetInt("item3", 40);
+			Assert.True(PlayerPrefs.HasKey("gameStart"));
 			play.Run("click Options", "click ClearProgress");
+			Assert.Equal("i\tt\t1", File.ReadAllText(Path.Combine(folder, "PlayerPrefs.txt")).Trim('\uFEFF', '\n'));
+			Assert.Contains("SAVE ALL", play.Run("click CloseOptions", "click Start"));
+			Assert.Equal(1, PlayerPrefs.GetInt("gameStart"));
 		}
-		Assert.Equal("i\tt\t1", File.ReadAllText(Path.Combine(folder, "PlayerPrefs.txt")).Trim('\uFEFF', '\n'));
-		using (Play again = new Play(folder)) Assert.False(PlayerPrefs.HasKey("gameStart"));
 		Directory.Delete(folder, true);
 	}
 

@@ -20,7 +20,8 @@ namespace UnityStandardAssets.Characters.FirstPerson
 		public bool isTired;
 
 		/// Moves along the player's own forward and right, flattened to the ground, at the walk
-		/// speed when m_IsWalking is set, else the run speed; the height stays as it is.
+		/// speed when m_IsWalking is set, else the run speed, through the CharacterController; the
+		/// height stays as it is.
 		void Update()
 		{
 			float horizontal = CrossPlatformInputManager.GetAxis("Horizontal");
@@ -30,7 +31,7 @@ namespace UnityStandardAssets.Characters.FirstPerson
 			Vector3 forward = Flat(transform.forward);
 			Vector3 right = Flat(transform.right);
 			float speed = m_IsWalking ? m_WalkSpeed : m_RunSpeed;
-			transform.position = transform.position + (forward * vertical + right * horizontal) * (speed * Time.deltaTime);
+			GetComponent<CharacterController>().Move((forward * vertical + right * horizontal) * (speed * Time.deltaTime));
 		}
 
 		/// The camera is never bobbed here, so it always rests where speed 0 would put it.

@@ -96,7 +96,11 @@ namespace UnityEngine
 	}
 
 	/// Moves with its transform; counts as a moving body for trigger messages, like Unity's.
-	public class CharacterController : CapsuleCollider { }
+	public class CharacterController : CapsuleCollider
+	{
+		/// A disabled controller does not move, as in Unity.
+		internal void Move(Vector3 motion) { if (enabled) transform.position += motion; }
+	}
 
 	public enum RigidbodyInterpolation
 	{
@@ -109,6 +113,7 @@ namespace UnityEngine
 	{
 		[SerializeField] Vector3 m_Velocity;
 		[SerializeField] internal Vector3 angularVelocity;
+		[SerializeField] internal float angularDrag = 0.05f;
 		[SerializeField] bool m_UseGravity = true;
 		[SerializeField] bool m_IsKinematic;
 		[SerializeField] float m_Drag;
@@ -159,18 +164,27 @@ namespace UnityEngine
 		internal void Integrate(float dt)
 		{
 			if (m_IsKinematic || m_Sleeping || m_Destroyed || !m_GameObject.activeInHierarchy) { m_Force = m_Torque = Vector3.zero; return; }
+			ConstantForce cf = GetComponent<ConstantForce>();
+			if (cf != null && cf.enabled) m_Force += cf.force + transform.rotation * cf.relativeForce;
 			float m = mass > 0 ? mass : 1;
 			m_Velocity += m_Force * (dt / m);
 			angularVelocity += m_Torque * (dt / m);
 			m_Force = m_Torque = Vector3.zero;
 			m_Velocity = m_Velocity * (1f / (1f + m_Drag * dt));
+			angularVelocity = angularVelocity * (1f / (1f + angularDrag * dt));
 			transform.position += m_Velocity * dt;
 			Vector3 w = angularVelocity * (float)(dt * 180 / Math.PI);
 			if (w.sqrMagnitude > 0) transform.rotation = Quaternion.Mul(Quaternion.AngleAxis(w.magnitude, w), transform.rotation);
 		}
 	}
 
-	public class ConstantForce : Behaviour { }
+	/// Pushes the Rigidbody on its object each fixed step while enabled: force in world space,
+	/// relativeForce in the object's own axes.
+	public class ConstantForce : Behaviour
+	{
+		[SerializeField] internal Vector3 force;
+		[SerializeField] internal Vector3 relativeForce;
+	}
 
 	public class Collision
 	{
@@ -234,7 +248,7 @@ namespace UnityEngine
 			return hits;
 		}
 
-		/// One fixed step: bodies move, then overlap changes become messages.
+		/// One fixed step: bodies move, then overlap changes become messages, exits first.
 		internal static void Step(float dt)
 		{
 			foreach (Rigidbody rb in PlayerLoop.s_Bodies.ToArray()) rb.Integrate(dt);
@@ -255,6 +269,9 @@ namespace UnityEngine
 					if (bounds[a].Intersects(bounds[b])) now.Add(a.m_Id < b.m_Id ? (a, b) : (b, a));
 				}
 			}
+			foreach ((Collider, Collider) pair in s_Overlaps.ToArray())
+				if (!now.Contains(pair) && pair.Item1.Live && pair.Item2.Live && (pair.Item1.isTrigger || pair.Item2.isTrigger))
+					Trigger(pair, "OnTriggerExit");
 			foreach ((Collider, Collider) pair in now)
 			{
 				bool trigger = pair.Item1.isTrigger || pair.Item2.isTrigger;
@@ -269,9 +286,6 @@ namespace UnityEngine
 				}
 				else if (trigger) Trigger(pair, "OnTriggerStay");
 			}
-			foreach ((Collider, Collider) pair in s_Overlaps.ToArray())
-				if (!now.Contains(pair) && pair.Item1.Live && pair.Item2.Live && (pair.Item1.isTrigger || pair.Item2.isTrigger))
-					Trigger(pair, "OnTriggerExit");
 			s_Overlaps.Clear();
 			s_Overlaps.UnionWith(now);
 		}
@@ -294,7 +308,7 @@ namespace UnityEngine
 		/// A collider that is destroyed leaves its pairs without an exit message, as in Unity.
 		internal static void Forget(Collider c)
 		{
-			if (c == null) s_Overlaps.Clear();
+			if ((object)c == null) s_Overlaps.Clear();
 			else s_Overlaps.RemoveWhere(p => p.Item1 == (object)c || p.Item2 == (object)c);
 		}
 	}

@@ -22,11 +22,16 @@ namespace UnityEngine.EventSystems
 			return list;
 		}
 
-		/// Sends the event to every handler on the object; true when there was one.
+		/// Sends the event to every handler on the object; true when there was one. A handler's
+		/// exception is logged and the others still run, as in Unity.
 		internal static bool Execute<T>(GameObject target, PointerEventData eventData, Action<T, PointerEventData> functor) where T : class, IEventSystemHandler
 		{
 			List<T> handlers = Handlers<T>(target);
-			foreach (T h in handlers) functor(h, eventData);
+			foreach (T h in handlers)
+			{
+				try { functor(h, eventData); }
+				catch (Exception e) { PlayerLoop.LogException(e); }
+			}
 			return handlers.Count > 0;
 		}
 

@@ -76,7 +76,7 @@ namespace UnityEngine.UI
 	}
 
 	[RequireComponent(typeof(RectTransform))]
-	public class Slider : Selectable
+	public class Slider : Selectable, IPointerDownHandler, IDragHandler
 	{
 		[SerializeField] float m_MinValue;
 		[SerializeField] float m_MaxValue = 1f;
@@ -110,6 +110,20 @@ namespace UnityEngine.UI
 				float v = Mathf.Clamp(value, m_MinValue, m_MaxValue);
 				m_Value = m_WholeNumbers ? Mathf.Round(v) : v;
 			}
+		}
+
+		void IPointerDownHandler.OnPointerDown(PointerEventData eventData) { Follow(eventData); }
+
+		void IDragHandler.OnDrag(PointerEventData eventData) { Follow(eventData); }
+
+		/// As Unity's slider: the pointer's place along the slider's width, left to right, sets the value.
+		void Follow(PointerEventData eventData)
+		{
+			RectTransform rt = transform as RectTransform;
+			if (!IsActive() || !IsInteractable() || rt == null) return;
+			float width = rt.sizeDelta.x * transform.lossyScale.x;
+			if (width <= 0) return;
+			value = Mathf.Lerp(m_MinValue, m_MaxValue, (eventData.position.x - transform.position.x) / width + rt.pivot.x);
 		}
 	}
 

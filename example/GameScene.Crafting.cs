@@ -1,0 +1,92 @@
+using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+using static Kit;
+
+/// <summary>
+/// Crafting: the workbench and the cooking fire (craft areas whose button shows in their zone; the
+/// fire is also the station the cook recipes need), a pile of supplies by the workbench, the craft
+/// window with its recipe grid, tabs and details panel, and the loader of the craft data file.
+/// </summary>
+static partial class GameScene
+{
+	static partial void Crafting()
+	{
+		CraftZone("Workbench", RecipeList.Tools, 20);
+		Add<CraftingObject>(CraftZone("CookingFire", RecipeList.Cook, 30), o => o.currentType = ItemType.Campfire);
+		Add<DataLoader>(Obj("DataLoader"));
+		GameObject pile = Obj("Supplies", (Transform)null, 20, 1, 6);
+		Add<BoxCollider>(pile, b => b.isTrigger = true);
+		Add<LootItem>(pile, l =>
+		{
+			foreach (ItemType t in new[] { ItemType.Wood, ItemType.Stone, ItemType.Leaf, ItemType.Meat })
+				l.loot.Add(new Loot { item = t, minCount = 10, maxCount = 10 });
+		});
+
+		GameObject window = Controller.craftwindow;
+		GameObject item = Prefab("RecipeItem");
+		Add<Image>(item);
+		Wire(Add<UnityEngine.UI.Button>(item).onClick, Add<RecipeItem>(item), "ItemClick");
+		Label(item, "Name");
+		RecipeList[] lists = { RecipeList.Tools, RecipeList.Chemistry, RecipeList.Buildings, RecipeList.Cook, RecipeList.Clothes };
+		GameObject list = Obj("Recipes", window);
+		RecipesWindow recipes = Add<RecipesWindow>(list, r =>
+		{
+			r.recipeItemPrefab = item;
+			r.recipesGridTrf = Add<GridLayoutGroup>(Obj("RecipeGrid", list)).transform;
+		});
+		GameObject tabs = Obj("CraftTabs", window);
+		CraftButtonSwicth swicth = Add<CraftButtonSwicth>(tabs, s =>
+		{
+			s.ActiveImage = Art("TabActive");
+			s.InActiveImage = Art("TabInactive");
+			s.buttons_Image = new Image[lists.Length];
+		});
+		for (int i = 0; i < lists.Length; i++)
+		{
+			UnityEngine.UI.Button tab = Button(tabs, "Tab" + lists[i], recipes, "changeReclist", lists[i].ToString());
+			Wire(tab.onClick, swicth, "OnClick", i);
+			(swicth.buttons_Image[i] = tab.GetComponent<Image>()).sprite = i == 0 ? swicth.ActiveImage : swicth.InActiveImage;
+		}
+
+		GameObject row = Prefab("IngredientRow");
+		Add<Image>(row);
+		Picture(row, "Image");
+		Label(row, "Text");
+		Add<IngredientItem>(row, r => r.lineImage = Picture(row, "Line", "Line"));
+		GameObject details = Obj("RecipeDetails", window);
+		Add<RecipeDetails>(details, d =>
+		{
+			d.ingredientItemPrefab = row;
+			d.ingredientsTrf = Obj("Ingredients", details).transform;
+			d.resultText = Label(details, "Result");
+			d.resultIcon = Picture(details, "ResultIcon");
+			d.craftButton = Button(details, "Craft", d, "Craft");
+		});
+
+		Items.Recipe(ItemType.HealPotion, RecipeList.Chemistry, "Berries 5, MagicCrystal 1").LvlNeed = 3;
+	}
+
+	/// A craft area: its trigger zone, and its button on the playing panel, shown while the player is
+	/// in the zone; a tap opens the area's recipe list.
+	static GameObject CraftZone(string name, RecipeList list, float x)
+	{
+		GameObject zone = Obj(name, (Transform)null, x, 1, 0);
+		Add<BoxCollider>(zone, b => { b.isTrigger = true; b.size = new Vector3(4, 4, 4); });
+		CraftArea area = Add<CraftArea>(zone, a => a.recList = list);
+		GameObject go = Hidden("Open" + name, Playing);
+		Add<Image>(go);
+		EventTrigger button = Add<EventTrigger>(go, e => e.triggers.Add(new EventTrigger.Entry()));
+		Add<ButtonTrigger>(zone, t =>
+		{
+			t.mask = LayerMask.FromInt(1 << LayerMask.NameToLayer("Player"));
+			t.button = button;
+			t.enterTriggerEvent = new UnityEvent();
+			t.exitTriggerEvent = new UnityEvent();
+			t.tapEvent = new UnityEvent();
+			Wire(t.tapEvent, area, "Activate");
+		});
+		return zone;
+	}
+}
