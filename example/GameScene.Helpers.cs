@@ -8,11 +8,12 @@ using static Kit;
 
 /// <summary>
 /// The helpers: the in-game console on the canvas (watching the player's stats, with buttons for
-/// GameController's debug methods), the intro with its camera, pages and skip button (replayed by
-/// Help), the tutorial, a signpost at (-20, 1, 40) whose context button points the way to a
-/// treasure, the sound manager, the confirm dialog, floated lines and status icons, and the visual
-/// helpers: a muzzle flash, a hint and a loading line, decor that the player's optimizer hides far
-/// away, and a world spawner of a swaying palm, scrolling clouds and a firework.
+/// GameController's debug methods, so it belongs to this scene, not the menu), the intro with its
+/// camera, pages and skip button (replayed by Help), the tutorial, a signpost at (-20, 1, 40) whose
+/// context button points the way to a treasure, the sound manager, the confirm dialog, floated
+/// lines and status icons, and the visual helpers: a muzzle flash, a hint and a loading line, decor
+/// that the player's optimizer hides far away, and a world spawner of a swaying palm, scrolling
+/// clouds and a firework.
 /// </summary>
 static partial class GameScene
 {

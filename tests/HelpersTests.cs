@@ -164,30 +164,23 @@ public class HelpersTests
 	}
 
 	[Fact]
-	public void ConfirmDialogShowsTheEnchantAndRunsTheAnswer()
+	public void ConfirmDialogRunsTheLastCallbacksGivenAndHides()
 	{
 		using (Play play = new Play())
 		{
-			play.Run("click Start", "wait 1", "click Inventory");
-			GameController gc = play.Find<GameController>();
-			InventoryEquipped.Instance.AddItem(InventoryBackpack.Instance.itemsDictionary[ItemType.Axe]);
-			gc.LootTheItem(ItemType.MagicCrystal, 2, true);
-			InventoryItemPart crystal = InventoryBackpack.Instance.itemsDictionary[ItemType.MagicCrystal].parts[0];
-			Weapon axe = gc.weaponController.weapons[gc.weaponController.currentWeaponId];
-			crystal.UseItem();
-			Assert.Contains("Are your sure that you want to do it ?", play.Run("show ConfirmWindow"));
+			play.Run("click Start", "wait 1");
+			string ran = "";
+			ModalWindow.Instance.ShowWindow("First?", () => ran += "accept 1 ", () => ran += "deny 1 ");
+			ModalWindow.Instance.ShowWindow("Second?", () => ran += "accept 2 ");
+			Assert.Contains("ConfirmWindow:\n  Warning: \"Second?\"", play.Run("show ConfirmWindow", "click Deny"));
+			Assert.Equal("", ran);
+			Assert.False(play.Named("ConfirmWindow").activeSelf);
+			ModalWindow.Instance.ShowWindow("Third?", () => ran += "accept 3 ", () => ran += "deny 3 ");
 			play.Run("click Deny");
-			Assert.False(play.Named("ConfirmWindow").activeSelf || axe.isEnchanted);
-			Assert.Equal(2, InventoryBackpack.Instance.GetItemCount(ItemType.MagicCrystal));
-
-			crystal.UseItem();
+			ModalWindow.Instance.ShowWindow("Fourth?", () => ModalWindow.Instance.ShowWindow("Fifth?", () => ran += "accept 5 "));
 			play.Run("click Accept");
-			Assert.True(!play.Named("ConfirmWindow").activeSelf && axe.isEnchanted);
-			Assert.Equal(1, InventoryBackpack.Instance.GetItemCount(ItemType.MagicCrystal));
-			Assert.True(SoundManager.Instance.transform.Find("MagicCrystalEnchant").GetComponent<AudioSource>().isPlaying);
-			ParticleSystem magic = MagicWeaponParticles.Instance.GetComponent<ParticleSystem>();
-			Assert.True(magic.emission.enabled);
-			Assert.Equal(axe.weaponModelObject.transform, magic.transform.parent);
+			Assert.Equal("deny 3 ", ran);
+			Assert.False(play.Named("ConfirmWindow").activeSelf);
 			Assert.Equal("", play.Exceptions);
 		}
 	}
@@ -233,7 +226,7 @@ public class HelpersTests
 	}
 
 	[Fact]
-	public void TimedHelpersHideStopFadeAndDestroyOnTime()
+	public void EffectsPlayFadeStopAndGoOnTime()
 	{
 		using (Play play = new Play())
 		{
@@ -267,6 +260,12 @@ public class HelpersTests
 			Assert.True(firework != null);
 			play.Run("wait 1");
 			Assert.True(firework == null);
+			Weapon axe = gc.weaponController.GetWeapon(ItemType.Axe);
+			axe.isEnchanted = true;
+			gc.Equip(ItemType.Axe);
+			ParticleSystem magic = MagicWeaponParticles.Instance.GetComponent<ParticleSystem>();
+			Assert.True(magic.emission.enabled);
+			Assert.Equal(axe.weaponModelObject.transform, magic.transform.parent);
 			Assert.Equal("", play.Exceptions);
 		}
 	}

@@ -192,10 +192,12 @@ public class MarketTests
 		{
 			Begin(play);
 			ItemType[] kinds = { ItemType.Wood, ItemType.Stone, ItemType.Leaf, ItemType.Fish };
-			string log = play.Run("click Shop", "click FreeResources", "show MarketPage0");
+			play.Run("click Shop");
+			foreach (MarketItem m in play.Find<MarketContainer>().list[0]) m.priceText.text = "stale";
+			string log = play.Run("click FreeResources", "show MarketPage0");
 			Assert.Equal(5, kinds.Sum(k => InventoryBackpack.Instance.GetItemCount(k)));
-			ItemType got = kinds.Single(k => InventoryBackpack.Instance.GetItemCount(k) == 5);
-			Assert.Contains(got == ItemType.Fish ? "Analytics event Reward" : "image " + got + "\n  Content/MarketItem(Clone)/Price/PriceText: \"5 / ", log);
+			Assert.DoesNotContain("stale", log);
+			Assert.Contains("PriceText: \"" + InventoryBackpack.Instance.GetItemCount(ItemType.Wood) + " / 10\"", log);
 			Assert.Equal("", play.Exceptions);
 		}
 	}

@@ -54,7 +54,9 @@ namespace UnityEngine
 		public static void DontDestroyOnLoad(Object target)
 		{
 			GameObject go = target as GameObject ?? (target as Component)?.gameObject;
-			if (!IsNull(go)) go.transform.root.gameObject.m_DontDestroy = true;
+			if (IsNull(go)) return;
+			if (go.transform.parent != null) Debug.LogWarning("DontDestroyOnLoad only works for root GameObjects or components on root GameObjects.");
+			else go.m_DontDestroy = true;
 		}
 
 		public static T FindObjectOfType<T>() where T : Object

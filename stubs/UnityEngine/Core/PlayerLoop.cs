@@ -296,9 +296,18 @@ namespace UnityEngine
 				else if (c.m_WaitFor != null) ready = c.m_WaitFor.m_Done;
 				else if (c.m_ResumeTime >= 0) ready = Time.time >= c.m_ResumeTime - 1e-5f;
 				else ready = Time.frameCount >= c.m_ResumeFrame;
-				if (ready) Advance(c);
+				if (ready) Resume(c);
 			}
 			s_Coroutines.RemoveAll(c => c.m_Done);
+		}
+
+		/// A coroutine that finishes lets the ones waiting on it go on in the same frame, as in Unity.
+		static void Resume(Coroutine c)
+		{
+			Advance(c);
+			if (!c.m_Done) return;
+			foreach (Coroutine w in s_Coroutines.ToArray())
+				if (w.m_WaitFor == c && !w.m_Done) Resume(w);
 		}
 
 		static void StopCoroutines(MonoBehaviour mb)
