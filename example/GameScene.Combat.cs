@@ -118,6 +118,8 @@ static partial class GameScene
 			b.soundGetHit = Sound(Animal, "Hurt");
 			b.soundDeath = Sound(Animal, "Die");
 		});
+		Animal.GetComponent<LootItem>().loot.Add(new Loot { item = ItemType.Meat, minCount = 2, maxCount = 2 });
+		Animal.GetComponent<LootItem>().destroyOnEmpty = true;
 		Items.Other(ItemType.BotLamb, ItemUsingType.None, 1).prefab = Animal;
 
 		GameObject point = Obj("AnimalSpawn", (Transform)null, -40, 0, 32);

@@ -114,13 +114,6 @@ static partial class GameScene
 		return card;
 	}
 
-	static Button Captioned(GameObject parent, string name, Object target, string method, object argument = null)
-	{
-		Button b = Button(parent, name, target, method, argument);
-		Label(b.gameObject, "Caption", name);
-		return b;
-	}
-
 	/// A rewarded-ad button: the tap is counted, the ad shown, and its reward calls target.method.
 	static void Rewarded(GameObject parent, string name, FlurryManager flurry, Object target, string method)
 	{

@@ -4,7 +4,7 @@ using static Kit;
 
 /// <summary>
 /// Saving and leaving: the pause button and window (resume, main menu, replay) with their taps
-/// through FlurryManager, the lose screen's revive, restart and exit buttons, and a fog-of-war mask
+/// through FlurryManager, the analytics demo's main menu and restart buttons, the lose screen's revive, restart and exit buttons, and a fog-of-war mask
 /// that the save keeps.
 /// </summary>
 static partial class GameScene
@@ -14,20 +14,24 @@ static partial class GameScene
 		GameController c = Controller;
 		FlurryManager flurry = Add<FlurryManager>(Obj("FlurryManager"));
 		GameObject window = Hidden("PauseWindow", Gui);
-		Button b = Tapped(Playing, "Pause", flurry, "Tap Pause");
+		Button b = Captioned(Playing, "Pause", flurry, "pSetEventStr", "Tap Pause");
 		Wire(b.onClick, c, "SetPause", true);
 		Wire(b.onClick, Playing, "SetActive", false);
 		Wire(b.onClick, window, "SetActive", true);
-		b = Tapped(window, "Resume", flurry, "Tap Resume PW");
+		b = Captioned(window, "Resume", flurry, "pSetEventStr", "Tap Resume PW");
 		Wire(b.onClick, c, "SetPause", false);
 		Wire(b.onClick, window, "SetActive", false);
 		Wire(b.onClick, Playing, "SetActive", true);
-		Wire(Tapped(window, "MainMenu", flurry, "Tap Main Menu PW").onClick, c, "LoadMenu");
-		Wire(Tapped(window, "Replay", flurry, "Tap Replay PW").onClick, c, "PrepareToReplay");
+		Wire(Captioned(window, "MainMenu", flurry, "pSetEventStr", "Tap Main Menu PW").onClick, c, "LoadMenu");
+		Wire(Captioned(window, "Replay", flurry, "pSetEventStr", "Tap Replay PW").onClick, c, "PrepareToReplay");
+
+		AnalyticsDemo_Game demo = Add<AnalyticsDemo_Game>(Obj("AnalyticsDemo", Playing));
+		Captioned(demo.gameObject, "DemoMainMenu", demo, "MainMenu");
+		Captioned(demo.gameObject, "DemoRestart", demo, "Restart");
 
 		Label(c.ScreenLose, "Title", "You died");
-		Wire(Tapped(c.ScreenLose, "Revive").onClick, c, "RecurrectPlayer");
-		Wire(Tapped(c.ScreenLose, "ToMenu").onClick, c, "PrepareToMenu");
+		Wire(Captioned(c.ScreenLose, "Revive").onClick, c, "RecurrectPlayer");
+		Wire(Captioned(c.ScreenLose, "ToMenu").onClick, c, "PrepareToMenu");
 		Label(c.freeRestart, "Caption", "Restart");
 		Wire(c.freeRestart.GetComponent<Button>().onClick, c.saver, "Reload");
 		Label(c.reward2, "Caption", "Restart with ads");
@@ -40,13 +44,5 @@ static partial class GameScene
 			f.stats = Add<MapPointHolder>(Hidden("FogMap", fog));
 			f.maskSprite = Picture(fog, "FogMask");
 		});
-	}
-
-	/// A button captioned with its name; a tap string first goes to FlurryManager.
-	static Button Tapped(GameObject parent, string name, FlurryManager flurry = null, string tap = null)
-	{
-		Button b = Button(parent, name, flurry, "pSetEventStr", tap);
-		Label(b.gameObject, "Caption", name);
-		return b;
 	}
 }

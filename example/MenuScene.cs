@@ -21,46 +21,38 @@ static class MenuScene
 		AnalyticsDemo_Menu demo = Add<AnalyticsDemo_Menu>(menu);
 		FlurryManager flurry = Add<FlurryManager>(Obj("FlurryManager"));
 
-		Button start = Tap(menu, "Start", flurry, "pSetEventStr", "Tap Play Game MM");
+		Button start = Captioned(menu, "Start", flurry, "pSetEventStr", "Tap Play Game MM");
 		Wire(start.onClick, manager, "LoadLevel", "game");
-		Tap(menu, "Play", demo, "StartGame");
-		Tap(menu, "Next", Add<SceneSwaper>(menu), "NextScene");
-		Tap(menu, "Options", demo, "Options");
+		Captioned(menu, "Play", demo, "StartGame");
+		Captioned(menu, "Next", Add<SceneSwaper>(menu), "NextScene");
+		Captioned(menu, "Options", demo, "Options");
 		foreach (string[] page in new[] { new[] { "Rate", "Tap Rate App MM", "rate" }, new[] { "MoreGames", "Tap More Games MM", "more-games" },
 			new[] { "YouTube", "Tap YouTube MM", "youtube" }, new[] { "Crosspromo", "Tap Crosspromo MM", "crosspromo" },
 			new[] { "PrivacyPolicy", "Tap Privacy Policy MM", "privacy" } })
-			Wire(Tap(menu, page[0], flurry, "pSetEventStr", page[1]).onClick, manager, "OpenGameURL", Site + page[2]);
-		Button push = Tap(menu, "PushEvent");
+			Wire(Captioned(menu, page[0], flurry, "pSetEventStr", page[1]).onClick, manager, "OpenGameURL", Site + page[2]);
+		Button push = Captioned(menu, "PushEvent");
 		Wire(push.onClick, Add<DebugInvokeEvent>(push.gameObject), "PushEvent");
 
 		GameObject options = Hidden("OptionsPopup", canvas);
 		demo.popupOptions = options;
 		Label(options, "Title", "Options");
-		Tap(options, "CloseOptions", demo, "Options");
+		Captioned(options, "CloseOptions", demo, "Options");
 		GameObject settings = Obj("Settings", options);
-		Tap(settings, "ClearProgress", Add<SettingsMenu>(settings), "ClearPrefs");
+		Captioned(settings, "ClearProgress", Add<SettingsMenu>(settings), "ClearPrefs");
 
 		GameObject loading = Hidden("LoadingDataPanel", canvas);
 		Label(loading, "Text", "Loading data...");
 		Add<EXLLoader>(Obj("EXLLoader"), l => { l.startGame = start; Set(l, "loadingDataPanel", loading); });
 
 		GameObject status = Hidden("DataStatusScreen", canvas);
-		Tap(menu, "DataStatus", status, "SetActive", true);
+		Captioned(menu, "DataStatus", status, "SetActive", true);
 		GameObject statusLoading = Hidden("DataLoading", status);
 		Label(statusLoading, "Text", "Loading...");
 		RestartButton restart = Add<RestartButton>(status, r => Set(Set(Set(r, "loadingPanel", statusLoading), "charText", Label(status, "Status")), "bookId", "Book"));
-		Tap(status, "Restart", restart, "Restart");
+		Captioned(status, "Restart", restart, "Restart");
 
 		GameObject oneAudience = Obj("OneAudience");
 		Add<OneAudienceUnity>(oneAudience);
 		Add<OneAudienceStart>(oneAudience);
-	}
-
-	/// A button captioned with its name, wired as Kit.Button wires it.
-	static Button Tap(GameObject parent, string name, Object target = null, string method = null, object argument = null)
-	{
-		Button b = Button(parent, name, target, method, argument);
-		Label(b.gameObject, "Caption", name);
-		return b;
 	}
 }

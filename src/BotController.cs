@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Awake disables the required LootItem, so it is inactive while the bot is alive.
+/// Awake disables the required LootItem, so it is inactive while the bot is alive; Death enables it.
 /// </summary>
 [RequireComponent(typeof(LootItem))]
 public class BotController : MonoBehaviour
@@ -370,6 +370,7 @@ public class BotController : MonoBehaviour
 		}
 		GameController.Instance.healthBarForResources.SetValue(-1, Color.red, isElite);
 		isAlive = false;
+		GetComponent<LootItem>().enabled = true;
 		if (hasSound)
 			PlaySound(BotSounds.Death);
 		PlayAnimation("death");

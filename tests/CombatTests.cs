@@ -117,7 +117,7 @@ public class CombatTests
 	}
 
 	[Fact]
-	public void AnAnimalHitByTheToolShowsItsHealthFollowsDiesAndItsSpawnPointForgetsIt()
+	public void AnAnimalHitByTheToolShowsItsHealthFollowsDiesGivesItsLootAndItsSpawnPointForgetsIt()
 	{
 		using (Play play = new Play())
 		{
@@ -131,10 +131,11 @@ public class CombatTests
 			string shown = play.Run("hold Attack 0.6", "show ResourceHealth");
 			Assert.InRange(lamb.HealthCurrent, 3, 3.5f);
 			Assert.Contains("ResourceHealth:\n  Bar/Fill: fill 0.6", shown);
-			play.Run("hold Attack 1.6", "wait 0.5");
+			play.Run("hold Attack 1.6");
 			Assert.Equal(0, lamb.HealthCurrent);
 			Assert.Equal(1, Skill(Skills.Hunting).steps);
 			Assert.Empty(BotSpawnPoint.allBots);
+			Assert.Contains("Meat +2", play.Run("goto -40 1 10", "goto -40 1 20", "click Loot", "wait 3", "show LootJournal"));
 			play.Run("wait 1.6");
 			Assert.Equal("", play.Exceptions);
 			Assert.True(lamb == null);

@@ -136,6 +136,10 @@ public class MenuTests
 		foreach (string e in new[] { "TapYouTube menu=MainMenu", "TapMoreGames menu=MainMenu", "TapCrosspromo menu=MainMenu",
 			"TapPrivacyPolicy menu=MainMenu", "TapPlayGame menu=MainMenu", "Settings menu=MainMenu", "TapPlayGame menu=SettingsWindow" })
 			Assert.Contains("Analytics event " + e + "\n", log.Replace("\r", ""));
+		log = play.Run("click Start", "wait 1", "click DemoRestart", "wait 1", "click DemoMainMenu", "wait 1");
+		Assert.Contains("Analytics event TapRestart menu=GameWindow\n", log.Replace("\r", ""));
+		Assert.Contains("Analytics event TapMainMenu menu=GameWindow\n", log.Replace("\r", ""));
+		Assert.Equal(0, SceneManager.GetActiveScene().buildIndex);
 	}
 
 	[Fact]
