@@ -11,7 +11,7 @@ namespace UnityStandardAssets.Characters.FirstPerson
 	public class FirstPersonController : MonoBehaviour
 	{
 		public bool m_IsWalking;
-		public float m_WalkSpeed = 5f;
+		[SerializeField] internal float m_WalkSpeed = 5f;
 		public float m_RunSpeed = 10f;
 		public float m_JumpSpeed = 10f;
 		public float m_SwimSpeed = 4f;

@@ -71,10 +71,10 @@ namespace UnityEngine
 	[Serializable]
 	public struct Quaternion
 	{
-		public float x;
+		[SerializeField] internal float x;
 		public float y;
-		public float z;
-		public float w;
+		[SerializeField] internal float z;
+		[SerializeField] internal float w;
 
 		internal Quaternion(float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
 
@@ -199,9 +199,9 @@ namespace UnityEngine
 	[Serializable]
 	public struct Color
 	{
-		public float r;
-		public float g;
-		public float b;
+		[SerializeField] internal float r;
+		[SerializeField] internal float g;
+		[SerializeField] internal float b;
 		public float a;
 
 		public Color(float r, float g, float b, float a) { this.r = r; this.g = g; this.b = b; this.a = a; }
