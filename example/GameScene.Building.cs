@@ -3,8 +3,8 @@ using UnityEngine;
 using static Kit;
 
 /// <summary>
-/// Building and the world's resources: the ground, the creator's body, the good and bad places it
-/// marks, a pool and a wall spot, the resource spawn points with their tree, rock, bush and flower
+/// Building and the world's resources: the ground, the good and bad places the creator marks, a
+/// pool and a wall spot, the resource spawn points with their tree, rock, bush and flower
 /// prefabs, a berry generator (all along z = 100) and the restart-world window. The build Tree11
 /// is a tree that can be felled.
 /// </summary>
@@ -14,16 +14,14 @@ static partial class GameScene
 	{
 		GameController c = Controller;
 		int ignoreRaycast = LayerMask.NameToLayer("Ignore Raycast");
-		Add<BoxCollider>(Obj("Ground", (Transform)null, 0, -0.5f, 0), b => b.size = new Vector3(1000, 1, 1000));
-		Builder.gameObject.layer = Builder.creatorCollider.gameObject.layer = ignoreRaycast;
-		Add<Rigidbody>(Builder.gameObject, r => { r.isKinematic = true; r.useGravity = false; });
+		Add<BoxCollider>(Obj("Ground", null, 0, -0.5f, 0), b => b.size = new Vector3(1000, 1, 1000));
 		Zone("GoodPlace", "Aqua", 0, ignoreRaycast);
 		Zone("BadPlace", "Bad", 10, ignoreRaycast);
 		Zone("Pool", "Untagged", -20, LayerMask.NameToLayer("Water"));
 
-		GameObject spot = Obj("WallSpot", (Transform)null, -10, 2, 101.5f);
+		GameObject spot = Obj("WallSpot", null, -10, 2, 101.5f);
 		Add<MeshRenderer>(spot).enabled = false;
-		Add<BoxCollider>(spot, b => { b.isTrigger = true; b.size = new Vector3(3, 3, 3); b.enabled = false; });
+		Trigger(spot, 3, 3, 3).enabled = false;
 		Add<CreatorMeshPlace>(spot, p => p.meshes = new[] { Stats(ItemType.BWall).prefab.GetComponent<MeshFilter>().sharedMesh });
 		Tree(Stats(ItemType.Tree11).prefab, ItemType.Wood);
 
@@ -35,12 +33,12 @@ static partial class GameScene
 		for (int i = 0; i < types.Length; i++)
 		{
 			ResourceType t = types[i];
-			Add<ResourceObject>(Obj("Spawn" + t, (Transform)null, 20 + 5 * i, 0, 100), r => r.type = t);
+			Add<ResourceObject>(Obj("Spawn" + t, null, 20 + 5 * i, 0, 100), r => r.type = t);
 		}
 
-		GameObject generator = Obj("BerryGenerator", (Transform)null, 45, 1, 100);
-		Add<BoxCollider>(generator, b => { b.isTrigger = true; b.size = new Vector3(2, 4, 2); });
-		Add<ResourceGenerator>(generator, g => g.loots = new List<Loot> { new Loot { item = ItemType.Berries, minCount = 1, maxCount = 1 } });
+		GameObject generator = Obj("BerryGenerator", null, 45, 1, 100);
+		Trigger(generator, 2, 4, 2);
+		Add<ResourceGenerator>(generator, g => g.loots = Items.Loots("Berries 1"));
 		generator.GetComponent<LootItem>().lootCountLimiter = 3;
 
 		UnityEngine.UI.Button open = Button(Playing, "OpenRestartWorld", c.restartWorld, "SetActive", true);
@@ -55,10 +53,10 @@ static partial class GameScene
 	/// A trigger zone: by its tag a good or a bad place for the creator's collider, by its layer water.
 	static void Zone(string name, string tag, float x, int layer)
 	{
-		GameObject go = Obj(name, (Transform)null, x, 0, 100);
+		GameObject go = Obj(name, null, x, 0, 100);
 		go.tag = tag;
 		go.layer = layer;
-		Add<BoxCollider>(go, b => { b.isTrigger = true; b.size = new Vector3(6, 4, 6); });
+		Trigger(go, 6, 4, 6);
 	}
 
 	/// A tree or rock: chopped by tools, it drops its resource.
@@ -78,7 +76,7 @@ static partial class GameScene
 	static GameObject Bush(string name, ItemType drop)
 	{
 		GameObject go = Prefab(name);
-		Add<BoxCollider>(go, b => b.isTrigger = true);
+		Trigger(go);
 		Add<LootItem>(go, l =>
 		{
 			l.destroyOnEmpty = true;

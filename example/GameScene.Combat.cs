@@ -1,8 +1,5 @@
-using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using static Kit;
@@ -15,7 +12,6 @@ using static Kit;
 static partial class GameScene
 {
 	public static GameObject Animal;
-	public static BotSpawnPoint AnimalSpawn;
 
 	static partial void Combat()
 	{
@@ -41,7 +37,7 @@ static partial class GameScene
 		// pickaxe breaks the rock in three, the knife cuts the bush in two (and wears out on the tree).
 		foreach (var (name, skill, item, x) in new[] { ("Tree", Skills.Lumbering, ItemType.Wood, -20), ("Rock", Skills.Mining, ItemType.Stone, -24), ("LeafBush", Skills.Squirrel, ItemType.Leaf, -28) })
 		{
-			GameObject go = Obj(name, (Transform)null, x, 1, 22);
+			GameObject go = Obj(name, null, x, 1, 22);
 			Add<BoxCollider>(go, b => b.size = new Vector3(1, 3, 1));
 			Add<TreeController>(go, t =>
 			{
@@ -59,15 +55,10 @@ static partial class GameScene
 
 		Items.Weapon(ItemType.Bow, 2);
 		Items.Other(ItemType.Arrow);
-		GameObject pack = Obj("HuntersPack", (Transform)null, -32, 1, 22);
-		Add<BoxCollider>(pack, b => b.isTrigger = true);
-		Add<LootItem>(pack, l =>
-		{
-			l.destroyOnEmpty = true;
-			foreach (var (t, n) in new[] { (ItemType.Bow, 1), (ItemType.Arrow, 10), (ItemType.YHat, 1), (ItemType.SmallBag, 1) })
-				l.loot.Add(new Loot { item = t, minCount = n, maxCount = n });
-		});
-		Bow bow = (Bow)Tool<Bow>(Weapons.weapons[0].transform.parent.gameObject, ItemType.Bow, Skills.Hunting, 2, 0, 0, 0, 1);
+		GameObject pack = Obj("HuntersPack", null, -32, 1, 22);
+		Trigger(pack);
+		Add<LootItem>(pack, l => { l.destroyOnEmpty = true; l.loot = Items.Loots("Bow 1, Arrow 10, YHat 1, SmallBag 1"); });
+		Bow bow = Tool<Bow>(Weapons.weapons[0].transform.parent.gameObject, ItemType.Bow, Skills.Hunting, 2, 0, 0, 0, 1);
 		bow.arrowType = ItemType.Arrow;
 		bow.arrowPlace = Obj("ArrowPlace", bow.gameObject, 0, -0.5f, 0.5f).transform;
 		bow.arrowPrefab = Prefab("Arrow");
@@ -78,18 +69,12 @@ static partial class GameScene
 		Add<Arrow>(shaft);
 		Weapons.weapons = Weapons.weapons.Concat(new Weapon[] { bow }).ToArray();
 
-		Weapon rod = Weapons.GetWeapon(ItemType.FishingPole);
-		GameObject tip = Obj("Tip", rod.weaponModelObject, 0, 0, 2);
-		Add<Fishing>(tip, f => { f.fishingRodWeapon = rod; f.tipCollider = Add<BoxCollider>(tip, b => b.isTrigger = true); });
+		GameObject tip = Obj("Tip", Weapons.GetWeapon(ItemType.FishingPole).weaponModelObject, 0, 0, 2);
+		Add<Fishing>(tip, f => f.tipCollider = Trigger(tip));
 
 		Animals();
-		var open = Button(Playing, "Skills", c, "SetPause", true);
-		Wire(open.onClick, Playing, "SetActive", false);
-		Wire(open.onClick, c.skillwindow, "SetActive", true);
-		Wire(open.onClick, SkillControl, "UpdateInterface");
-		var close = Button(c.skillwindow, "CloseSkills", c, "SetPause", false);
-		Wire(close.onClick, c.skillwindow, "SetActive", false);
-		Wire(close.onClick, Playing, "SetActive", true);
+		Wire(Switch(Button(Playing, "Skills"), c.skillwindow, true).onClick, SkillControl, "UpdateInterface");
+		Switch(Button(c.skillwindow, "CloseSkills"), c.skillwindow, false);
 	}
 
 	/// A lamb: it wanders, runs from the player until hurt, then follows; its spawn point lets one
@@ -118,37 +103,20 @@ static partial class GameScene
 			b.soundGetHit = Sound(Animal, "Hurt");
 			b.soundDeath = Sound(Animal, "Die");
 		});
-		Animal.GetComponent<LootItem>().loot.Add(new Loot { item = ItemType.Meat, minCount = 2, maxCount = 2 });
+		Animal.GetComponent<LootItem>().loot = Items.Loots("Meat 2");
 		Animal.GetComponent<LootItem>().destroyOnEmpty = true;
 		Items.Other(ItemType.BotLamb, ItemUsingType.None, 1).prefab = Animal;
 
-		GameObject point = Obj("AnimalSpawn", (Transform)null, -40, 0, 32);
+		GameObject point = Obj("AnimalSpawn", null, -40, 0, 32);
 		Add<MeshFilter>(point);
 		Add<MeshRenderer>(point);
-		AnimalSpawn = Add<BotSpawnPoint>(point);
-		object bot = Nested("Bot", "name", "Lamb", "prefab", Animal, "chance", 100);
-		object list = Nested("BotList", "bots", Listed(bot), "minPlayerLevel", 1, "maxPlayerLevel", 5,
-			"minInstanceDistance", 5f, "maxInstanceDistance", 40f, "randomInstancePercent", 100, "maxBotsInScene", 1);
-		Set(AnimalSpawn, "botLists", Listed(list));
+		object bot = Entry<BotSpawnPoint>("Bot", "name", "Lamb", "prefab", Animal, "chance", 100);
+		Set(Add<BotSpawnPoint>(point), "botLists", new[] { Entry<BotSpawnPoint>("BotList", "bots", new[] { bot }, "minPlayerLevel", 1, "maxPlayerLevel", 5,
+			"minInstanceDistance", 5f, "maxInstanceDistance", 40f, "randomInstancePercent", 100, "maxBotsInScene", 1) });
 
-		GameObject pond = Obj("Pond", (Transform)null, -40, 1, 50);
+		GameObject pond = Obj("Pond", null, -40, 1, 50);
 		pond.layer = LayerMask.NameToLayer("Water");
-		Add<BoxCollider>(pond, b => { b.isTrigger = true; b.size = new Vector3(20, 2, 4); });
+		Trigger(pond, 20, 2, 4);
 		Add<BotSimpleFish>(Obj("Fish", pond));
-	}
-
-	/// An inspector entry of one of BotSpawnPoint's own serialized classes, with its fields set.
-	static object Nested(string type, params object[] fields)
-	{
-		object o = Activator.CreateInstance(typeof(BotSpawnPoint).GetNestedType(type, BindingFlags.NonPublic), true);
-		for (int i = 0; i < fields.Length; i += 2) Set(o, (string)fields[i], fields[i + 1]);
-		return o;
-	}
-
-	static IList Listed(object item)
-	{
-		IList list = (IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(item.GetType()));
-		list.Add(item);
-		return list;
 	}
 }

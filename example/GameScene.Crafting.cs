@@ -1,6 +1,4 @@
 using UnityEngine;
-using UnityEngine.Events;
-using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using static Kit;
 
@@ -16,25 +14,21 @@ static partial class GameScene
 		CraftZone("Workbench", RecipeList.Tools, 20);
 		Add<CraftingObject>(CraftZone("CookingFire", RecipeList.Cook, 30), o => o.currentType = ItemType.Campfire);
 		Add<DataLoader>(Obj("DataLoader"));
-		GameObject pile = Obj("Supplies", (Transform)null, 20, 1, 6);
-		Add<BoxCollider>(pile, b => b.isTrigger = true);
-		Add<LootItem>(pile, l =>
-		{
-			foreach (ItemType t in new[] { ItemType.Wood, ItemType.Stone, ItemType.Leaf, ItemType.Meat })
-				l.loot.Add(new Loot { item = t, minCount = 10, maxCount = 10 });
-		});
+		GameObject pile = Obj("Supplies", null, 20, 1, 6);
+		Trigger(pile);
+		Add<LootItem>(pile, l => l.loot = Items.Loots("Wood 10, Stone 10, Leaf 10, Meat 10"));
 
 		GameObject window = Controller.craftwindow;
 		GameObject item = Prefab("RecipeItem");
 		Add<Image>(item);
-		Wire(Add<UnityEngine.UI.Button>(item).onClick, Add<RecipeItem>(item), "ItemClick");
+		Wire(Add<Button>(item).onClick, Add<RecipeItem>(item), "ItemClick");
 		Label(item, "Name");
 		RecipeList[] lists = { RecipeList.Tools, RecipeList.Chemistry, RecipeList.Buildings, RecipeList.Cook, RecipeList.Clothes };
 		GameObject list = Obj("Recipes", window);
 		RecipesWindow recipes = Add<RecipesWindow>(list, r =>
 		{
 			r.recipeItemPrefab = item;
-			r.recipesGridTrf = Add<GridLayoutGroup>(Obj("RecipeGrid", list)).transform;
+			r.recipesGridTrf = Obj("RecipeGrid", list).transform;
 		});
 		GameObject tabs = Obj("CraftTabs", window);
 		CraftButtonSwicth swicth = Add<CraftButtonSwicth>(tabs, s =>
@@ -45,7 +39,7 @@ static partial class GameScene
 		});
 		for (int i = 0; i < lists.Length; i++)
 		{
-			UnityEngine.UI.Button tab = Button(tabs, "Tab" + lists[i], recipes, "changeReclist", lists[i].ToString());
+			Button tab = Button(tabs, "Tab" + lists[i], recipes, "changeReclist", lists[i].ToString());
 			Wire(tab.onClick, swicth, "OnClick", i);
 			(swicth.buttons_Image[i] = tab.GetComponent<Image>()).sprite = i == 0 ? swicth.ActiveImage : swicth.InActiveImage;
 		}
@@ -72,21 +66,9 @@ static partial class GameScene
 	/// in the zone; a tap opens the area's recipe list.
 	static GameObject CraftZone(string name, RecipeList list, float x)
 	{
-		GameObject zone = Obj(name, (Transform)null, x, 1, 0);
-		Add<BoxCollider>(zone, b => { b.isTrigger = true; b.size = new Vector3(4, 4, 4); });
+		GameObject zone = Obj(name, null, x, 1, 0);
 		CraftArea area = Add<CraftArea>(zone, a => a.recList = list);
-		GameObject go = Hidden("Open" + name, Playing);
-		Add<Image>(go);
-		EventTrigger button = Add<EventTrigger>(go, e => e.triggers.Add(new EventTrigger.Entry()));
-		Add<ButtonTrigger>(zone, t =>
-		{
-			t.mask = LayerMask.FromInt(1 << LayerMask.NameToLayer("Player"));
-			t.button = button;
-			t.enterTriggerEvent = new UnityEvent();
-			t.exitTriggerEvent = new UnityEvent();
-			t.tapEvent = new UnityEvent();
-			Wire(t.tapEvent, area, "Activate");
-		});
+		Wire(TapZone(zone, Tap("Open" + name), 4).tapEvent, area, "Activate");
 		return zone;
 	}
 }

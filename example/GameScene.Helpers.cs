@@ -1,7 +1,5 @@
-using System.Collections;
-using System.Reflection;
+using System.Linq;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using UnityStandardAssets.ImageEffects;
 using static Kit;
@@ -55,26 +53,22 @@ static partial class GameScene
 		compass.SetActive(false);
 		Pointer pointer = c.pointer = Add<Pointer>(Obj("Pointer", Player, 0, 1.5f, 0), p => p.camPointer = compass);
 		Add<CameraPointer>(compass, p => { p.pointer = pointer.transform; p.cameraPointer = mark.transform; });
-		GameObject sign = Obj("Signpost", (Transform)null, -20, 1, 40), glow = Hidden("Glow", sign), read = Hidden("Read", Playing);
-		Add<BoxCollider>(sign, b => { b.isTrigger = true; b.size = Vector3.one * 4; });
-		Add<Image>(read);
-		Add<EventTrigger>(read).triggers.Add(new EventTrigger.Entry());
-		Add<ButtonTrigger>(sign, t =>
-		{
-			t.mask = LayerMask.FromInt(1 << LayerMask.NameToLayer("Player"));
-			t.orYouCanFindByName = "Read";
-			Wire(t.tapEvent, pointer, "SetTarget", Obj("Treasure", (Transform)null, 40, 1, 80).transform);
-			Wire(t.enterTriggerEvent, glow, "SetActive", true);
-			Wire(t.exitTriggerEvent, glow, "SetActive", false);
-		});
+		GameObject sign = Obj("Signpost", null, -20, 1, 40), glow = Hidden("Glow", sign);
+		Tap("Read");
+		ButtonTrigger t = TapZone(sign, null, 4);
+		t.orYouCanFindByName = "Read";
+		Wire(t.tapEvent, pointer, "SetTarget", Obj("Treasure", null, 40, 1, 80).transform);
+		Wire(t.enterTriggerEvent, glow, "SetActive", true);
+		Wire(t.exitTriggerEvent, glow, "SetActive", false);
 
 		GameObject sounds = Obj("SoundManager");
 		Sound(sounds, "Ambient");
-		System.Array clips = System.Array.CreateInstance(typeof(SoundManager).GetNestedType("Sound", BindingFlags.NonPublic), 3);
-		clips.SetValue(Entry<SoundManager>("Sound", "name", "MagicCrystalEnchant", "clip", Asset<AudioClip>("Enchant")), 0);
-		clips.SetValue(Entry<SoundManager>("Sound", "name", "Ambient", "clip", Asset<AudioClip>("Waves"), "loop", true, "volume", 50f), 1);
-		clips.SetValue(Entry<SoundManager>("Sound", "name", "Click", "clip", Asset<AudioClip>("Click")), 2);
-		Set(Add<SoundManager>(sounds), "clips", clips);
+		Set(Add<SoundManager>(sounds), "clips", new[]
+		{
+			Entry<SoundManager>("Sound", "name", "MagicCrystalEnchant", "clip", Asset<AudioClip>("Enchant")),
+			Entry<SoundManager>("Sound", "name", "Ambient", "clip", Asset<AudioClip>("Waves"), "loop", true, "volume", 50f),
+			Entry<SoundManager>("Sound", "name", "Click", "clip", Asset<AudioClip>("Click")),
+		});
 
 		GameObject modal = Obj("ModalWindow", Canvas);
 		ModalWindow mw = Add<ModalWindow>(modal, m => { m.window = Hidden("ConfirmWindow", modal); m.warningText = Label(m.window, "Warning"); });
@@ -97,11 +91,10 @@ static partial class GameScene
 			s.statusPrefab = row;
 		});
 		Set(sc, "allRightStatus", Entry<StatusController>("Status", "statusText", "All right", "textColor", Color.green, "icon", Art("AllRight")));
-		IList statuses = (IList)typeof(StatusController).GetField("statuses", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(sc);
-		foreach (var s in new[] { ("Hungry", "fulnessCurrent", 20f), ("Thirsty", "waterCurrent", 20f), ("Tired", "energyCurrent", 20f), ("Wounded", "healthCurrent", 30f) })
-			statuses.Add(Entry<StatusController>("Status", "statusText", s.Item1, "variableName", s.Item2, "className", "PlayerData", "gameObject", d.gameObject,
-				"minValue", -1f, "maxValue", s.Item3, "textColor", Color.red, "icon", Art(s.Item1)));
-		Wire(Playing.transform.Find("Inventory").GetComponent<UnityEngine.UI.Button>().onClick, sc, "UpdateStatus", true);
+		Set(sc, "statuses", new[] { ("Hungry", "fulnessCurrent", 20f), ("Thirsty", "waterCurrent", 20f), ("Tired", "energyCurrent", 20f), ("Wounded", "healthCurrent", 30f) }
+			.Select(s => Entry<StatusController>("Status", "statusText", s.Item1, "variableName", s.Item2, "className", "PlayerData", "gameObject", d.gameObject,
+				"minValue", -1f, "maxValue", s.Item3, "textColor", Color.red, "icon", Art(s.Item1))).ToArray());
+		Wire(Playing.transform.Find("Inventory").GetComponent<Button>().onClick, sc, "UpdateStatus", true);
 
 		GameObject flash = Obj("MuzzleFlash", Eyes, 0, 0, 1);
 		Add<Light>(flash, l => l.intensity = 2);
@@ -110,7 +103,7 @@ static partial class GameScene
 		Add<HideByTimer>(Label(Playing, "Hint", "Tap Help to see the intro again").gameObject, h => { h.timer = 5; h.isUnscaledDeltaTime = true; });
 		Add<SetOffOnFinal>(Label(Canvas, "Loading", "Loading...").gameObject);
 		Add<Optimizer>(Player, o => { o.dist = 100 * 100; o.steps = 4; o.hidedTag = "Decor"; });
-		foreach (float x in new[] { 10f, 300f }) Obj(x < 100 ? "NearShell" : "FarShell", (Transform)null, x, 0, 40).tag = "Decor";
+		foreach (float x in new[] { 10f, 300f }) Obj(x < 100 ? "NearShell" : "FarShell", null, x, 0, 40).tag = "Decor";
 
 		GameObject palm = Prefab("Palm"), clouds = Prefab("Clouds"), firework = Prefab("Firework");
 		palm.transform.position = new Vector3(-10, 0, 40);
@@ -137,13 +130,6 @@ static partial class GameScene
 			Console.ButtonAction a = new Console.ButtonAction { buttonText = text, action = new UnityEngine.Events.UnityEvent() };
 			Wire(a.action, c, method, argument);
 			return a;
-		}
-		// An entry of a script's private inspector class, given as field name and value pairs.
-		object Entry<T>(string type, params object[] fields)
-		{
-			object o = System.Activator.CreateInstance(typeof(T).GetNestedType(type, BindingFlags.NonPublic), true);
-			for (int f = 0; f < fields.Length; f += 2) Set(o, (string)fields[f], fields[f + 1]);
-			return o;
 		}
 	}
 }

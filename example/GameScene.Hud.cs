@@ -7,7 +7,7 @@ using static Kit;
 
 /// <summary>
 /// The GUI canvas "Game": the playing HUD (stat bars, weapon, day, missions, joystick, loot), the
-/// screens and windows GameController switches, the journal, cooldown, market and skill windows.
+/// screens and windows GameController switches, the journal, cooldown and skill windows.
 /// </summary>
 static partial class GameScene
 {
@@ -20,8 +20,6 @@ static partial class GameScene
 		Gui = c.ScreenGameGUI = Obj("ScreenGameGUI", Canvas);
 		Playing = c.playingPanel = c.windowPlaying = Obj("PlayingPanel", Gui);
 		c.ScreenLose = Hidden("ScreenLose", Canvas);
-		c.freeRestart = Button(c.ScreenLose, "FreeRestart").gameObject;
-		c.reward2 = Button(c.ScreenLose, "Reward2").gameObject;
 		c.ScreenWin = Hidden("ScreenWin", Canvas);
 		c.restartWorld = Hidden("RestartWorld", Canvas);
 		c.tutor = Hidden("Tutor", Canvas);
@@ -30,8 +28,7 @@ static partial class GameScene
 		c.textSleeping = Hidden("TextSleeping", Gui);
 		c.faderBlack1 = Picture(Gui, "FaderBlack1");
 		c.faderBlack2 = Picture(Gui, "FaderBlack2");
-		c.btnSleep = Hidden("Sleep", Playing);
-		c.CookButton = Hidden("Cook", Playing);
+		c.btnSleep = Tap("Sleep").gameObject;
 		c.deltaText = Label(Playing, "DeltaText").gameObject;
 		Add<DeltaText>(c.deltaText).gameObject.SetActive(false);
 		c.crystalSpritePrefab = Prefab("Crystal");
@@ -84,11 +81,11 @@ static partial class GameScene
 		saver.savingBar.gameObject.SetActive(false);
 
 		Missions();
-		c.missionwindow = Hidden("MissionWindow", Gui);
 		c.skillwindow = Hidden("SkillWindow", Gui);
+		c.missionwindow = Hidden("MissionWindow", Gui);
+		c.CookButton = Hidden("Cook", Playing);
 		SkillWindow(c.skillwindow);
 		c.marketwindow = Hidden("MarketWindow", Gui);
-		Market(c.marketwindow);
 	}
 
 	static GameObject JournalLine()
@@ -106,7 +103,6 @@ static partial class GameScene
 	static void Missions()
 	{
 		GameObject list = Obj("Missions", Playing);
-		Controller.missionController.missions = new List<MissionController.Mission>();
 		foreach (string line in new[]
 		{
 			"Break a stone: DestroyStone",
@@ -147,28 +143,7 @@ static partial class GameScene
 			p.button.triggers.Add(new EventTrigger.Entry());
 		});
 		s.skillRowPrefab = row;
-		s.skills = new List<SkillController.Skill>();
 		foreach (Skills k in Enum.GetValues(typeof(Skills)))
 			s.skills.Add(new SkillController.Skill { name = k.ToString(), skillType = k, iconImage = Art(k.ToString()) });
-	}
-
-	/// The market window's pages with their tabs; MarketContainer sits outside the window, so the
-	/// balance book finds it when the scene loads.
-	static void Market(GameObject window)
-	{
-		MarketContainer mc = Add<MarketContainer>(Obj("Market", Canvas));
-		Data.scoreMarketText = Label(window, "MarketScore");
-		mc.buttonActive = Art("TabActive");
-		mc.buttonInactive = Art("TabInactive");
-		mc.pages = new GameObject[5];
-		mc.contents = new Transform[5];
-		mc.buttons = new Image[5];
-		for (int i = 0; i < 5; i++)
-		{
-			mc.pages[i] = Obj("MarketPage" + i, window);
-			mc.contents[i] = Obj("Content", mc.pages[i]).transform;
-			mc.buttons[i] = Button(window, "MarketTab" + i, mc, "ChangePage", i).GetComponent<Image>();
-		}
-		Button(window, "CloseMarket", Controller, "CloseMarketWindow");
 	}
 }

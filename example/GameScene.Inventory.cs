@@ -16,16 +16,19 @@ static partial class GameScene
 	{
 		GameController c = Controller;
 		ItemPrefab = Prefab("Item");
-		Add<InventoryItemParent>(ItemPrefab).gameObject.AddComponent<RectTransform>();
+		Add<InventoryItemParent>(ItemPrefab);
+		Add<RectTransform>(ItemPrefab);
 		PartPrefab = Prefab("ItemPart");
 		InventoryItemPart part = Add<InventoryItemPart>(PartPrefab, p => p.itemImage = Add<Image>(PartPrefab));
-		Wire(Add<UnityEngine.UI.Button>(PartPrefab).onClick, part, "ItemClick");
+		Wire(Add<Button>(PartPrefab).onClick, part, "ItemClick");
+		Add<CanvasGroup>(PartPrefab);
 		Label(PartPrefab, "Count");
 		Picture(PartPrefab, "Bar");
+		Wire(Button(PartPrefab, "Use").onClick, part, "UseItem");
 		EmptyPrefab = Prefab("Empty");
 		Add<Image>(EmptyPrefab);
 
-		Panel<InventoryHotPanel>(Gui, "InventoryHotPanel", false);
+		Panel<InventoryHotPanel>(Gui, "InventoryHotPanel", false).maxHotItemsCount = 6;
 		c.inventoryPanel = Obj("InventoryPanel", Gui);
 		GameObject window = c.inventorywindow = Obj("InventoryWindow", c.inventoryPanel);
 		Panel<InventoryBackpack>(window, "InventoryBackpack");
@@ -48,9 +51,7 @@ static partial class GameScene
 		});
 		c.craftwindow = Hidden("CraftWindow", c.inventoryPanel);
 		Button(c.inventoryPanel, "CloseInventory", c, "CloseInventory");
-		UnityEngine.UI.Button open = Button(Playing, "Inventory", c, "SetPause", true);
-		Wire(open.onClick, Playing, "SetActive", false);
-		Wire(open.onClick, c.inventoryPanel, "SetActive", true);
+		Button open = Switch(Button(Playing, "Inventory"), c.inventoryPanel, true);
 		Wire(open.onClick, window, "SetActive", true);
 		Wire(open.onClick, c.craftwindow, "SetActive", false);
 
@@ -58,8 +59,7 @@ static partial class GameScene
 		Panel<BoxPack>(c.boxPanel, "BoxPack", false);
 		GameObject mirror = Obj("BackpackItems", c.boxPanel);
 		Panel<InventoryBackpackBox>(Canvas, "InventoryBackpackBox", false, mirror);
-		UnityEngine.UI.Button close = Button(c.boxPanel, "CloseBox", c, "poot2backpack");
-		Wire(close.onClick, c, "CloseInventory");
+		Wire(Button(c.boxPanel, "CloseBox", c, "poot2backpack").onClick, c, "CloseInventory");
 	}
 
 	/// An inventory panel with its grid of items: below it, or in the given container when the panel
@@ -91,7 +91,7 @@ static partial class GameScene
 			s.DurabilityBar = Picture(go, "Durability");
 		});
 		a.sprite = a.emptySprite;
-		Wire(Add<UnityEngine.UI.Button>(go).onClick, a, "Onclick");
+		Wire(Add<Button>(go).onClick, a, "Onclick");
 		return a;
 	}
 }

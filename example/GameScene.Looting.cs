@@ -5,8 +5,7 @@ using static Kit;
 
 /// <summary>
 /// Looting: a loot bag and a bush to pick from, a chest and a generated chest for the box panel,
-/// the grade generator with the grades of the catalogue, a use button and a drag group on every
-/// stack, room for six kinds in the hot panel and the resource counters of the HUD.
+/// the grade generator with the grades of the catalogue and the resource counters of the HUD.
 /// </summary>
 static partial class GameScene
 {
@@ -22,9 +21,6 @@ static partial class GameScene
 			foreach (string t in grades[g].Split(' '))
 				Items.Others.Concat(Items.Foods).First(s => s.type.ToString() == t).Grade = itemsGrade.Low + g;
 
-		Gui.GetComponentInChildren<InventoryHotPanel>().maxHotItemsCount = 6;
-		Add<CanvasGroup>(PartPrefab);
-		Wire(Button(PartPrefab, "Use").onClick, PartPrefab.GetComponent<InventoryItemPart>(), "UseItem");
 
 		GameObject counters = Obj("Resources", Playing);
 		Add<ResoursesController>(counters, r =>
@@ -40,12 +36,11 @@ static partial class GameScene
 	/// A lootable thing at x on the line z 40 with its trigger and its loot as "Wood 5, Stone 2".
 	static T Lootable<T>(string name, float x, string loot, Action<T> init = null) where T : LootItem
 	{
-		GameObject go = Obj(name, (Transform)null, x, 1, 40);
-		Add<BoxCollider>(go, b => b.isTrigger = true);
+		GameObject go = Obj(name, null, x, 1, 40);
+		Trigger(go);
 		return Add<T>(go, l =>
 		{
-			l.loot = loot.Split(new[] { ", " }, StringSplitOptions.RemoveEmptyEntries).Select(e => e.Split(' '))
-				.Select(e => new Loot { name = e[0], item = (ItemType)Enum.Parse(typeof(ItemType), e[0]), minCount = int.Parse(e[1]), maxCount = int.Parse(e[1]) }).ToList();
+			l.loot = Items.Loots(loot);
 			init?.Invoke(l);
 		});
 	}

@@ -1,14 +1,15 @@
-using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using static Kit;
 
 /// <summary>
-/// The market: the Shop button, the item card that EXLLoader fills the pages with, the no-money
-/// window with its rewarded ads, the skin drop-down, a resource offer with its generator, free
-/// resources for an ad, and the catalogue entries the balance book names: the rods (models beside
-/// the fishing pole's), the fish, and the animals on the lamb's prefab.
+/// The market: the Shop button, the market window's pages with their tabs (MarketContainer sits
+/// outside the window, so the balance book finds it when the scene loads), the item card that
+/// EXLLoader fills the pages with, the no-money window with its rewarded ads, the skin drop-down, a
+/// resource offer with its generator, free resources for an ad, and the catalogue entries the
+/// balance book names: the rods (models beside the fishing pole's), the fish, and the animals on the
+/// lamb's prefab.
 /// </summary>
 static partial class GameScene
 {
@@ -16,22 +17,29 @@ static partial class GameScene
 	{
 		GameController c = Controller;
 		GameObject window = c.marketwindow;
-		FlurryManager flurry = Object.FindObjectsOfType<FlurryManager>().Last();
-		MarketContainer mc = Canvas.transform.Find("Market").GetComponent<MarketContainer>();
+		MarketContainer mc = Add<MarketContainer>(Obj("Market", Canvas));
+		Data.scoreMarketText = Label(window, "MarketScore");
 		mc.marketItemPrefab = MarketCard();
-		foreach (Image tab in mc.buttons) tab.sprite = mc.buttonInactive;
-		Button open = Captioned(Playing, "Shop", flurry, "pSetEventStr", "Shop");
-		Wire(open.onClick, c, "SetPause", true);
-		Wire(open.onClick, Playing, "SetActive", false);
-		Wire(open.onClick, window, "SetActive", true);
-		Wire(window.transform.Find("CloseMarket").GetComponent<Button>().onClick, flurry, "pSetEventStr", "Close Shop");
+		mc.buttonActive = Art("TabActive");
+		mc.buttonInactive = Art("TabInactive");
+		mc.pages = new GameObject[5];
+		mc.contents = new Transform[5];
+		mc.buttons = new Image[5];
+		for (int i = 0; i < 5; i++)
+		{
+			mc.pages[i] = Obj("MarketPage" + i, window);
+			mc.contents[i] = Obj("Content", mc.pages[i]).transform;
+			(mc.buttons[i] = Button(window, "MarketTab" + i, mc, "ChangePage", i).GetComponent<Image>()).sprite = mc.buttonInactive;
+		}
+		Wire(Button(window, "CloseMarket", c, "CloseMarketWindow").onClick, Flurry, "pSetEventStr", "Close Shop");
+		Switch(Captioned(Playing, "Shop", Flurry, "pSetEventStr", "Shop"), window, true);
 
 		GameObject box = Obj("NoMoneyWindow", Canvas);
 		NoMoneyWindow noMoney = Add<NoMoneyWindow>(box, n => n.panel = Hidden("NoMoneyPanel", box));
 		noMoney.savedImage = Picture(noMoney.panel, "SavedImage");
 		noMoney.priceText = Label(noMoney.panel, "PriceText", "Not enough! Watch an ad?");
-		Rewarded(noMoney.panel, "WatchAd", flurry, noMoney, "AfterAds");
-		Rewarded(noMoney.panel, "WatchAdForGold", flurry, noMoney, "AfterWatchADS");
+		Rewarded(noMoney.panel, "WatchAd", noMoney, "AfterAds");
+		Rewarded(noMoney.panel, "WatchAdForGold", noMoney, "AfterWatchADS");
 		Captioned(noMoney.panel, "CloseNoMoney", noMoney, "CloseWindow");
 
 		GameObject menu = Obj("DropDownMenu", Canvas);
@@ -50,7 +58,7 @@ static partial class GameScene
 			b.txtCount = Label(offer, "ResCount");
 			b.txtCost = Label(offer, "ResCost");
 			b.cost = 50;
-			b.loots = new List<Loot> { new Loot { item = ItemType.Wood, minCount = 10, maxCount = 10 } };
+			b.loots = Items.Loots("Wood 10");
 		});
 		Wire(offer.GetComponent<Button>().onClick, buy, "BuyR");
 		Add<MarketLootGenerator>(offer, g =>
@@ -59,7 +67,7 @@ static partial class GameScene
 			g.loots = new[] { ItemType.Wood, ItemType.Stone, ItemType.Leaf, ItemType.Fish }
 				.Select(t => new Loot { item = t, minCount = t == ItemType.Fish ? 2 : 10, maxCount = t == ItemType.Fish ? 5 : 20, chance = 50 }).ToList();
 		});
-		Rewarded(window, "FreeResources", flurry, Add<RewardManager>(Obj("RewardManager", window)), "AddResources");
+		Rewarded(window, "FreeResources", Add<RewardManager>(Obj("RewardManager", window)), "AddResources");
 
 		GameObject pole = Weapons.GetWeapon(ItemType.FishingPole).gameObject;
 		for (int i = 0; i < 3; i++)
@@ -110,14 +118,14 @@ static partial class GameScene
 		Button reward = Button(card, "Reward", m, "TapEarnedShop");
 		Wire(reward.onClick, m, "OpenNoMoney");
 		m.reward = reward.gameObject;
-		m.rewardText = Label(m.reward, "RewardText", "Watch an ad");
+		Label(m.reward, "RewardText", "Watch an ad");
 		return card;
 	}
 
 	/// A rewarded-ad button: the tap is counted, the ad shown, and its reward calls target.method.
-	static void Rewarded(GameObject parent, string name, FlurryManager flurry, Object target, string method)
+	static void Rewarded(GameObject parent, string name, Object target, string method)
 	{
-		Button b = Captioned(parent, name, flurry, "pSetEventStr", "Tap Reward Shop");
+		Button b = Captioned(parent, name, Flurry, "pSetEventStr", "Tap Reward Shop");
 		RewardedAd ad = Add<RewardedAd>(b.gameObject);
 		Wire(b.onClick, ad, "Show");
 		Wire(ad.onRewarded, target, method);

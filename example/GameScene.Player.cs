@@ -12,10 +12,10 @@ static partial class GameScene
 
 	static void PlayerObject()
 	{
-		Player = Obj("FPSController", (Transform)null, 0, 1, 0);
+		Player = Obj("FPSController", null, 0, 1, 0);
 		Player.tag = "Player";
 		Player.layer = LayerMask.NameToLayer("Player");
-		Add<Rigidbody>(Player, r => { r.isKinematic = true; r.useGravity = false; });
+		Add<Rigidbody>(Player, r => r.isKinematic = true);
 		PlayerController pc = Add<PlayerController>(Player, p => p.playerData = Data);
 		pc.getHitSound = Player.GetComponent<AudioSource>();
 		Add<SwimmingController>(Player);
@@ -25,10 +25,10 @@ static partial class GameScene
 
 		Eyes = Obj("FirstPersonCharacter", Player, 0, 0.8f, 0);
 		Eyes.tag = "MainCamera";
-		Add<Camera>(Eyes);
 		Data.underwaterCamera = Add<UnderwaterCamera>(Eyes, u =>
 		{
-			u.WaterUp = Water;
+			u.GetComponent<AudioSource>().clip = Asset<AudioClip>("Underwater");
+			u.WaterUp = Obj("WaterProDaytime");
 			u.WaterDown = Hidden("WaterDown", Eyes);
 			u.splash = Asset<AudioClip>("Splash");
 		});
@@ -36,9 +36,9 @@ static partial class GameScene
 		GameObject arms = Obj("Arms", Eyes);
 		Weapons.handAnimator = Add<Animator>(arms);
 		Controller.hands = new[] { Add<SkinnedMeshRenderer>(arms) };
-		Weapons.fireFlare = Add<FireFlare>(Obj("FireFlare", Eyes));
+		Add<FireFlare>(Obj("FireFlare", Eyes));
 		GameObject melee = Obj("MeleeTrigger", Eyes);
-		Weapons.meleeTrigger = Add<BoxCollider>(melee, b => b.isTrigger = true);
+		Weapons.meleeTrigger = Trigger(melee);
 		Weapons.trigger = Add<WeaponTrigger>(melee);
 		GameObject magic = Obj("MagicParticles", Eyes);
 		Add<ParticleSystem>(magic);
@@ -54,6 +54,7 @@ static partial class GameScene
 		};
 
 		GameObject builder = Obj("Creator");
+		builder.layer = LayerMask.NameToLayer("Ignore Raycast");
 		Add<MeshFilter>(builder);
 		Add<MeshRenderer>(builder);
 		Builder = Add<Creator>(builder, c =>
@@ -61,18 +62,20 @@ static partial class GameScene
 			c.soundBuild = Add<AudioSource>(builder);
 			c.creatorCollider = Add<CreatorCollider>(Obj("CreatorCollider", builder));
 			c.creatorCollider.GetComponent<BoxCollider>().isTrigger = true;
+			c.creatorCollider.gameObject.layer = builder.layer;
 			c.target = Obj("BuildTarget", Eyes, 0, 0, 3).transform;
 			c.fbGridSize = 0.5f;
 			c.On = Asset<Material>("BuildOn");
 			c.Of = Asset<Material>("BuildOff");
 			c.Out = Asset<Material>("BuildOut");
 		});
+		Add<Rigidbody>(builder, r => { r.isKinematic = true; r.useGravity = false; });
 		Controller.creator = Builder;
 	}
 
 	/// A weapon in the hands: its model (hidden until selected) and its damage on wood, stone,
 	/// bushes and fur.
-	static Weapon Tool<T>(GameObject parent, ItemType type, Skills skill, float damage, float wood, float stone, float bush, float fur) where T : Weapon
+	static T Tool<T>(GameObject parent, ItemType type, Skills skill, float damage, float wood, float stone, float bush, float fur) where T : Weapon
 	{
 		GameObject go = Obj(type.ToString(), parent);
 		GameObject model = Obj("Model", go);

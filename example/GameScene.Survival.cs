@@ -1,10 +1,9 @@
 using UnityEngine;
-using UnityEngine.EventSystems;
 using static Kit;
 
 /// <summary>
-/// Survival: the stat rates, the sleep and rough-sleep buttons, the rain and its weather, the water
-/// effects, and the zones along z = -40: a bed (x -40), warm and cold zones (-50, -60), a campfire
+/// Survival: the red fader, the sleeping text and the rough-sleep button, the rain and its weather,
+/// the water effects, and the zones along z = -40: a bed (x -40), warm and cold zones (-50, -60), a campfire
 /// (-70), a damage zone (-80) and, under the water, a swim barrier (-90).
 /// </summary>
 static partial class GameScene
@@ -12,13 +11,8 @@ static partial class GameScene
 	static partial void Survival()
 	{
 		GameController c = Controller;
-		Data.maxEnergyRegenPerSecond = -0.1f;
-		Player.GetComponent<Rigidbody>().useGravity = true;
-		GameObject.Find("sndDie").GetComponent<AudioSource>().clip = Asset<AudioClip>("Die");
-		Eyes.GetComponent<AudioSource>().clip = Asset<AudioClip>("Underwater");
 		c.simpleFader = Add<SimpleFader>(Picture(Canvas, "RedFade").gameObject);
 
-		Add<EventTrigger>(c.btnSleep).triggers.Add(new EventTrigger.Entry());
 		Label(c.textSleeping, "Text", "Sleeping...");
 		Wire(Button(Playing, "SleepRough", c, "BtnRoughSleep").onClick, c.roughSleep, "SetActive", true);
 		Zone<Sleeping>("Bed", -40, 4);
@@ -31,12 +25,11 @@ static partial class GameScene
 		Add<CraftingObject>(fire).currentType = ItemType.Campfire;
 		GameObject border = Hidden("BotBorder", fire);
 		border.tag = "botBorder";
-		Add<BoxCollider>(border, b => { b.isTrigger = true; b.size = Vector3.one * 10; });
 		Add<FireLightScript>(fire, f =>
 		{
 			f.fireLight = Add<Light>(fire);
 			f.fireObjects = new[] { Hidden("Flames", fire), Hidden("Smoke", fire) };
-			f.botBorder = border.GetComponent<BoxCollider>();
+			f.botBorder = Trigger(border, 10, 10, 10);
 		});
 
 		GameObject rain = Obj("Rain");
@@ -56,7 +49,6 @@ static partial class GameScene
 		Add<WaterFX>(water, w =>
 		{
 			w.tr = Eyes.transform;
-			w.anim = c.cameraAnimator;
 			w.sndWaterFX = Sound(water, "WaterNoise");
 			w.sndWaterFX.volume = 0;
 			w.sndSteps = Sound(water, "WaterSteps");
@@ -67,8 +59,8 @@ static partial class GameScene
 	/// A trigger zone on the z = -40 row: a box of that size at x, y with the script that reacts.
 	static T Zone<T>(string name, float x, float size, float y = 1) where T : Component
 	{
-		GameObject go = Obj(name, (Transform)null, x, y, -40);
-		Add<BoxCollider>(go, b => { b.isTrigger = true; b.size = Vector3.one * size; });
+		GameObject go = Obj(name, null, x, y, -40);
+		Trigger(go, size, size, size);
 		return Add<T>(go);
 	}
 }

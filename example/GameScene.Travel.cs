@@ -17,11 +17,11 @@ static partial class GameScene
 	{
 		GameObject boat = Body("Boat", -20, 0.5f, new Vector3(2, 1, 4));
 		VehicleBoat b = Add<VehicleBoat>(boat, v => { v.inVehiclePosition = Obj("BoatSeat", boat, 0, 0.7f, 0).transform; v.speed = 10; v.speedRot = 0.5f; });
-		b.enterButton = Key(Playing, "EnterBoat", "Board", b, "Enter").gameObject;
-		b.exitButton = Key(Playing, "ExitBoat", "Leave boat", b, "Exit").gameObject;
+		b.enterButton = Captioned(Playing, "EnterBoat", b, "Enter", caption: "Board").gameObject;
+		b.exitButton = Captioned(Playing, "ExitBoat", b, "Exit", caption: "Leave boat").gameObject;
 		b.exitButton.SetActive(false);
 
-		Button exit = Key(Playing, "ButtonExitFromVehicle", "Exit");
+		Button exit = Captioned(Playing, "ButtonExitFromVehicle", caption: "Exit");
 		exit.transform.localScale = Vector3.zero;
 		GameObject car = Body("Car", 0, 0.75f, new Vector3(2, 1.5f, 4));
 		car.transform.rotation = Quaternion.Euler(0, 90, 0);
@@ -41,7 +41,7 @@ static partial class GameScene
 			v.speedRot = 30;
 		}), "SetInCarFalse");
 
-		GameObject ladder = Obj("Ladder", (Transform)null, -40, 0, -100);
+		GameObject ladder = Obj("Ladder", null, -40, 0, -100);
 		Ladder l = Add<Ladder>(ladder, x =>
 		{
 			x.travelTime = 2;
@@ -54,19 +54,20 @@ static partial class GameScene
 		MissionController missions = Controller.missionController;
 		GameObject quests = Obj("QuestDebug", Playing);
 		foreach (Quest q in missions.missions.SelectMany(m => m.subMissions).Select(s => s.quest).Distinct())
-			Key(quests, q.ToString(), q.ToString(), missions, "CheckEvent_debug", (int)q);
+			Captioned(quests, q.ToString(), missions, "CheckEvent_debug", (int)q);
 
-		FogOfWar fog = Canvas.GetComponentInChildren<FogOfWar>();
+		GameObject fogOfWar = Obj("FogOfWar", Canvas);
+		FogOfWar fog = Add<FogOfWar>(fogOfWar, f => f.stats = Add<MapPointHolder>(Hidden("FogMap", fogOfWar)));
 		MapPointHolder map = fog.stats;
 		map.cx = map.cy = 0;
 		map.sprites = Enum.GetNames(typeof(MapPointHolder.MapPointType)).Select(Art).ToArray();
-		fog.maskSprite.transform.SetParent(map.transform, false);
+		fog.maskSprite = Picture(map.gameObject, "FogMask");
 		((RectTransform)fog.maskSprite.transform).sizeDelta = new Vector2(200, 200);
 		map.pointsContainer = Obj("MapPoints", map.gameObject).transform;
 		map.iconPrefab = Prefab("MapIcon");
 		Add<Image>(map.iconPrefab);
-		Key(map.gameObject, "CloseMap", "Close", map.gameObject, "SetActive", false);
-		Button open = Key(Playing, "Map", "Map", map.gameObject, "SetActive", true);
+		Captioned(map.gameObject, "CloseMap", map.gameObject, "SetActive", false, "Close");
+		Button open = Captioned(Playing, "Map", map.gameObject, "SetActive", true);
 		open.transform.localPosition = new Vector3(300, 200, 0);
 		Add<MapaPoint>(Player, p => p.type = MapPointHolder.MapPointType.Player);
 
@@ -82,41 +83,17 @@ static partial class GameScene
 	/// A vehicle on the z = -70 row: its trigger box and its body, slowed by drag.
 	static GameObject Body(string name, float x, float y, Vector3 size)
 	{
-		GameObject go = Obj(name, (Transform)null, x, y, -70);
-		Add<BoxCollider>(go, c => { c.isTrigger = true; c.size = size; });
+		GameObject go = Obj(name, null, x, y, -70);
+		Trigger(go, size.x, size.y, size.z);
 		Add<Rigidbody>(go, r => { r.useGravity = false; r.drag = 1; r.angularDrag = 1; });
 		return go;
-	}
-
-	/// A button with its caption.
-	static Button Key(GameObject parent, string name, string caption, UnityEngine.Object target = null, string method = null, object argument = null)
-	{
-		Button b = Button(parent, name, target, method, argument);
-		Label(b.gameObject, "Caption", caption);
-		return b;
-	}
-
-	/// A hidden tap button on the playing panel, shown by a ButtonTrigger.
-	static EventTrigger Tap(string name, string caption)
-	{
-		GameObject go = Hidden(name, Playing);
-		Add<Image>(go);
-		Label(go, "Caption", caption);
-		return Add<EventTrigger>(go, e => e.triggers.Add(new EventTrigger.Entry()));
-	}
-
-	/// A trigger box on the object that shows the button while the player is inside.
-	static ButtonTrigger TapZone(GameObject zone, EventTrigger button, float size)
-	{
-		Add<BoxCollider>(zone, c => { c.isTrigger = true; c.size = Vector3.one * size; });
-		return Add<ButtonTrigger>(zone, t => { t.mask = LayerMask.FromInt(1 << Player.layer); t.button = button; });
 	}
 
 	/// A star on the map at x on the z = -100 row: taking it fills its map point, sends a star to
 	/// the map button and hides its zone.
 	static void StarPoint(string name, int ident, float x, MapPointHolder.MapPointType empty, EventTrigger take)
 	{
-		GameObject go = Obj(name, (Transform)null, x, 1, -100);
+		GameObject go = Obj(name, null, x, 1, -100);
 		MapaPoint mp = Add<MapaPoint>(go, m => m.type = empty);
 		FlyingStarPoint p = Add<FlyingStarPoint>(go, f => { f.ident = ident; f.inactivePointType = empty; });
 		ButtonTrigger t = TapZone(p.buttonTrigger = Obj(name + "Zone", go), take, 3);

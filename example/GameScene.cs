@@ -1,4 +1,6 @@
 using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
 using static Kit;
 
 /// <summary>
@@ -13,7 +15,7 @@ static partial class GameScene
 	public static PlayerData Data;
 	public static ItemsSetup Catalogue;
 	public static SkillController SkillControl;
-	public static GameObject Water, Player, Eyes, Canvas, Gui, Playing;
+	public static GameObject Player, Eyes, Canvas, Gui, Playing;
 
 	public static void Build()
 	{
@@ -55,6 +57,7 @@ static partial class GameScene
 		Data = Add<PlayerData>(go, d =>
 		{
 			d.healthMax = d.energyMax = d.maxEnergyMax = d.fulnessMax = d.oxygenMax = d.waterMax = 100;
+			d.maxEnergyRegenPerSecond = -0.1f;
 			d.maxEnergyText = "I am tired";
 			d.warmColdText = "I am cold";
 			d.warmWarmText = "I am hot";
@@ -64,7 +67,7 @@ static partial class GameScene
 		Controller.missionController = Add<MissionController>(Obj("MissionController"));
 		SkillControl = Add<SkillController>(Obj("SkillController"));
 		Controller.buildsaver = Add<BuildSaver>(Obj("BuildSaver"));
-		GameObject sun = Obj("DayNightSurvival", (Transform)null, 0, 100, 0);
+		GameObject sun = Obj("DayNightSurvival", null, 0, 100, 0);
 		Controller.daynight = Add<DayNightSurvival>(sun, d =>
 		{
 			d.sun = Add<Light>(sun);
@@ -74,14 +77,13 @@ static partial class GameScene
 			d.startFogCurve = new AnimationCurve(new Vector2(0, 60), new Vector2(1, 10));
 			d.endFogCurve = new AnimationCurve(new Vector2(0, 300), new Vector2(1, 60));
 		});
-		Water = Obj("WaterProDaytime");
-		Add<AudioSource>(Obj("sndDie"));
+		Add<AudioSource>(Obj("sndDie"), a => a.clip = Asset<AudioClip>("Die"));
 		GameObject sounds = Obj("Sounds");
 		GameController c = Controller;
 		c.soundEat = Sound(sounds, "Eat");
-		c.soundFry = Sound(sounds, "Fry");
 		c.soundWoodCut = Sound(sounds, "WoodCut");
 		c.soundStoneCut = Sound(sounds, "StoneCut");
+		c.soundFry = Sound(sounds, "Fry");
 		c.soundRadiation = Sound(sounds, "Radiation");
 		c.soundMain = Sound(sounds, "Main");
 		c.soundMenu = Sound(sounds, "Menu");
@@ -103,5 +105,31 @@ static partial class GameScene
 			b.textIndicator = Label(go, "Value");
 			b.inPercent = inPercent;
 		});
+	}
+
+	/// Wires the button to pause the game and show the window instead of the playing panel, or, for
+	/// a closing button, to hide the window, show the playing panel and resume.
+	static Button Switch(Button button, GameObject window, bool open)
+	{
+		Wire(button.onClick, Controller, "SetPause", open);
+		Wire(button.onClick, open ? Playing : window, "SetActive", false);
+		Wire(button.onClick, open ? window : Playing, "SetActive", true);
+		return button;
+	}
+
+	/// A hidden tap button on the playing panel (captioned if a caption is given), shown by a ButtonTrigger.
+	static EventTrigger Tap(string name, string caption = null)
+	{
+		GameObject go = Hidden(name, Playing);
+		Add<Image>(go);
+		if (caption != null) Label(go, "Caption", caption);
+		return Add<EventTrigger>(go, e => e.triggers.Add(new EventTrigger.Entry()));
+	}
+
+	/// A trigger box on the object that shows the button while the player is inside.
+	static ButtonTrigger TapZone(GameObject zone, EventTrigger button, float size)
+	{
+		Trigger(zone, size, size, size);
+		return Add<ButtonTrigger>(zone, t => { t.mask = LayerMask.FromInt(1 << Player.layer); t.button = button; });
 	}
 }

@@ -16,7 +16,7 @@ using UnityStandardAssets.CrossPlatformInput;
 public class Host
 {
 	/// One frame of simulated time; a fixed step each frame at timeScale 1.
-	public const float Frame = 0.02f;
+	const float Frame = 0.02f;
 
 	readonly TextWriter output;
 
@@ -34,7 +34,7 @@ public class Host
 		PlayerLoop.Frame(Frame);
 	}
 
-	public void Wait(float seconds)
+	void Wait(float seconds)
 	{
 		for (float t = 0; t < seconds - Frame / 2; t += Frame) PlayerLoop.Frame(Frame);
 	}
@@ -43,7 +43,7 @@ public class Host
 	public bool Run(string line)
 	{
 		string[] w = line.Trim().Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
-		if (w.Length == 0 || w[0].StartsWith("#")) return true;
+		if (w.Length == 0) return true;
 		try
 		{
 			switch (w[0])
@@ -107,7 +107,7 @@ public class Host
 	}
 
 	/// Keeps a finger on the object for that long: pointer down, the frames, pointer up.
-	public void Hold(string name, float seconds)
+	void Hold(string name, float seconds)
 	{
 		GameObject go = Active(name);
 		if (go == null) return;
@@ -124,13 +124,13 @@ public class Host
 			|| ExecuteEvents.GetEventHandler<IPointerUpHandler>(go) != null;
 	}
 
-	public void Drag(string from, string to)
+	void Drag(string from, string to)
 	{
 		GameObject a = Active(from), b = Active(to);
 		if (a != null && b != null) PointerInput.Drag(a, b);
 	}
 
-	public void Goto(float x, float y, float z)
+	void Goto(float x, float y, float z)
 	{
 		GameObject player = GameObject.Find("FPSController");
 		if (player == null) { output.WriteLine("no player in this scene"); return; }
@@ -138,12 +138,10 @@ public class Host
 	}
 
 	/// Prints what the screen shows under that object: its active texts, fills, images and colours.
-	public void Show(string name)
+	void Show(string name)
 	{
-		List<GameObject> found = Named(name);
-		if (found.Count == 0) { output.WriteLine("no object named " + name); return; }
-		GameObject go = found[0];
-		if (!go.activeInHierarchy) { output.WriteLine(name + " is hidden"); return; }
+		GameObject go = Active(name);
+		if (go == null) return;
 		List<string> lines = new List<string>();
 		Describe(go.transform, "", lines);
 		output.WriteLine(name + (lines.Count == 0 ? ": nothing shown" : ":"));

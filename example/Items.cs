@@ -35,7 +35,7 @@ static class Items
 		s.recipes = Recipes.ToArray();
 	}
 
-	public static T Entry<T>(List<T> list, ItemType type, ItemClass cls, ItemUsingType use, int stack = 1000) where T : ItemStats, new()
+	static T Item<T>(List<T> list, ItemType type, ItemClass cls, ItemUsingType use, int stack = 1000) where T : ItemStats, new()
 	{
 		T s = new T
 		{
@@ -48,20 +48,20 @@ static class Items
 
 	public static ItemStats Weapon(ItemType type, float damage)
 	{
-		ItemStats s = Entry(Weapons, type, ItemClass.Weapon, ItemUsingType.Equip, 1);
+		ItemStats s = Item(Weapons, type, ItemClass.Weapon, ItemUsingType.Equip, 1);
 		s.damageWeapon = damage;
 		return s;
 	}
 
 	public static ItemStats Other(ItemType type, ItemUsingType use = ItemUsingType.None, int stack = 1000)
 	{
-		return Entry(Others, type, ItemClass.Others, use, stack);
+		return Item(Others, type, ItemClass.Others, use, stack);
 	}
 
 	/// Food: what eating it gives to health, energy, fulness, oxygen, water and warmth.
 	public static FoodStats Food(ItemType type, params int[] gives)
 	{
-		FoodStats f = Entry(Foods, type, ItemClass.Food, ItemUsingType.Eat, 100);
+		FoodStats f = Item(Foods, type, ItemClass.Food, ItemUsingType.Eat, 100);
 		f.healingAmount = gives[0];
 		f.energyAmount = gives[1];
 		f.fulnessAmount = gives[2];
@@ -73,7 +73,7 @@ static class Items
 
 	public static ClothesStats Cloth(ItemType type, Slot slot, int health, int warm, int bagSlots, float warmResistance, float coldResistance, float damageResistance)
 	{
-		ClothesStats c = Entry(Clothes, type, ItemClass.Clothes, ItemUsingType.Wear, 1);
+		ClothesStats c = Item(Clothes, type, ItemClass.Clothes, ItemUsingType.Wear, 1);
 		c.slot = slot;
 		c.AddHealth = health;
 		c.AddWarm = warm;
@@ -105,13 +105,23 @@ static class Items
 		CraftingRecipe r = new CraftingRecipe
 		{
 			name = result.ToString(), recList = list, result = result, LvlNeed = 1, needItems = needs,
-			ingredients = ingredients.Split(',').Select(i => i.Trim().Split(' ')).Select(i => new CraftingIngredient
-			{
-				type = (ItemType)Enum.Parse(typeof(ItemType), i[0]), count = int.Parse(i[1])
-			}).ToArray()
+			ingredients = Counts(ingredients).Select(i => new CraftingIngredient { type = i.type, count = i.count }).ToArray()
 		};
 		Recipes.Add(r);
 		return r;
+	}
+
+	/// Loot of fixed counts, written as "Wood 5, Stone 2".
+	public static List<Loot> Loots(string list)
+	{
+		return Counts(list).Select(i => new Loot { item = i.type, minCount = i.count, maxCount = i.count }).ToList();
+	}
+
+	/// Items and counts written as "Wood 3, Stone 2".
+	static IEnumerable<(ItemType type, int count)> Counts(string list)
+	{
+		return list.Split(new[] { ", " }, StringSplitOptions.RemoveEmptyEntries).Select(e => e.Split(' '))
+			.Select(e => ((ItemType)Enum.Parse(typeof(ItemType), e[0]), int.Parse(e[1])));
 	}
 
 	/// What the base scene holds: the tools, resources, food, clothes, the builds GameController
@@ -130,7 +140,6 @@ static class Items
 		Food(ItemType.Coconut, 0, 5, 10, 0, 15, 0);
 		Food(ItemType.Banana, 0, 5, 15, 0, 5, 0);
 		Food(ItemType.Berries, 2, 0, 10, 0, 5, 0);
-		Food(ItemType.Water, 0, 0, 0, 0, 30, 0);
 		Food(ItemType.Fish, 0, 0, 10, 0, 0, 0);
 		Food(ItemType.Meat, -5, 0, 15, 0, 0, 0);
 		Food(ItemType.FriedMeat, 10, 10, 35, 0, 0, 5);
@@ -144,7 +153,7 @@ static class Items
 		Cloth(ItemType.SmallBag, Slot.bag, 0, 0, 5, 0, 0, 0);
 		Cloth(ItemType.Bag, Slot.bag, 0, 0, 10, 0, 0, 0);
 		Building(ItemType.Campfire);
-		foreach (ItemType t in new[] { ItemType.BFloor, ItemType.BWall, ItemType.BRoof, ItemType.BStair, ItemType.BBed, ItemType.BBox, ItemType.BTorch })
+		foreach (ItemType t in new[] { ItemType.BFloor, ItemType.BWall, ItemType.BRoof, ItemType.BTorch })
 			Building(t, t == ItemType.BFloor ? buildMode.Normal : buildMode.OnlyFloorCraft);
 		for (int t = (int)ItemType.Bookcase1; t <= (int)ItemType.DoorFrame13; t++)
 			Building((ItemType)t);

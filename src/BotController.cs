@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Awake disables the required LootItem, so it is inactive while the bot is alive; Death enables it.
+/// Awake disables the required LootItem, so it is inactive while the bot is alive.
 /// </summary>
 [RequireComponent(typeof(LootItem))]
 public class BotController : MonoBehaviour

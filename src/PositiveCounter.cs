@@ -1,18 +1,15 @@
 using UnityEngine;
 
 /// <summary>
-/// On a build prefab: building it adds its reward to the positive counter
-/// (GameController.totalCount) and shows the change as the delta text. A build placed in a bad
-/// spot gives only the penalty share of its reward.
+/// On a build prefab: each build adds 1 to the positive counter (GameController.totalCount), only
+/// half of it in a bad spot, and shows the change as the delta text.
 /// </summary>
 public class PositiveCounter : MonoBehaviour
 {
-    public float reward = 1;
     /// <summary>
-    /// Share of the reward given: 1, or penaltyCoeff after SetPenalty. Saved with the build.
+    /// Share of the reward given: 1, or 0.5 after SetPenalty. Saved with the build.
     /// </summary>
     public float coeffReward = 1;
-    public float penaltyCoeff = 0.5f;
     /// <summary>
     /// False only while the creator is still placing the object.
     /// </summary>
@@ -27,7 +24,7 @@ public class PositiveCounter : MonoBehaviour
 
     public void SetPenalty()
     {
-        coeffReward = penaltyCoeff;
+        coeffReward = 0.5f;
     }
 
     /// <summary>
@@ -35,7 +32,7 @@ public class PositiveCounter : MonoBehaviour
     /// </summary>
     public void BuildMe()
     {
-        float delta = reward * num * coeffReward;
+        float delta = num * coeffReward;
         num = 0;
 
         GameController.Instance.totalCount += delta;

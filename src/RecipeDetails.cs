@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -38,24 +39,15 @@ public class RecipeDetails : MonoBehaviour
     {
         craftingRecipe = recipe;
 
-        foreach (IngredientItem i in ingredientItems) Destroy(i.gameObject);
-        foreach (IngredientItem i in needItems) Destroy(i.gameObject);
+        foreach (IngredientItem i in ingredientItems.Concat(needItems)) Destroy(i.gameObject);
         ingredientItems.Clear();
         needItems.Clear();
 
         resultText.text = ItemsSetup.Instance.GetName(recipe.result) + " x" + recipe.resultCount;
         resultIcon.sprite = ItemsSetup.Instance.GetItemSprite(recipe.result);
 
-        foreach (CraftingIngredient ingr in recipe.ingredients)
-        {
-            IngredientItem row = AddRow(ingredientItems);
-            row.Set(ingr);
-        }
-        foreach (ItemType type in recipe.needItems)
-        {
-            IngredientItem row = AddRow(needItems);
-            row.Set(type);
-        }
+        foreach (CraftingIngredient ingr in recipe.ingredients) AddRow(ingredientItems).Set(ingr);
+        foreach (ItemType type in recipe.needItems) AddRow(needItems).Set(type);
 
         UpdateButton();
     }
@@ -81,9 +73,8 @@ public class RecipeDetails : MonoBehaviour
     private void UpdateButton()
     {
         canCraft = craftingRecipe != null &&
-                   GameController.Instance.playerData.playerLVL >= craftingRecipe.LvlNeed;
-        foreach (IngredientItem i in ingredientItems) canCraft = canCraft && i.isEnough;
-        foreach (IngredientItem i in needItems) canCraft = canCraft && i.isEnough;
+                   GameController.Instance.playerData.playerLVL >= craftingRecipe.LvlNeed &&
+                   ingredientItems.Concat(needItems).All(i => i.isEnough);
 
         craftButton.interactable = canCraft;
     }

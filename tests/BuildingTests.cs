@@ -1,6 +1,7 @@
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static Play;
 
 /// <summary>
 /// Building: placing a build with the creator, the positive counter, saved builds, resource
@@ -18,7 +19,7 @@ public class BuildingTests
 
 	static GameObject Build(Play play, ItemType type, float x, float z = 97, params string[] commands)
 	{
-		play.Run("goto " + x + " 1 " + z);
+		play.Run(Goto(new Vector3(x, 1, z)));
 		GameObject built = Use(play, type).obj;
 		play.Run(commands);
 		play.Run("click Build");
@@ -32,7 +33,7 @@ public class BuildingTests
 	{
 		using (Play play = new Play())
 		{
-			play.Run("click Start", "wait 1", "goto 0 1 97");
+			play.Begin("goto 0 1 97");
 			Creator cr = Use(play, ItemType.Bench1);
 			GameObject bench = cr.obj;
 			Assert.Equal(new Vector3(0, -1000, 0), bench.transform.position);
@@ -43,7 +44,7 @@ public class BuildingTests
 			string log = play.Run("click Build");
 			Assert.Equal(new Vector3(0, 0, 100), bench.transform.position);
 			Assert.Equal(180, bench.transform.eulerAngles.y, 3);
-			Assert.Equal(999, InventoryBackpack.Instance.GetItemCount(ItemType.Bench1));
+			Assert.Equal(999, Count(ItemType.Bench1));
 			Assert.Same(bench, BuildSaver.Instance.builds.Single().G_O);
 			Assert.Contains("Analytics event SurvivalBuild item=" + (int)ItemType.Bench1, log);
 			Assert.False(play.Named("Build").activeSelf);
@@ -53,9 +54,8 @@ public class BuildingTests
 			play.Run("click CancelBuild", "wait 0.1");
 			Assert.True(dropped == null);
 			Assert.False(play.Named("CancelBuild").activeSelf);
-			Assert.Equal(999, InventoryBackpack.Instance.GetItemCount(ItemType.Bench1));
+			Assert.Equal(999, Count(ItemType.Bench1));
 			Assert.Single(BuildSaver.Instance.builds);
-			Assert.Equal("", play.Exceptions);
 		}
 	}
 
@@ -64,7 +64,7 @@ public class BuildingTests
 	{
 		using (Play play = new Play())
 		{
-			play.Run("click Start", "wait 1");
+			play.Begin();
 			GameObject good = Build(play, ItemType.Tree11, 0);
 			string shown = play.Run("show DeltaText", "show PositiveCount");
 			Assert.Contains("DeltaText:\n  \"+1\"", shown);
@@ -80,7 +80,6 @@ public class BuildingTests
 			Assert.Equal(1, good.GetComponent<PositiveCounter>().coeffReward);
 			Assert.Equal(0.5f, bad.GetComponent<PositiveCounter>().coeffReward);
 			Assert.Equal("DeltaText is hidden", play.Run("wait 3", "show DeltaText").Trim());
-			Assert.Equal("", play.Exceptions);
 		}
 	}
 
@@ -89,15 +88,14 @@ public class BuildingTests
 	{
 		using (Play first = new Play())
 		{
-			first.Run("click Start", "wait 1");
+			first.Begin();
 			Build(first, ItemType.Tree11, 0);
 			Build(first, ItemType.Bench1, 10, 97, "click RotateSlider");
 			GameObject felled = Build(first, ItemType.Tree11, -20, 90);
 			first.Run("goto -20 1 92.3", "hold Attack 3");
 			Assert.True(felled == null);
 			Assert.Equal(ItemType.Fists, BuildSaver.Instance.builds[2].it);
-			first.Run("wait 180");
-			Assert.Equal("", first.Exceptions);
+			first.Autosave();
 			first.Quit();
 
 			using (Play second = new Play(first.SaveFolder))
@@ -114,7 +112,6 @@ public class BuildingTests
 				Assert.Equal(1, tree.GetComponent<PositiveCounter>().coeffReward);
 				Assert.Equal(0.5f, bench.GetComponent<PositiveCounter>().coeffReward);
 				Assert.Equal(2, GameController.Instance.totalCount);
-				Assert.Equal("", second.Exceptions);
 			}
 		}
 	}
@@ -124,8 +121,7 @@ public class BuildingTests
 	{
 		using (Play play = new Play())
 		{
-			play.Run("click Start", "wait 1", "goto -10 1 90");
-			GameController.Instance.LootTheItem(ItemType.BWall, 1, true);
+			play.Begin("goto -10 1 90").LootTheItem(ItemType.BWall, 1, true);
 			MeshRenderer spot = play.Named("WallSpot").GetComponent<MeshRenderer>();
 			Creator cr = Use(play, ItemType.BWall);
 			GameObject wall = cr.obj;
@@ -149,7 +145,6 @@ public class BuildingTests
 			Assert.Same(cr.Of, Mark(cr));
 			Assert.Equal("Build is hidden\nCancelBuild is hidden", play.Run("show Build", "show CancelBuild").Trim());
 			Assert.Single(BuildSaver.Instance.builds, b => b.it == ItemType.Bench1);
-			Assert.Equal("", play.Exceptions);
 		}
 	}
 
@@ -158,19 +153,19 @@ public class BuildingTests
 	{
 		using (Play first = new Play())
 		{
-			first.Run("click Start", "wait 1");
+			first.Begin();
 			string[] spawns = { "SpawnTree", "SpawnRock", "SpawnBush", "SpawnFlower" };
 			first.Run("click OpenRestartWorld", "click ResetResources");
 			Assert.All(spawns, s => Assert.Equal(1, first.Named(s).transform.childCount));
 			first.Run("goto 30 1 99.5", "click Loot", "wait 3");
 			Assert.Equal(0, first.Named("SpawnBush").transform.childCount);
 			Assert.Equal(0, PlayerPrefs.GetInt("SpawnBush"));
-			Assert.InRange(InventoryBackpack.Instance.GetItemCount(ItemType.Berries), 1, 3);
+			Assert.InRange(Count(ItemType.Berries), 1, 3);
 			first.Quit();
 
 			using (Play second = new Play(first.SaveFolder))
 			{
-				second.Run("click Start", "wait 1");
+				second.Begin();
 				Assert.Equal(new[] { 1, 1, 0, 1 }, spawns.Select(s => second.Named(s).transform.childCount));
 				string shown = second.Run("click OpenRestartWorld", "show ScreenGameGUI", "click ResetResources");
 				Assert.Contains("ScreenGameGUI is hidden", shown);
@@ -178,7 +173,6 @@ public class BuildingTests
 				Assert.Equal(1, PlayerPrefs.GetInt("SpawnBush"));
 				Assert.True(second.Named("ScreenGameGUI").activeSelf);
 				Assert.Equal(1, Time.timeScale);
-				Assert.Equal("", second.Exceptions);
 			}
 		}
 	}
@@ -188,7 +182,7 @@ public class BuildingTests
 	{
 		using (Play play = new Play())
 		{
-			play.Run("click Start", "wait 1");
+			play.Begin();
 			LootItem loot = play.Named("BerryGenerator").GetComponent<LootItem>();
 			Assert.Empty(loot.loot);
 			play.Run("wait 4.5");
@@ -197,8 +191,7 @@ public class BuildingTests
 			Assert.Equal(3, loot.loot.Single().minCount);
 			string shown = play.Run("goto 45 1 99.5", "click Loot", "wait 3", "show LootJournal");
 			Assert.Contains("Berries +3", shown);
-			Assert.Equal(3, InventoryBackpack.Instance.GetItemCount(ItemType.Berries));
-			Assert.Equal("", play.Exceptions);
+			Assert.Equal(3, Count(ItemType.Berries));
 		}
 	}
 }

@@ -1,6 +1,7 @@
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static Play;
 
 /// <summary>
 /// Tools and combat: attacking with the held tool, trees, rocks and bushes, animals, the bow, the
@@ -8,11 +9,6 @@ using Xunit;
 /// </summary>
 public class CombatTests
 {
-	static string Start(Play play, params string[] commands)
-	{
-		return play.Run(new[] { "click Start", "wait 1" }.Concat(commands).ToArray());
-	}
-
 	/// The lamb of the spawn point, once it has come.
 	static BotController Lamb(Play play)
 	{
@@ -29,9 +25,9 @@ public class CombatTests
 	{
 		using (Play play = new Play())
 		{
-			string shown = Start(play, "goto -20 1 20", "click InventoryHotPanel/Knife", "hold Attack 4", "show WeaponPercent",
+			play.Begin();
+			string shown = play.Run("goto -20 1 20", "click InventoryHotPanel/Knife", "hold Attack 4", "show WeaponPercent",
 				"hold Attack 4.5", "show LootJournal", "show Weapon", "show InventoryHotPanel");
-			Assert.Equal("", play.Exceptions);
 			WeaponController wc = play.Find<WeaponController>();
 			Assert.Contains("WeaponPercent:\n  \"50%\"", shown);
 			Assert.Contains("\"Knife is broken\"", shown);
@@ -49,7 +45,7 @@ public class CombatTests
 	{
 		using (Play play = new Play())
 		{
-			Start(play, "goto -20 1 20", "hold Attack 0.5", "wait 1");
+			play.Begin("goto -20 1 20", "hold Attack 0.5", "wait 1");
 			Weapon axe = play.Find<WeaponController>().currentWeapon;
 			Assert.Equal(99, axe.durability, 3);
 			Skill(Skills.Lumbering).level = 10;
@@ -68,8 +64,7 @@ public class CombatTests
 			Weapon pick = play.Find<WeaponController>().currentWeapon;
 			pick.durability = 1;
 			play.Run("hold Attack 0.5", "wait 1");
-			Assert.Equal("", play.Exceptions);
-			Assert.Equal(1, InventoryBackpack.Instance.GetItemCount(ItemType.PickAxe));
+			Assert.Equal(1, Count(ItemType.PickAxe));
 			Assert.Equal(1, InventoryHotPanel.Instance.itemsDictionary[ItemType.PickAxe].count);
 			Assert.Same(pick, play.Find<WeaponController>().currentWeapon);
 			Assert.Equal(100, pick.durability);
@@ -81,14 +76,14 @@ public class CombatTests
 	{
 		using (Play play = new Play())
 		{
-			string shown = Start(play, "goto -20 1 20", "hold Attack 0.6", "show ResourceHealth", "hold Attack 1", "wait 0.5",
+			play.Begin();
+			string shown = play.Run("goto -20 1 20", "hold Attack 0.6", "show ResourceHealth", "hold Attack 1", "wait 0.5",
 				"goto -24 1 20", "click InventoryHotPanel/PickAxe", "hold Attack 2.5", "wait 0.5",
 				"goto -28 1 20", "click InventoryHotPanel/Knife", "hold Attack 1.6", "wait 0.5");
-			Assert.Equal("", play.Exceptions);
 			Assert.Contains("ResourceHealth:\n  Bar/Fill: fill 0.50", shown);
 			Assert.Null(play.Named("Tree") ?? play.Named("Rock"));
 			foreach (ItemType t in new[] { ItemType.Wood, ItemType.Stone, ItemType.Leaf })
-				Assert.InRange(InventoryBackpack.Instance.GetItemCount(t), 2, 4);
+				Assert.InRange(Count(t), 2, 4);
 			Assert.All(new[] { Skills.Lumbering, Skills.Mining, Skills.Squirrel }, s => Assert.Equal(1, Skill(s).steps));
 			Assert.Equal(3, Data.scores);
 			Assert.Equal(15, Data.playerXP);
@@ -103,16 +98,17 @@ public class CombatTests
 	{
 		using (Play play = new Play())
 		{
-			string shown = Start(play, "goto -20 1 20", "click InventoryHotPanel/Knife", "hold Attack 0.5", "show ResourceHealth");
+			play.Begin();
+			string shown = play.Run("goto -20 1 20", "click InventoryHotPanel/Knife", "hold Attack 0.5", "show ResourceHealth");
 			Assert.Contains("fill 0.92", shown);
 			TreeController bush = play.Named("LeafBush").GetComponent<TreeController>();
 			Skill(Skills.Squirrel).level = 3;
 			play.Run("goto -28 1 20", "hold Attack 1.6", "wait 0.5");
 			int first = bush.loot[0].minCount;
-			Assert.Equal(first, InventoryBackpack.Instance.GetItemCount(ItemType.Leaf));
+			Assert.Equal(first, Count(ItemType.Leaf));
 			play.Run("goto -100 0 -2", "hold Attack 1.6", "wait 0.5");
 			Assert.Equal(first, bush.loot[0].minCount);
-			Assert.Equal(2 * first, InventoryBackpack.Instance.GetItemCount(ItemType.Leaf));
+			Assert.Equal(2 * first, Count(ItemType.Leaf));
 		}
 	}
 
@@ -121,7 +117,7 @@ public class CombatTests
 	{
 		using (Play play = new Play())
 		{
-			Start(play, "goto -40 1 20");
+			play.Begin("goto -40 1 20");
 			BotController lamb = Lamb(play);
 			BotSpawnPoint point = play.Find<BotSpawnPoint>();
 			Assert.Equal(new[] { lamb.gameObject }, point.currentBots);
@@ -137,7 +133,6 @@ public class CombatTests
 			Assert.Empty(BotSpawnPoint.allBots);
 			Assert.Contains("Meat +2", play.Run("goto -40 1 10", "goto -40 1 20", "click Loot", "wait 3", "show LootJournal"));
 			play.Run("wait 1.6");
-			Assert.Equal("", play.Exceptions);
 			Assert.True(lamb == null);
 			Assert.True(point.currentBots.All(b => b != null));
 		}
@@ -148,7 +143,8 @@ public class CombatTests
 	{
 		using (Play play = new Play())
 		{
-			string shown = Start(play, "goto -32 1 20", "click Loot", "wait 3", "click Inventory", "click InventoryBackpack/Bow", "show Weapon", "show WeaponReload", "goto -40 1 20");
+			play.Begin();
+			string shown = play.Run("goto -32 1 20", "click Loot", "wait 3", "click Inventory", "click InventoryBackpack/Bow", "show Weapon", "show WeaponReload", "goto -40 1 20");
 			Assert.Contains("Weapon:\n  image Bow", shown);
 			Assert.Contains("WeaponReload:\n  \"10\"", shown);
 			BotController lamb = Lamb(play);
@@ -157,9 +153,8 @@ public class CombatTests
 			Assert.True(bow.charged);
 			Assert.NotNull(bow.arrowPlace.GetComponentInChildren<Arrow>());
 			shown = play.Run("hold Attack 0.5", "show WeaponReload", "wait 1");
-			Assert.Equal("", play.Exceptions);
 			Assert.False(bow.charged);
-			Assert.Equal(9, InventoryBackpack.Instance.GetItemCount(ItemType.Arrow));
+			Assert.Equal(9, Count(ItemType.Arrow));
 			Assert.Contains("WeaponReload:\n  \"9\"", shown);
 			Assert.Equal(0, lamb.HealthCurrent);
 			Assert.Equal(1, Skill(Skills.Hunting).steps);
@@ -172,13 +167,13 @@ public class CombatTests
 	{
 		using (Play play = new Play())
 		{
-			string shown = Start(play, "click InventoryHotPanel/FishingPole", "show Weapon", "hold Attack 0.5");
+			play.Begin();
+			string shown = play.Run("click InventoryHotPanel/FishingPole", "show Weapon", "hold Attack 0.5");
 			FishingRod rod = (FishingRod)play.Find<WeaponController>().currentWeapon;
 			Assert.Contains("Weapon:\n  image FishingPole", shown);
 			Assert.True(rod.charged);
 			Assert.False(rod.GetComponentInChildren<Fishing>().tipCollider.enabled);
 			play.Run("axis Vertical 1", "wait 0.5", "axis Vertical 0", "wait 1", "hold Attack 0.5");
-			Assert.Equal("", play.Exceptions);
 			Assert.False(rod.charged);
 			Assert.Equal(100, rod.durability);
 		}
@@ -189,7 +184,7 @@ public class CombatTests
 	{
 		using (Play play = new Play())
 		{
-			Start(play, "goto -40 1 -30", "wait 8");
+			play.Begin("goto -40 1 -30", "wait 8");
 			BotSpawnPoint point = play.Find<BotSpawnPoint>();
 			Assert.Null(play.Find<BotController>());
 			Data.playerLVL = 6;
@@ -209,7 +204,7 @@ public class CombatTests
 			play.Run("goto -40 1 -5", "wait 1");
 			Assert.Equal(BotAggressiveness.Calm, lamb.BehaviourType);
 			Vector3 at = lamb.transform.position;
-			play.Run("goto " + at.x + " 1 " + (at.z - 8), "wait 1");
+			play.Run(Goto(new Vector3(at.x, 1, at.z - 8)), "wait 1");
 			Assert.InRange(lamb.CurrentDistance, 9.5f, 11);
 			Assert.True(Vector3.Dot(lamb.transform.forward, Vector3.forward) > 0.99f);
 
@@ -223,7 +218,6 @@ public class CombatTests
 			Assert.NotEqual(y, fish.localPosition.y);
 			Assert.True(lamb == null);
 			Assert.Empty(BotSpawnPoint.allBots);
-			Assert.Equal("", play.Exceptions);
 		}
 	}
 
@@ -232,7 +226,7 @@ public class CombatTests
 	{
 		using (Play first = new Play())
 		{
-			Start(first, "goto -40 1 20");
+			first.Begin("goto -40 1 20");
 			BotController lamb = Lamb(first);
 			first.Run("wait 1");
 			GameController.Instance.saver.botList.Add(lamb);
@@ -243,7 +237,6 @@ public class CombatTests
 			{
 				second.Run("click Start", "wait 0.02");
 				BotController back = second.Find<BotController>();
-				Assert.Equal("", second.Exceptions);
 				Assert.Equal(ItemType.BotLamb, back.botType);
 				Assert.InRange(Vector3.Distance(new Vector3((int)at.x, (int)at.y, (int)at.z), back.transform.position), 0, 0.1f);
 				Assert.Equal(new[] { back }, GameController.Instance.saver.botList);
@@ -257,7 +250,7 @@ public class CombatTests
 		using (Play play = new Play())
 		{
 			PlayerPrefs.SetInt("skillLumberingStep", 5);
-			Start(play);
+			play.Begin();
 			Assert.Equal(13, SkillController.Instance.skillListContainer.childCount);
 			Assert.Equal(0.5f, Skill(Skills.Lumbering).prefab.bar.indicatorImage.fillAmount);
 			Data.PlayerXPAdd(15);
@@ -278,7 +271,6 @@ public class CombatTests
 			Assert.Equal(1, Skill(Skills.Stamina).level);
 			Assert.Equal(110, Data.energyMax);
 			Assert.True(Skill(Skills.Starve).steps > 0);
-			Assert.Equal("", play.Exceptions);
 		}
 	}
 
@@ -287,8 +279,7 @@ public class CombatTests
 	{
 		using (Play play = new Play())
 		{
-			Start(play);
-			GameController gc = GameController.Instance;
+			GameController gc = play.Begin();
 			gc.LootTheItem(ItemType.YHat, 1);
 			gc.LootTheItem(ItemType.SmallBag, 1);
 			int size = InventoryBackpack.Instance.maxSize;
@@ -298,7 +289,7 @@ public class CombatTests
 			Assert.Contains("Head:\n  image EmptyHead", shown);
 			Assert.Equal(size + 5, InventoryBackpack.Instance.maxSize);
 			Assert.True(gc.clothController.weared.ContainsKey(Slot.bag));
-			Assert.Equal(1, InventoryBackpack.Instance.GetItemCount(ItemType.YHat));
+			Assert.Equal(1, Count(ItemType.YHat));
 			Assert.Equal(100, Data.healthMax);
 
 			play.Run("click InventoryBackpack/YHat/Use", "click CloseInventory");
@@ -313,7 +304,6 @@ public class CombatTests
 			Assert.Contains("\"YHat is broken\"", play.Run("show LootJournal"));
 			Assert.Equal(100, Data.healthMax);
 			Assert.Equal(1, gc.clothController.clothes[ItemType.YHat].Durability);
-			Assert.Equal("", play.Exceptions);
 		}
 	}
 }

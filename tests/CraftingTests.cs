@@ -1,6 +1,7 @@
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static Play;
 
 /// <summary>
 /// Crafting: the craft areas, the recipe list and its tabs, the recipe details, crafting through
@@ -13,8 +14,7 @@ public class CraftingTests
 	/// A new game at the workbench with its craft window open.
 	static GameController AtWorkbench(Play play)
 	{
-		play.Run("click Start", "wait 1", "goto 20 1 0", "click OpenWorkbench");
-		return play.Find<GameController>();
+		return play.Begin("goto 20 1 0", "click OpenWorkbench");
 	}
 
 	static void Give(GameController gc, string items)
@@ -22,8 +22,6 @@ public class CraftingTests
 		foreach (string[] i in items.Split(',').Select(s => s.Trim().Split(' ')))
 			gc.LootTheItem((ItemType)System.Enum.Parse(typeof(ItemType), i[0]), int.Parse(i[1]), true);
 	}
-
-	static int Count(ItemType t) { return InventoryBackpack.Instance.GetItemCount(t); }
 
 	[Fact]
 	public void TheWorkbenchButtonShowsInItsZoneAndOpensItsRecipeList()
@@ -42,7 +40,6 @@ public class CraftingTests
 			shown = play.Run("click CloseInventory", "goto 0 1 0", "wait 0.1", "show OpenWorkbench");
 			Assert.Equal(RecipeList.None, gc.playerData.recList);
 			Assert.Contains("OpenWorkbench is hidden", shown);
-			Assert.Equal("", play.Exceptions);
 		}
 	}
 
@@ -62,7 +59,6 @@ public class CraftingTests
 			Assert.Contains("Recipes/RecipeGrid/FriedMeat LVL 1RecipeItem(Clone): " + Grey, shown);
 			Assert.DoesNotContain("Axe LVL 1", shown);
 			Assert.Equal(2, play.Find<RecipesWindow>().recipeItems.Count);
-			Assert.Equal("", play.Exceptions);
 		}
 	}
 
@@ -86,7 +82,6 @@ public class CraftingTests
 			gc.playerData.playerLVL = 3;
 			w.UpdateAvailability();
 			Assert.DoesNotContain("HealPotion LVL 3RecipeItem(Clone): " + Grey, play.Run("show Recipes"));
-			Assert.Equal("", play.Exceptions);
 		}
 	}
 
@@ -106,7 +101,6 @@ public class CraftingTests
 			Give(gc, "Stone 3");
 			Assert.DoesNotContain("not interactable", play.Run("show RecipeDetails"));
 			Assert.Equal(2, play.Find<RecipeDetails>().ingredientsTrf.childCount);
-			Assert.Equal("", play.Exceptions);
 		}
 	}
 
@@ -117,10 +111,10 @@ public class CraftingTests
 		{
 			GameController gc = AtWorkbench(play);
 			Give(gc, "Wood 4, Stone 3");
-			string shown = play.Run("click CraftWindow/Axe LVL 1", "click Craft", "click Craft", "wait 1");
+			play.Run("click CraftWindow/Axe LVL 1", "click Craft", "click Craft", "wait 1");
 			Assert.Equal(1, Count(ItemType.Axe));
 			Assert.True(gc.cooldown.isCooldown);
-			shown = play.Run("wait 3", "show RecipeDetails");
+			string shown = play.Run("wait 3", "show RecipeDetails");
 			Assert.Equal(2, Count(ItemType.Axe));
 			Assert.Equal(1, Count(ItemType.Wood));
 			Assert.Equal(1, Count(ItemType.Stone));
@@ -131,7 +125,6 @@ public class CraftingTests
 			play.Run("wait 4");
 			Assert.Equal(2, Count(ItemType.Axe));
 			Assert.Equal(1, Count(ItemType.Wood));
-			Assert.Equal("", play.Exceptions);
 		}
 	}
 
@@ -154,7 +147,6 @@ public class CraftingTests
 			for (int i = 0; i < 5; i++) play.Run("click Craft", "wait 4");
 			Assert.Equal(5, Count(ItemType.BFloor));
 			Assert.InRange(Count(ItemType.Wood), 11, 49);
-			Assert.Equal("", play.Exceptions);
 		}
 	}
 
@@ -173,7 +165,6 @@ public class CraftingTests
 			Assert.Equal(4, read[4].ingredients.Single().count);
 			Assert.Equal(ItemType.HealPotion, read[15].result);
 			Assert.Equal(new[] { 5, 1 }, read[15].ingredients.Select(i => i.count));
-			Assert.Equal("", play.Exceptions);
 		}
 	}
 }

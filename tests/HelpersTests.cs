@@ -45,7 +45,6 @@ public class HelpersTests
 			Assert.Matches("\"healthCurrent =  [89]\\d\\.\\d\\d\"", shown);
 			Assert.Matches("\"\\d+\\.\\d ms \\(\\d+ fps\\)\"", shown);
 			Assert.Contains("\"Hello from the console// time: 1", shown);
-			Assert.Equal("", play.Exceptions);
 		}
 	}
 
@@ -54,7 +53,7 @@ public class HelpersTests
 	{
 		using (Play play = new Play())
 		{
-			play.Run("click Start", "wait 1");
+			play.Begin();
 			Console console = play.Find<Console>();
 			Set(console, "filter", "keep");
 			Debug.Log("drop this");
@@ -78,7 +77,6 @@ public class HelpersTests
 			Assert.Contains("\"Hello from the console", shown);
 			Assert.DoesNotContain(last, shown);
 			Assert.Contains("\"" + last + "\"", play.Run("click Console/Change mode/btn", "show Console/Scroll Log View"));
-			Assert.Equal("", play.Exceptions);
 		}
 	}
 
@@ -109,7 +107,6 @@ public class HelpersTests
 			play.Run("click Help", "wait 4.5");
 			Assert.False(gc.intro.activeSelf || gc.tutor.activeSelf);
 			Assert.Equal(1, Time.timeScale);
-			Assert.Equal("", play.Exceptions);
 		}
 	}
 
@@ -118,7 +115,7 @@ public class HelpersTests
 	{
 		using (Play play = new Play())
 		{
-			play.Run("click Start", "wait 1");
+			play.Begin();
 			GameObject glow = play.Named("Glow");
 			Assert.Contains("Read is hidden", play.Run("show Read"));
 			Assert.Contains("Read: nothing shown", play.Run("goto -20 1 40", "wait 0.1", "show Read"));
@@ -134,7 +131,6 @@ public class HelpersTests
 			Assert.Contains("Read is hidden", play.Run("goto 0 1 0", "wait 0.1", "show Read"));
 			Assert.False(glow.activeSelf);
 			Assert.Contains("Read: nothing shown", play.Run("goto -20 1 40", "wait 0.1", "show Read"));
-			Assert.Equal("", play.Exceptions);
 		}
 	}
 
@@ -143,7 +139,7 @@ public class HelpersTests
 	{
 		using (Play play = new Play())
 		{
-			play.Run("click Start", "wait 1");
+			play.Begin();
 			SoundManager sm = SoundManager.Instance;
 			Transform placed = GameObject.Find("Sounds").transform;
 			AudioSource Source(string name) => (sm.transform.Find(name) ?? placed.Find(name)).GetComponent<AudioSource>();
@@ -159,7 +155,6 @@ public class HelpersTests
 			sm.PlaySoundAt("Thunder", placed);
 			sm.SetVolume("Thunder", 1);
 			Assert.EndsWith("Cant find object\nCant find object\nCant find object\n", play.Output.ToString());
-			Assert.Equal("", play.Exceptions);
 		}
 	}
 
@@ -168,7 +163,7 @@ public class HelpersTests
 	{
 		using (Play play = new Play())
 		{
-			play.Run("click Start", "wait 1");
+			play.Begin();
 			string ran = "";
 			ModalWindow.Instance.ShowWindow("First?", () => ran += "accept 1 ", () => ran += "deny 1 ");
 			ModalWindow.Instance.ShowWindow("Second?", () => ran += "accept 2 ");
@@ -181,7 +176,6 @@ public class HelpersTests
 			play.Run("click Accept");
 			Assert.Equal("deny 3 ", ran);
 			Assert.False(play.Named("ConfirmWindow").activeSelf);
-			Assert.Equal("", play.Exceptions);
 		}
 	}
 
@@ -190,8 +184,7 @@ public class HelpersTests
 	{
 		using (Play play = new Play())
 		{
-			play.Run("click Start", "wait 1");
-			GameController gc = play.Find<GameController>();
+			GameController gc = play.Begin();
 			PlayerData pd = gc.playerData;
 			foreach (ItemType t in new[] { ItemType.YHat, ItemType.YBody, ItemType.YHands, ItemType.YLags, ItemType.YSteps })
 			{
@@ -221,7 +214,6 @@ public class HelpersTests
 			Assert.Contains("StatusIcons:\n  Hungry: image Hungry\n", shown);
 			Assert.Contains("Statuses:\n  Hungry/Icon: image Hungry\n  Hungry/Text: \"Hungry\"\n", shown);
 			Assert.DoesNotContain("All right", shown);
-			Assert.Equal("", play.Exceptions);
 		}
 	}
 
@@ -266,7 +258,6 @@ public class HelpersTests
 			ParticleSystem magic = MagicWeaponParticles.Instance.GetComponent<ParticleSystem>();
 			Assert.True(magic.emission.enabled);
 			Assert.Equal(axe.weaponModelObject.transform, magic.transform.parent);
-			Assert.Equal("", play.Exceptions);
 		}
 	}
 
@@ -275,7 +266,7 @@ public class HelpersTests
 	{
 		using (Play play = new Play())
 		{
-			play.Run("click Start", "wait 1");
+			play.Begin();
 			FireLightScript fire = play.Find<FireLightScript>();
 			Transform palm = play.Named("Palm(Clone)").transform;
 			Material clouds = play.Named("Clouds(Clone)").GetComponent<Renderer>().sharedMaterial;
@@ -291,7 +282,6 @@ public class HelpersTests
 			Assert.True(near.activeSelf && !far.activeSelf);
 			play.Run("goto 290 1 40", "wait 0.1");
 			Assert.True(!near.activeSelf && far.activeSelf);
-			Assert.Equal("", play.Exceptions);
 		}
 	}
 
@@ -300,17 +290,16 @@ public class HelpersTests
 	{
 		using (Play play = new Play())
 		{
-			play.Run("click Start", "wait 1");
+			play.Begin();
 			GameObject palm = play.Named("Palm(Clone)");
 			Assert.Contains(palm.GetComponent<MeshFilter>().sharedMesh.name, new[] { "Palm1", "Palm2", "Palm3" });
 			Assert.Null(palm.GetComponent<RandomMaterial>().target.sharedMaterial);
-			Assert.Equal(AdSettings.Ads, play.Named("NoAds").activeSelf);
+			Assert.True(play.Named("NoAds").activeSelf);
 			play.Find<GameController>().tutor.SetActive(true);
 			Scrollbar scroll = play.Named("TutorScroll").GetComponent<Scrollbar>();
 			scroll.size = 0.5f;
 			play.Run("wait 0.1");
 			Assert.Equal(0, scroll.size);
-			Assert.Equal("", play.Exceptions);
 		}
 	}
 }

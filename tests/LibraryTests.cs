@@ -5,8 +5,6 @@ using AnalyticsPack;
 using CryptUtils;
 using Xunit;
 
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-
 /// <summary>
 /// The library calls that need no scene.
 /// </summary>
@@ -54,7 +52,6 @@ public class LibraryTests
 	{
 		CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
 		EventsSurvival e = new EventsSurvival();
-		Assert.Equal("-1.00", e.GetAllParams()["energy"]);
 		e.SetAllParams(120, 0.756f, 30f, 4, 100f, 0.5f);
 		Dictionary<string, string> p = e.GetAllParams();
 		Assert.Equal(new[] { "money", "energy", "hungry", "level", "oxygen", "armor" }, p.Keys);

@@ -1,6 +1,7 @@
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static Play;
 
 /// <summary>
 /// The inventory: looting world objects and chests, the hot panel, using stacks, drag and drop and
@@ -11,12 +12,9 @@ public class LootingTests
 	static Play NewGame(params string[] commands)
 	{
 		Play play = new Play();
-		play.Run("click Start", "wait 1");
-		play.Run(commands);
+		play.Begin(commands);
 		return play;
 	}
-
-	static int Count(ItemType type) { return InventoryBackpack.Instance.GetItemCount(type); }
 
 	static int Lines(string shown) { return shown.Split("JournalLine(Clone)/Text").Length - 1; }
 
@@ -29,7 +27,6 @@ public class LootingTests
 			Assert.Equal(0, Count(ItemType.Wood));
 			Assert.Equal(0.01f, Time.timeScale);
 			string shown = play.Run("wait 2", "show Loot", "show LootJournal");
-			Assert.Equal("", play.Exceptions);
 			Assert.Equal(new[] { 3, 5, 4, 2 }, new[] { ItemType.Coconut, ItemType.Wood, ItemType.Leaf, ItemType.Stone }.Select(Count));
 			Assert.Contains("\"Coconut +3\"", shown);
 			Assert.Contains("Loot is hidden", shown);
@@ -58,7 +55,6 @@ public class LootingTests
 			Assert.Equal((5, 10), (Count(ItemType.Wood), play.Find<PlayerData>().scores));
 
 			shown = play.Run("goto 44 1 40", "click Loot", "wait 3", "goto 0 1 0", "wait 1", "goto 44 1 40", "wait 1", "show Loot");
-			Assert.Equal("", play.Exceptions);
 			Assert.Equal(5, Count(ItemType.Coconut));
 			Assert.Equal("Untagged", play.Named("BerryBush").tag);
 			Assert.Contains("Loot is hidden", shown);
@@ -71,7 +67,6 @@ public class LootingTests
 		using (Play play = NewGame("goto 40 1 40", "click Loot", "wait 3", "click Inventory", "drag InventoryBackpack/Coconut InventoryHotPanel", "click CloseInventory"))
 		{
 			string shown = play.Run("goto 44 1 40", "click Loot", "wait 3", "show InventoryHotPanel/Coconut");
-			Assert.Equal("", play.Exceptions);
 			Assert.Equal(5, InventoryHotPanel.Instance.GetItemCount(ItemType.Coconut));
 			Assert.Contains("Count: \"5\"", shown);
 		}
@@ -95,7 +90,6 @@ public class LootingTests
 			play.Run("goto 0 1 0", "wait 1", "goto 48 1 40", "click Loot", "wait 3", "click BoxPack/Rope", "click BoxPack/MagicCrystal", "click BoxPack/TV3", "click CloseBox", "wait 1");
 			Assert.NotNull(play.Named("Chest"));
 			play.Run("wait 1");
-			Assert.Equal("", play.Exceptions);
 			Assert.Null(play.Named("Chest"));
 			Assert.Equal((2, 1, 1000), (Count(ItemType.Rope), Count(ItemType.MagicCrystal), Count(ItemType.TV3)));
 		}
@@ -106,7 +100,6 @@ public class LootingTests
 	{
 		using (Play play = NewGame("goto 52 1 40", "click Loot", "wait 3"))
 		{
-			Assert.Equal("", play.Exceptions);
 			var rolled = BoxPack.Instance.itemsDictionary.Values.Select(i => (i.itemStats.Grade, i.count)).ToList();
 			Assert.True(rolled.Count(r => r.Grade == itemsGrade.Low) >= 2);
 			Assert.All(rolled, r => Assert.InRange(r.count, 1, r.Grade == itemsGrade.Low ? 7 : 1));
@@ -115,11 +108,11 @@ public class LootingTests
 	}
 
 	[Fact]
-	public void StacksEquipEatWearBuildAndEnchantAfterTheDialog()
+	public void StacksEquipEatWearBuildAndEnchantOnlyAToolAfterTheDialog()
 	{
 		using (Play play = NewGame())
 		{
-			GameController gc = play.Find<GameController>();
+			GameController gc = GameController.Instance;
 			gc.LootTheItem(ItemType.Coconut, 2);
 			gc.LootTheItem(ItemType.YHat, 1);
 			gc.LootTheItem(ItemType.MagicCrystal, 1);
@@ -136,7 +129,6 @@ public class LootingTests
 			Assert.NotNull(gc.creator.obj);
 
 			shown = play.Run("click Inventory", "drag InventoryBackpack/PickAxe InventoryEquipped", "click Inventory", "click InventoryBackpack/MagicCrystal/Use", "show ModalWindow", "click Accept");
-			Assert.Equal("", play.Exceptions);
 			Assert.Contains("This tool in your hands become magical", shown);
 			Weapon pick = gc.weaponController.GetWeapon(ItemType.PickAxe);
 			Assert.True(pick.isEnchanted);
@@ -144,21 +136,12 @@ public class LootingTests
 			Assert.Equal(0, Count(ItemType.MagicCrystal));
 			Assert.True(play.Named("MagicCrystalEnchant").GetComponent<AudioSource>().isPlaying);
 			Assert.Contains("image MagicCrystal", play.Run("click Inventory", "show InventoryBackpack/PickAxe"));
-		}
-	}
 
-	[Fact]
-	public void EnchantNeedsAToolInHandAndTheConfirmation()
-	{
-		using (Play play = NewGame())
-		{
-			GameController gc = play.Find<GameController>();
 			gc.LootTheItem(ItemType.MagicCrystal, 1);
 			gc.Equip(ItemType.Fists);
 			Assert.Contains("ConfirmWindow is hidden", play.Run("click Inventory", "click InventoryBackpack/MagicCrystal/Use", "show ConfirmWindow"));
 			gc.Equip(ItemType.Axe);
 			play.Run("click Inventory", "click InventoryBackpack/MagicCrystal/Use", "click Deny");
-			Assert.Equal("", play.Exceptions);
 			Assert.False(gc.weaponController.GetWeapon(ItemType.Axe).isEnchanted);
 			Assert.Equal(1, Count(ItemType.MagicCrystal));
 		}
@@ -169,7 +152,7 @@ public class LootingTests
 	{
 		using (Play play = NewGame())
 		{
-			GameController gc = play.Find<GameController>();
+			GameController gc = GameController.Instance;
 			gc.LootTheItem(ItemType.Coconut, 3);
 			gc.LootTheItem(ItemType.Wood, 4);
 			InventoryItemPart coconut = InventoryBackpack.Instance.itemsDictionary[ItemType.Coconut].parts[0];
@@ -182,7 +165,6 @@ public class LootingTests
 			Assert.True(coconut.canvasGroup.blocksRaycasts);
 
 			shown = play.Run("drag InventoryBackpack/Knife InventoryEquipped", "show InventoryPanel");
-			Assert.Equal("", play.Exceptions);
 			Assert.Equal(ItemType.Knife, gc.weaponController.currentWeaponType);
 			Assert.True(play.Named("InventoryEquipped").GetComponent<InventoryEquipped>().HaveItem(ItemType.Knife));
 			Assert.Contains("InventoryPanel is hidden", shown);
@@ -202,7 +184,6 @@ public class LootingTests
 			Assert.Equal(1, Lines(journal));
 			Assert.Contains("\"Stone +2\"", journal);
 			string shown = play.Run("show Resources", "click Inventory", "show InventoryStats");
-			Assert.Equal("", play.Exceptions);
 			Assert.Contains("WoodCount: \"5\"\n  StoneCount: \"2\"\n  LeafCount: \"4\"\n  FishCount: \"0\"\n  PositiveCount: \"0\"", shown);
 			Assert.Contains("HealthStat: \"100/100\"", shown);
 			Assert.Contains("GoldStat: \"10\"", shown);

@@ -1,8 +1,9 @@
-using System;
-using System.IO;
+using System.Collections.Generic;
 using System.Linq;
+using AnalyticsPack;
 using UnityEngine;
 using Xunit;
+using static Play;
 
 /// <summary>
 /// The market: its pages filled from the balance book when the game scene loads, selecting items by
@@ -10,12 +11,6 @@ using Xunit;
 /// </summary>
 public class MarketTests
 {
-	static GameController Begin(Play play)
-	{
-		play.Run("click Start", "wait 1");
-		return play.Find<GameController>();
-	}
-
 	static float Ahead(GameController gc, Component c)
 	{
 		return Vector3.Distance(gc.pltr.position + gc.pltr.forward * 2, c.transform.position);
@@ -26,11 +21,11 @@ public class MarketTests
 	{
 		using (Play play = new Play())
 		{
-			GameController gc = Begin(play);
+			GameController gc = play.Begin();
 			string log = play.Run("click Shop", "show MarketPage0");
-			Assert.Equal(new[] { 6, 3, 4, 5, 6 }, play.Find<MarketContainer>().list.Select(l => l.Count));
 			Assert.Contains("Analytics event TapShop menu=GameWindow", log);
 			Assert.Contains("AdManager: interval ads paused", log);
+			Assert.Equal(Menu.ShopWindow, Analytics.Instance.currentMenu);
 			Assert.Contains("Name: \"Bookcase\"\n  Content/MarketItem(Clone)/Price/PriceImage: image Wood\n  Content/MarketItem(Clone)/Price/PriceText: \"0 / 10\"", log);
 			gc.LootTheItem(ItemType.Wood, 9);
 			string shown = play.Run("click MarketTab1", "show MarketWindow");
@@ -43,10 +38,10 @@ public class MarketTests
 			Assert.Contains("MarketPage0/Table1:\n  image Table1\n  Name: \"Table\"\n  Select/Caption: \"Select\"", shown);
 			log = play.Run("click CloseMarket");
 			Assert.Contains("AdManager: interval ads started", log);
+			Assert.Equal(Menu.GameWindow, Analytics.Instance.currentMenu);
 			Assert.False(gc.marketwindow.activeSelf);
 			Assert.True(gc.windowPlaying.activeSelf);
 			Assert.Equal(1, Time.timeScale);
-			Assert.Equal("", play.Exceptions);
 		}
 	}
 
@@ -55,7 +50,7 @@ public class MarketTests
 	{
 		using (Play play = new Play())
 		{
-			GameController gc = Begin(play);
+			GameController gc = play.Begin();
 			gc.LootTheItem(ItemType.Wood, 15);
 			gc.LootTheItem(ItemType.Leaf, 10);
 			gc.LootTheItem(ItemType.Fish, 3);
@@ -83,7 +78,6 @@ public class MarketTests
 			Assert.Equal(2, pole.baseDamage);
 			Assert.Equal(ItemType.FishingPole, gc.weaponController.currentWeaponType);
 			Assert.False(gc.marketwindow.activeSelf);
-			Assert.Equal("", play.Exceptions);
 		}
 	}
 
@@ -92,7 +86,7 @@ public class MarketTests
 	{
 		using (Play first = new Play())
 		{
-			Begin(first);
+			first.Begin();
 			string log = first.Run("click Shop", "click MarketPage0/Pavilion1/Reward", "show NoMoneyPanel", "click WatchAd", "show MarketPage0/Pavilion1");
 			Assert.Contains("NoMoneyPanel:\n  SavedImage: image Pavilion1", log);
 			Assert.Contains("Analytics event BuyItem page=1 item=" + (int)ItemType.Pavilion1 + "\nAnalytics event CompleteReward menu=ShopWindow id=2", log);
@@ -105,7 +99,6 @@ public class MarketTests
 			MoneyEvents.RaiseAddMoney(1);
 			Assert.Contains("Fish23:\n  image Fish23\n  Name: \"Catfish\"\n  Select/Caption", first.Run("show MarketPage2/Fish23"));
 			Assert.Equal(0, PlayerPrefs.GetInt("MarketAds_Fish23"));
-			Assert.Equal("", first.Exceptions);
 			first.Quit();
 
 			using (Play second = new Play(first.SaveFolder))
@@ -122,7 +115,7 @@ public class MarketTests
 	{
 		using (Play play = new Play())
 		{
-			GameController gc = Begin(play);
+			GameController gc = play.Begin();
 			string shown = play.Run("click Shop", "click MarketTab4", "click MarketPage4/Boy1/Select", "show SkinMenu");
 			Assert.Contains("EatSkin", shown);
 			Assert.True(gc.marketwindow.activeSelf);
@@ -138,16 +131,15 @@ public class MarketTests
 			Assert.Equal("Girl1", bot.GetComponentInChildren<RandomMaterial>().target.sharedMaterial.name);
 			Assert.InRange(Ahead(gc, bot), 0, 0.1f);
 			Assert.False(gc.marketwindow.activeSelf);
-			Assert.Equal("", play.Exceptions);
 		}
 	}
 
 	[Fact]
-	public void BuyingResourcesTakesGoldOrOffersAnAdAndRollsANewOffer()
+	public void BuyingResourcesTakesGoldOrOffersAnAdRollsANewOfferAndAFullBackpackTakesOnlyWhatItHolds()
 	{
 		using (Play play = new Play())
 		{
-			GameController gc = Begin(play);
+			GameController gc = play.Begin();
 			BuyResource offer = play.Named("BuyOffer").GetComponent<BuyResource>();
 			play.Run("click Shop");
 			Loot first = offer.loots.Single();
@@ -155,32 +147,20 @@ public class MarketTests
 			Assert.True(play.Named("NoMoneyPanel").activeSelf);
 			play.Run("click WatchAdForGold", "click BuyOffer");
 			Assert.False(play.Named("NoMoneyPanel").activeSelf);
-			Assert.Equal(first.minCount, InventoryBackpack.Instance.GetItemCount(first.item));
+			Assert.Equal(first.minCount, Count(first.item));
 			Assert.Equal(0, gc.playerData.scores);
 			Assert.NotSame(first, offer.loots.Single());
 			Assert.Contains("ResCost: \"50\"", play.Run("show BuyOffer"));
-			Assert.Equal("", play.Exceptions);
-		}
-	}
 
-	[Fact]
-	public void AFullBackpackTakesOnlyResourcesItAlreadyHolds()
-	{
-		using (Play play = new Play())
-		{
-			GameController gc = Begin(play);
-			foreach (ItemType t in new[] { ItemType.YHat, ItemType.YBody, ItemType.YHands, ItemType.YLags, ItemType.YSteps, ItemType.Coconut, ItemType.Banana, ItemType.Wood })
-				gc.LootTheItem(t, 1);
-			BuyResource offer = play.Named("BuyOffer").GetComponent<BuyResource>();
+			InventoryBackpack.Instance.maxSize = InventoryBackpack.Instance.currentSize;
 			gc.playerData.scores = 100;
-			play.Run("click Shop");
-			offer.loots = new[] { ItemType.Iron }.Select(t => new Loot { item = t, minCount = 5 }).ToList();
+			offer.loots = new List<Loot> { new Loot { item = ItemType.Iron, minCount = 5 } };
 			Assert.Contains("Inventory is full", play.Run("click BuyOffer"));
 			Assert.Equal(100, gc.playerData.scores);
-			Assert.Equal(0, InventoryBackpack.Instance.GetItemCount(ItemType.Iron));
-			offer.loots = new[] { ItemType.Wood }.Select(t => new Loot { item = t, minCount = 5 }).ToList();
+			Assert.Equal(0, Count(ItemType.Iron));
+			offer.loots = new List<Loot> { new Loot { item = first.item, minCount = 5 } };
 			play.Run("click BuyOffer");
-			Assert.Equal(6, InventoryBackpack.Instance.GetItemCount(ItemType.Wood));
+			Assert.Equal(first.minCount + 5, Count(first.item));
 			Assert.Equal(50, gc.playerData.scores);
 		}
 	}
@@ -190,51 +170,30 @@ public class MarketTests
 	{
 		using (Play play = new Play())
 		{
-			Begin(play);
+			play.Begin();
 			ItemType[] kinds = { ItemType.Wood, ItemType.Stone, ItemType.Leaf, ItemType.Fish };
 			play.Run("click Shop");
 			foreach (MarketItem m in play.Find<MarketContainer>().list[0]) m.priceText.text = "stale";
 			string log = play.Run("click FreeResources", "show MarketPage0");
-			Assert.Equal(5, kinds.Sum(k => InventoryBackpack.Instance.GetItemCount(k)));
+			Assert.Equal(5, kinds.Sum(k => Count(k)));
 			Assert.DoesNotContain("stale", log);
-			Assert.Contains("PriceText: \"" + InventoryBackpack.Instance.GetItemCount(ItemType.Wood) + " / 10\"", log);
-			Assert.Equal("", play.Exceptions);
+			Assert.Contains("PriceText: \"" + Count(ItemType.Wood) + " / 10\"", log);
 		}
 	}
 
 	[Fact]
-	public void ComingBackFromTheMenuRefillsThePagesFromTheKeptBook()
+	public void WithAdsOffEveryItemIsSelectableTheRestartIsFreeAndTheAdsSignHides()
 	{
-		using (Play play = new Play())
+		With("GAME_ADS_FILE", "ads=0\n", () =>
 		{
-			Begin(play);
-			play.Run("click Pause", "click MainMenu", "click Start", "wait 1");
-			Assert.Equal(new[] { 6, 3, 4, 5, 6 }, play.Find<MarketContainer>().list.Select(l => l.Count));
-			Assert.Equal(24, PlayerLoop.SceneObjects().Count(g => g.GetComponent<MarketItem>() != null));
-			Assert.Equal("", play.Exceptions);
-		}
-	}
-
-	[Fact]
-	public void AZeroRewardRateMakesEveryItemSelectable()
-	{
-		string ads = Path.GetTempFileName();
-		File.WriteAllText(ads, "ads=1\nreward1=0\n");
-		Environment.SetEnvironmentVariable("GAME_ADS_FILE", ads);
-		try
-		{
-			using (Play play = new Play())
-			{
-				Begin(play);
-				string shown = play.Run("click Shop", "show MarketPage0");
-				Assert.Equal(6, shown.Split("Select/Caption").Length - 1);
-				Assert.DoesNotContain("Reward", shown);
-			}
-		}
-		finally
-		{
-			Environment.SetEnvironmentVariable("GAME_ADS_FILE", null);
-			File.Delete(ads);
-		}
+			using Play play = new Play();
+			GameController gc = play.Begin();
+			string shown = play.Run("click Shop", "show MarketPage0");
+			Assert.Equal(6, shown.Split("Select/Caption").Length - 1);
+			Assert.DoesNotContain("Reward", shown);
+			Assert.True(gc.freeRestart.activeSelf);
+			Assert.False(gc.reward2.activeSelf);
+			Assert.False(play.Named("NoAds").activeSelf);
+		});
 	}
 }

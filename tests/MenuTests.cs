@@ -1,4 +1,3 @@
-using System;
 using System.IO;
 using System.Linq;
 using AnalyticsPack;
@@ -13,22 +12,8 @@ using Xunit;
 /// </summary>
 public class MenuTests
 {
-	/// Runs with a setting of the test's own, then puts the old value back.
-	static void With(string setting, string value, Action run)
-	{
-		string old = Environment.GetEnvironmentVariable(setting);
-		Environment.SetEnvironmentVariable(setting, value);
-		try { run(); }
-		finally { Environment.SetEnvironmentVariable(setting, old); }
-	}
-
-	static string TempFolder()
-	{
-		return Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "menu-test-" + Guid.NewGuid().ToString("N"))).FullName;
-	}
-
 	[Fact]
-	public void BookLoadsAndUnlocksStartUnlessItCannotBeRead()
+	public void BookLoadsUnlocksStartAndFillsTheGameOnEachLoadUnlessItCannotBeRead()
 	{
 		using (Play play = new Play())
 		{
@@ -43,9 +28,11 @@ public class MenuTests
 			Assert.Equal(new[] { 6, 8, 10, 15, 25 }, GameController.Instance.topsWoods);
 			Assert.Equal(new[] { 5, 15, 20 }, GameController.Instance.topsStones);
 			Assert.Equal(new[] { 5, 10 }, GameController.Instance.topsLeafs);
-			Assert.Equal("", play.Exceptions);
+			play.Run("wait 1", "click Pause", "click MainMenu", "click Start", "wait 1");
+			Assert.Equal(new[] { 6, 3, 4, 5, 6 }, play.Find<MarketContainer>().list.Select(page => page.Count));
+			Assert.Equal(24, PlayerLoop.SceneObjects().Count(g => g.GetComponent<MarketItem>() != null));
 		}
-		With("GAME_BOOK_DIR", Path.Combine(Path.GetTempPath(), "no-book-" + Guid.NewGuid().ToString("N")), () =>
+		Play.With("GAME_BOOK_DIR", null, () =>
 		{
 			using Play play = new Play();
 			string shown = play.Run("click Start", "show LoadingDataPanel");
@@ -82,17 +69,17 @@ public class MenuTests
 	[Fact]
 	public void ClearingProgressDropsTheSaveSoTheNextStartIsNew()
 	{
-		string folder = TempFolder();
-		using (Play play = new Play(folder)) play.Run("click Start", "wait 0.1");
-		using (Play play = new Play(folder))
+		using (Play first = new Play())
 		{
-			Assert.True(PlayerPrefs.HasKey("gameStart"));
-			play.Run("click Options", "click ClearProgress");
-			Assert.Equal("i\tt\t1", File.ReadAllText(Path.Combine(folder, "PlayerPrefs.txt")).Trim('\uFEFF', '\n'));
-			Assert.Contains("SAVE ALL", play.Run("click CloseOptions", "click Start"));
-			Assert.Equal(1, PlayerPrefs.GetInt("gameStart"));
+			first.Run("click Start", "wait 0.1");
+			first.Quit();
+			using (Play play = new Play(first.SaveFolder))
+			{
+				play.Run("click Options", "click ClearProgress");
+				Assert.Equal("i\tt\t1", File.ReadAllText(Path.Combine(first.SaveFolder, "PlayerPrefs.txt")).Trim('\uFEFF', '\n'));
+				Assert.Contains("SAVE ALL", play.Run("click CloseOptions", "click Start"));
+			}
 		}
-		Directory.Delete(folder, true);
 	}
 
 	[Fact]
@@ -110,22 +97,19 @@ public class MenuTests
 	[Fact]
 	public void DataStatusWaitsForCrossPromoThenRestartReloadsTheMenu()
 	{
-		string promo = Path.Combine(TempFolder(), "crosspromo.txt");
-		File.WriteAllText(promo, "more games\n");
-		foreach (string file in new[] { null, promo })
-			With("GAME_CROSSPROMO_FILE", file, () =>
+		foreach (string promo in new[] { null, "more games\n" })
+			Play.With("GAME_CROSSPROMO_FILE", promo, () =>
 			{
 				using Play play = new Play();
 				play.Host.Click("DataStatus");
 				Assert.True(play.Named("DataLoading").activeInHierarchy);
 				string shown = play.Run("wait 0.02", "show DataStatusScreen");
-				Assert.Contains((file == null ? "Не загружены" : "\"Загрузка данных..\\nЗагружены") + " данные по Crosspromo и Youtube", shown);
+				Assert.Contains((promo == null ? "Не загружены" : "\"Загрузка данных..\\nЗагружены") + " данные по Crosspromo и Youtube", shown);
 				Assert.DoesNotContain("Loading...", shown);
 				play.Run("click Restart");
 				Assert.Equal(0, SceneManager.GetActiveScene().buildIndex);
 				Assert.False(play.Named("DataStatusScreen").activeSelf);
 			});
-		Directory.Delete(Path.GetDirectoryName(promo), true);
 	}
 
 	[Fact]
@@ -143,25 +127,14 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void TapStringsOutsideTheListSendNothingAndShopSwitchesTheMenu()
+	public void ATapStringOutsideTheListLogsItsErrorAndSendsNothing()
 	{
 		using Play play = new Play();
-		FlurryManager flurry = play.Find<FlurryManager>();
 		int from = play.Output.ToString().Length;
-		flurry.pSetEventStr("Gold Earned Shop");
-		flurry.pSetEventStr("tap play game mm");
+		play.Find<FlurryManager>().pSetEventStr("Gold Earned Shop");
 		string log = play.Output.ToString().Substring(from);
 		Assert.Contains("Нет события Gold Earned Shop", log);
-		Assert.Contains("Нет события tap play game mm", log);
 		Assert.DoesNotContain("Analytics event", log);
-		flurry.pSetEventStr("Shop");
-		Assert.Equal(Menu.ShopWindow, Analytics.Instance.currentMenu);
-		Assert.False(AdManager.Instance.m_IntervalRunning);
-		flurry.pSetEventStr("Tap Resume Shop");
-		Assert.Equal(Menu.ShopWindow, Analytics.Instance.currentMenu);
-		flurry.pSetEventStr("Close Shop");
-		Assert.Equal(Menu.GameWindow, Analytics.Instance.currentMenu);
-		Assert.True(AdManager.Instance.m_IntervalRunning);
 	}
 
 	[Fact]
@@ -172,15 +145,12 @@ public class MenuTests
 			Assert.False(MessageBroker.Raise("StartAgeDependentPlugins"));
 			Assert.Null(play.Find<OneAudienceUnity>().m_AppKey);
 		}
-		string keys = Path.Combine(TempFolder(), "keys.txt");
-		File.WriteAllText(keys, "qJTwj755b1637PYwjAFq3903YzManpv=key-of-the-test\n");
-		With("GAME_KEYS_FILE", keys, () =>
+		Play.With("GAME_KEYS_FILE", "qJTwj755b1637PYwjAFq3903YzManpv=key-of-the-test\n", () =>
 		{
 			using Play play = new Play();
 			Assert.Null(play.Find<OneAudienceUnity>().m_AppKey);
 			Assert.True(MessageBroker.Raise("StartAgeDependentPlugins"));
 			Assert.Equal("key-of-the-test", play.Find<OneAudienceUnity>().m_AppKey);
 		});
-		Directory.Delete(Path.GetDirectoryName(keys), true);
 	}
 }

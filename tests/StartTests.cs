@@ -1,6 +1,7 @@
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static Play;
 
 /// <summary>
 /// The start: Start in the menu loads the game scene, a new game gets its starter stock, and a later
@@ -16,12 +17,11 @@ public class StartTests
 		using (Play play = new Play())
 		{
 			string shown = play.Run("click Start", "wait 1", "show InventoryHotPanel", "click Inventory", "show InventoryBackpack");
-			Assert.Equal("", play.Exceptions);
 			Assert.Equal(Tools, InventoryHotPanel.Instance.itemsDictionary.Keys);
 			Assert.Equal(ItemType.Axe, play.Find<WeaponController>().currentWeaponType);
-			Assert.Equal(1000, InventoryBackpack.Instance.GetItemCount(ItemType.Bookcase1));
-			Assert.Equal(1000, InventoryBackpack.Instance.GetItemCount(ItemType.DoorFrame13));
-			Assert.All(Tools, t => Assert.Equal(1, InventoryBackpack.Instance.GetItemCount(t)));
+			Assert.Equal(1000, Count(ItemType.Bookcase1));
+			Assert.Equal(1000, Count(ItemType.DoorFrame13));
+			Assert.All(Tools, t => Assert.Equal(1, Count(t)));
 			Assert.Contains("InventoryHotPanel:\n  Items/ItemPart(Clone): image Axe\n  Items/ItemPart(Clone): image PickAxe", shown);
 			Assert.Contains("Items/ItemPart(Clone): image TV3\n  Items/ItemPart(Clone)/Count: \"1000\"", shown);
 			Assert.Contains("Capacity: \"112 / 120\"", shown);
@@ -37,8 +37,7 @@ public class StartTests
 	{
 		using (Play first = new Play())
 		{
-			first.Run("click Start", "wait 1", "goto 12 2 -7");
-			GameController gc = first.Find<GameController>();
+			GameController gc = first.Begin("goto 12 2 -7");
 			gc.LootTheItem(ItemType.Wood, 7);
 			gc.LootTheItem(ItemType.YHat, 1);
 			gc.Wear(ItemType.YHat);
@@ -46,21 +45,19 @@ public class StartTests
 			gc.playerData.PlayerXPAdd(20);
 			gc.playerData.ChangeFulness(-40);
 			SkillController.Instance.AddStep(Skills.Lumbering, 12);
-			string saved = first.Run("wait 180");
-			Assert.Contains("AutoSaving...", saved);
-			Assert.Equal("", first.Exceptions);
+			Assert.Contains("AutoSaving...", first.Autosave());
 			float time = PlayerPrefs.GetFloat("daytime");
 			int fulness = PlayerPrefs.GetInt("Fullnes");
+			Assert.InRange(fulness, 55, 59);
 			first.Quit();
 
 			using (Play second = new Play(first.SaveFolder))
 			{
-				string shown = second.Run("click Start", "wait 1", "show Level", "click Inventory", "show Head");
-				Assert.Equal("", second.Exceptions);
-				gc = second.Find<GameController>();
+				gc = second.Begin();
+				string shown = second.Run("show Level", "click Inventory", "show Head");
 				PlayerData pd = gc.playerData;
-				Assert.Equal(7, InventoryBackpack.Instance.GetItemCount(ItemType.Wood));
-				Assert.Equal(1000, InventoryBackpack.Instance.GetItemCount(ItemType.Bookcase1));
+				Assert.Equal(7, Count(ItemType.Wood));
+				Assert.Equal(1000, Count(ItemType.Bookcase1));
 				Assert.Equal(Tools, InventoryHotPanel.Instance.itemsDictionary.Keys.ToArray());
 				Assert.Equal(2, pd.playerLVL);
 				Assert.Equal(20, pd.playerXP);
@@ -68,7 +65,6 @@ public class StartTests
 				Assert.Equal(3, gc.daynight.currentDay);
 				Assert.InRange(gc.daynight.stime, time, time + 0.5f);
 				Assert.InRange(pd.fulnessCurrent, fulness - 0.5f, fulness);
-				Assert.InRange(fulness, 20, 30);
 				Assert.Equal(new Vector3(12, 3.3f, -7), GameObject.Find("FPSController").transform.position);
 				Assert.Equal(105, pd.healthMax);
 				Assert.True(gc.clothController.weared.ContainsKey(Slot.head));

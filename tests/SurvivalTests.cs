@@ -7,12 +7,6 @@ using Xunit;
 /// </summary>
 public class SurvivalTests
 {
-	static GameController Begin(Play play)
-	{
-		play.Run("click Start", "wait 1");
-		return play.Find<GameController>();
-	}
-
 	/// The degrees the sun turned from one time of day to another.
 	static float Turned(float from, float to) { return ((to - from) % 360 + 360) % 360; }
 
@@ -21,7 +15,7 @@ public class SurvivalTests
 	{
 		using (Play play = new Play())
 		{
-			PlayerData pd = Begin(play).playerData;
+			PlayerData pd = play.Begin().playerData;
 			float fulness = pd.fulnessCurrent, water = pd.waterCurrent, max = pd.maxEnergyCurrent;
 			play.Run("wait 10");
 			Assert.Equal(fulness - 2, pd.fulnessCurrent, 1);
@@ -40,7 +34,6 @@ public class SurvivalTests
 			Assert.Contains("\"I should die soon\"", shown);
 			Assert.Contains("FulnessBar/Value: \"0\"", shown);
 			Assert.Contains("HealthBar/Value: \"19\"", shown);
-			Assert.Equal("", play.Exceptions);
 		}
 	}
 
@@ -49,7 +42,7 @@ public class SurvivalTests
 	{
 		using (Play play = new Play())
 		{
-			GameController gc = Begin(play);
+			GameController gc = play.Begin();
 			PlayerData pd = gc.playerData;
 			gc.LootTheItem(ItemType.YBody, 1, true);
 			gc.Wear(ItemType.YBody);
@@ -65,7 +58,8 @@ public class SurvivalTests
 			play.Run("goto -80 1 -40", "wait 10");
 			Assert.True(gc.clothController.clothes[ItemType.YBody].Durability < 1);
 
-			string log = play.Run("wait 30", "show ScreenLose");
+			pd.healthCurrent = 3;
+			string log = play.Run("wait 1", "show ScreenLose");
 			Assert.Equal(0, pd.healthCurrent);
 			Assert.Contains("YOU DIE!", log);
 			Assert.DoesNotContain("ScreenLose is hidden", log);
@@ -74,7 +68,6 @@ public class SurvivalTests
 			Assert.False(gc.playerController.isActive);
 			play.Run("wait 5");
 			Assert.Single(System.Text.RegularExpressions.Regex.Matches(play.Output.ToString(), "YOU DIE!"));
-			Assert.Equal("", play.Exceptions);
 		}
 	}
 
@@ -83,7 +76,7 @@ public class SurvivalTests
 	{
 		using (Play play = new Play())
 		{
-			GameController gc = Begin(play);
+			GameController gc = play.Begin();
 			PlayerData pd = gc.playerData;
 			play.Run("goto 44 1 40", "wait 0.5", "click Loot", "wait 3");
 			SkillController.Instance.GetSkill(Skills.Cooking).level = 3;
@@ -96,17 +89,17 @@ public class SurvivalTests
 			Assert.Equal(50 + 5 * coef, pd.waterCurrent, 3);
 			Assert.Equal(90 + 2 * coef, pd.healthCurrent, 3);
 			Assert.True(gc.soundEat.isPlaying);
-			Assert.Equal("", play.Exceptions);
 		}
 	}
 
 	[Fact]
-	public void SleepInBedAndRoughSleepRestoreAndPassTime()
+	public void SleepAboveTheWaterAndRoughSleepRestoreOnceAPressAndPassTime()
 	{
 		using (Play play = new Play())
 		{
-			GameController gc = Begin(play);
+			GameController gc = play.Begin();
 			PlayerData pd = gc.playerData;
+			Assert.Contains("Sleep is hidden", play.Run("goto -40 -0.5 -40", "show Sleep", "goto 0 1 0", "goto -40 1 -40", "goto 0 1 0"));
 			pd.healthCurrent = 40;
 			pd.maxEnergyCurrent = pd.energyCurrent = 10;
 			float time = gc.daynight.stime;
@@ -124,6 +117,7 @@ public class SurvivalTests
 			Assert.Equal(0, gc.faderBlack1.color.a);
 			Assert.Contains("TextSleeping is hidden", shown);
 			Assert.Contains("Sleep is hidden", shown);
+			Assert.Single(gc.cameraAnimator.triggerLog.FindAll(t => t == "Sleep"));
 
 			pd.maxEnergyCurrent = 10;
 			time = gc.daynight.stime;
@@ -134,23 +128,6 @@ public class SurvivalTests
 			Assert.Contains("RoughSleep is hidden", shown);
 			Assert.Equal(60, pd.maxEnergyCurrent, 0);
 			Assert.InRange(Turned(time, gc.daynight.stime), 108, 110);
-			Assert.Equal("", play.Exceptions);
-		}
-	}
-
-	[Fact]
-	public void SleepIsOfferedAboveTheWaterOnlyAndOnceAPress()
-	{
-		using (Play play = new Play())
-		{
-			GameController gc = Begin(play);
-			play.Run("goto -40 1 -40", "goto 0 1 0");
-			Assert.Contains("Sleep is hidden", play.Run("goto -40 -0.5 -40", "show Sleep", "goto 0 1 0"));
-			float time = gc.daynight.stime;
-			play.Run("goto -40 1 -40", "click Sleep", "wait 12");
-			Assert.Single(gc.cameraAnimator.triggerLog.FindAll(t => t == "Sleep"));
-			Assert.InRange(Turned(time, gc.daynight.stime), 108, 112);
-			Assert.Equal("", play.Exceptions);
 		}
 	}
 
@@ -159,7 +136,7 @@ public class SurvivalTests
 	{
 		using (Play play = new Play())
 		{
-			DayNightSurvival dn = Begin(play).daynight;
+			DayNightSurvival dn = play.Begin().daynight;
 			Assert.Equal(1, dn.currentDay);
 			dn.stime = 179.6f;
 			string shown = play.Run("wait 3", "show LootJournal", "wait 1", "show Day");
@@ -174,7 +151,6 @@ public class SurvivalTests
 			Assert.InRange(dn.sun.intensity, 0.99f, 1);
 			Assert.InRange(RenderSettings.fogStartDistance, 59, 60);
 			Assert.InRange(RenderSettings.fogEndDistance, 297, 300);
-			Assert.Equal("", play.Exceptions);
 		}
 	}
 
@@ -183,7 +159,7 @@ public class SurvivalTests
 	{
 		using (Play play = new Play())
 		{
-			Begin(play);
+			play.Begin();
 			Rain rain = play.Find<Rain>();
 			ParticleSystem.MinMaxCurve rate = rain.prain.emission.rateOverTime;
 			play.Run("goto 10 1 20", "wait 1");
@@ -202,7 +178,6 @@ public class SurvivalTests
 			log += play.Run("wait 65");
 			Assert.Contains("change Weather to", log);
 			Assert.NotEqual(rate.constantMax, rain.prain.emission.rateOverTime.constantMax);
-			Assert.Equal("", play.Exceptions);
 		}
 	}
 
@@ -211,7 +186,7 @@ public class SurvivalTests
 	{
 		using (Play play = new Play())
 		{
-			GameController gc = Begin(play);
+			GameController gc = play.Begin();
 			PlayerData pd = gc.playerData;
 			Camera cam = play.Named("FirstPersonCharacter").GetComponent<Camera>();
 			string shown = play.Run("goto 5 -2 5", "wait 2", "show OxygenBar", "show WaterDown");
@@ -241,7 +216,6 @@ public class SurvivalTests
 
 			SwimSpeedAt(play, "goto -90 -1 -40", 0.2f);
 			SwimSpeedAt(play, "goto -90 -1 -30", 4);
-			Assert.Equal("", play.Exceptions);
 		}
 	}
 
@@ -252,11 +226,11 @@ public class SurvivalTests
 	}
 
 	[Fact]
-	public void WarmAndColdZonesAndTheCampfire()
+	public void WarmAndColdZonesTheCampfireAndClothesAgainstTheChill()
 	{
 		using (Play play = new Play())
 		{
-			GameController gc = Begin(play);
+			GameController gc = play.Begin();
 			PlayerData pd = gc.playerData;
 			string shown = play.Run("goto -50 1 -40", "wait 2", "show WarmBar");
 			Assert.Equal(40, pd.warm2Current, 0);
@@ -277,20 +251,12 @@ public class SurvivalTests
 			Assert.True(gc.playerController.GetCraftingObject(ItemType.Campfire) >= 0);
 			play.Run("goto 0 1 0", "wait 0.1");
 			Assert.False(pd.nearFire || gc.canCook);
-			Assert.Equal("", play.Exceptions);
-		}
-	}
 
-	[Fact]
-	public void ClothesSlowTheChill()
-	{
-		using (Play play = new Play())
-		{
-			GameController gc = Begin(play);
 			gc.LootTheItem(ItemType.YBody, 1, true);
 			gc.Wear(ItemType.YBody);
+			pd.warm2Current = 0;
 			play.Run("goto -60 1 -40", "wait 2");
-			Assert.Equal(-2 * 20 * 0.8f, gc.playerData.warm2Current, 0);
+			Assert.Equal(-2 * 20 * 0.8f, pd.warm2Current, 0);
 		}
 	}
 }

@@ -1,6 +1,7 @@
 using UnityEngine;
 using UnityStandardAssets.Characters.FirstPerson;
 using Xunit;
+using static Play;
 
 /// <summary>
 /// Travel: the boat, the car, the plane, the ladder, missions, the map, flying stars and the fog of
@@ -10,17 +11,8 @@ public class TravelTests
 {
 	static Transform Begin(Play play, string place)
 	{
-		play.Run("click Start", "wait 1", "goto " + place);
+		play.Begin("goto " + place);
 		return play.Named("FPSController").transform;
-	}
-
-	static string Goto(Vector3 p) { return System.FormattableString.Invariant($"goto {p.x} {p.y} {p.z}"); }
-
-	static void Save(Play play)
-	{
-		play.Find<GameSaver>().saveEvery = 1;
-		play.Run("wait 1.1");
-		play.Quit();
 	}
 
 	[Fact]
@@ -46,7 +38,6 @@ public class TravelTests
 			Assert.False(play.Named("ExitBoat").activeSelf);
 			Assert.True(player.GetComponent<CharacterController>().enabled);
 			Assert.InRange(player.position.z, -88, -80);
-			Assert.Equal("", play.Exceptions);
 		}
 	}
 
@@ -77,7 +68,6 @@ public class TravelTests
 			play.Run("wait 5", "goto 0 1 -90");
 			play.Run(Goto(car.transform.position));
 			Assert.True(car.inCar);
-			Assert.Equal("", play.Exceptions);
 		}
 	}
 
@@ -98,7 +88,6 @@ public class TravelTests
 			Assert.False(plane.inAirplane);
 			Assert.True(player.GetComponent<CharacterController>().enabled);
 			Assert.InRange(player.position.z, -98, -90);
-			Assert.Equal("", play.Exceptions);
 		}
 	}
 
@@ -120,7 +109,6 @@ public class TravelTests
 			float forward = car.position.x;
 			play.Run("axis Vertical -1", "wait 1", "axis Vertical 0", "wait 5");
 			Assert.Equal(0.7f, (forward - car.position.x) / forward, 2);
-			Assert.Equal("", play.Exceptions);
 		}
 	}
 
@@ -142,7 +130,6 @@ public class TravelTests
 			play.Run("click ClimbDown", "wait 2.1");
 			Assert.Equal(new Vector3(-40, 1, -100), player.position);
 			Assert.True(play.Named("ClimbUp").activeSelf && body.useGravity);
-			Assert.Equal("", play.Exceptions);
 		}
 	}
 
@@ -156,7 +143,8 @@ public class TravelTests
 			first.Run("click QuestDebug/DestroyStone", "click QuestDebug/CraftAxe");
 			Assert.Contains("Missions:\n  Mission2/Text: \"Make an axe and cut a tree\"\n", first.Run("show Missions"));
 			first.Run("click QuestDebug/DestroyTreeWithAxe", "click QuestDebug/CraftPickaxe");
-			Save(first);
+			first.Autosave();
+			first.Quit();
 
 			using (Play second = new Play(first.SaveFolder))
 			{
@@ -167,7 +155,6 @@ public class TravelTests
 				Assert.Contains("Missions:\n  Mission3/Text: \"Make a pickaxe and mine stone\"\n", second.Run("show Missions"));
 				second.Run("click QuestDebug/CollectStoneWithPickaxe");
 				Assert.Equal(3, mc.currentMission);
-				Assert.Equal("", second.Exceptions);
 			}
 		}
 	}
@@ -191,7 +178,6 @@ public class TravelTests
 				play.Run("click QuestDebug/" + q);
 			Assert.Equal(5, mc.currentMission);
 			Assert.Contains("Missions:\n  Mission6/Text: \"Build a house\"\n", play.Run("show Missions"));
-			Assert.Equal("", play.Exceptions);
 		}
 	}
 
@@ -218,7 +204,6 @@ public class TravelTests
 			Assert.Contains("MapPoints/MapIcon(Clone): image BigStar_Full", shown);
 			Assert.Equal(3, icons.childCount);
 			Assert.Equal(new Vector3(0, -50 * map.ky, 0), icons.GetChild(0).localPosition);
-			Assert.Equal("", play.Exceptions);
 		}
 	}
 
@@ -237,7 +222,8 @@ public class TravelTests
 			Assert.False(first.Named("BigStarZone").activeSelf || first.Named("TakeStar").activeSelf);
 			first.Run("wait 1.5");
 			Assert.Null(first.Named("FlyingStar(Clone)"));
-			Save(first);
+			first.Autosave();
+			first.Quit();
 
 			using (Play second = new Play(first.SaveFolder))
 			{
@@ -246,7 +232,6 @@ public class TravelTests
 				Assert.False(second.Named("BigStarZone").activeSelf);
 				Assert.Equal(MapPointHolder.MapPointType.SmallStar_Empty, second.Named("SmallStar").GetComponent<MapaPoint>().type);
 				Assert.True(second.Named("SmallStarZone").activeSelf);
-				Assert.Equal("", second.Exceptions);
 			}
 		}
 	}
@@ -269,7 +254,6 @@ public class TravelTests
 			play.Run("goto 1000 1 1000", "wait 5");
 			Assert.Equal(0, fog.mask.GetPixel(0, 63).a);
 			Assert.True(fog.fillValue > fill);
-			Assert.Equal("", play.Exceptions);
 		}
 	}
 }

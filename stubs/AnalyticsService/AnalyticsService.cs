@@ -25,9 +25,8 @@ public class AnalyticsService : IAnalytics
     public void InvokeEvents(Ev e)
     {
         string line = "Analytics event " + e.name;
-        if (e.pairs != null)
-            foreach (KeyValuePair<string, string> pair in e.pairs)
-                line += " " + pair.Key + "=" + pair.Value;
+        foreach (KeyValuePair<string, string> pair in e.pairs)
+            line += " " + pair.Key + "=" + pair.Value;
         Debug.Log(line);
     }
 }

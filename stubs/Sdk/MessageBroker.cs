@@ -17,17 +17,16 @@ public static class MessageBroker
 	public static void RemoveEventListener(string eventName, Action listener)
 	{
 		Action current;
-		if (!s_Listeners.TryGetValue(eventName, out current)) return;
-		current -= listener;
-		if (current == null) s_Listeners.Remove(eventName);
-		else s_Listeners[eventName] = current;
+		s_Listeners.TryGetValue(eventName, out current);
+		s_Listeners[eventName] = current - listener;
 	}
 
 	/// Calls every listener of the event; false when it has none.
 	internal static bool Raise(string eventName)
 	{
 		Action listeners;
-		if (!s_Listeners.TryGetValue(eventName, out listeners)) return false;
+		s_Listeners.TryGetValue(eventName, out listeners);
+		if (listeners == null) return false;
 		listeners();
 		return true;
 	}

@@ -1,6 +1,4 @@
 // Stand-in for part of the Unity engine: audio clips and sources (nothing is heard; a source knows whether it plays).
-using System.Collections.Generic;
-
 namespace UnityEngine
 {
 	public sealed class AudioClip : Object
@@ -16,8 +14,6 @@ namespace UnityEngine
 		[SerializeField] bool m_Loop;
 		[SerializeField] float m_Volume = 1f;
 		bool m_Playing;
-		/// Every clip PlayOneShot was given, in order, with its volume scale.
-		internal readonly List<KeyValuePair<AudioClip, float>> oneShots = new List<KeyValuePair<AudioClip, float>>();
 
 		public AudioClip clip
 		{
@@ -55,10 +51,8 @@ namespace UnityEngine
 			if (m_Clip != null && CanPlay) m_Playing = true;
 		}
 
-		public void PlayOneShot(AudioClip clip, float volumeScale)
-		{
-			if (clip != null && CanPlay) oneShots.Add(new KeyValuePair<AudioClip, float>(clip, volumeScale));
-		}
+		/// A one-shot leaves the source's own clip and state as they are.
+		public void PlayOneShot(AudioClip clip, float volumeScale) { }
 
 		public void Stop() { m_Playing = false; }
 

@@ -8,10 +8,7 @@ namespace UnityEngine
 	public enum CameraClearFlags
 	{
 		Skybox = 1,
-		Color = 2,
-		SolidColor = 2,
-		Depth = 3,
-		Nothing = 4
+		SolidColor = 2
 	}
 
 	public sealed class Camera : Behaviour
@@ -64,50 +61,34 @@ namespace UnityEngine
 	/// Keeps the shader properties set on it; a property never set reads as zero.
 	public class Material : Object
 	{
-		readonly Dictionary<string, Color> m_Colors = new Dictionary<string, Color>();
-		readonly Dictionary<string, float> m_Floats = new Dictionary<string, float>();
-		readonly Dictionary<string, Vector2> m_Offsets = new Dictionary<string, Vector2>();
+		readonly Dictionary<string, object> m_Properties = new Dictionary<string, object>();
 
 		internal Material() { }
 
 		internal Material(Material source)
 		{
 			name = source.name;
-			foreach (KeyValuePair<string, Color> p in source.m_Colors) m_Colors[p.Key] = p.Value;
-			foreach (KeyValuePair<string, float> p in source.m_Floats) m_Floats[p.Key] = p.Value;
-			foreach (KeyValuePair<string, Vector2> p in source.m_Offsets) m_Offsets[p.Key] = p.Value;
+			m_Properties = new Dictionary<string, object>(source.m_Properties);
 		}
 
-		public Color GetColor(string name)
+		T Get<T>(string name)
 		{
-			Color c;
-			return m_Colors.TryGetValue(name, out c) ? c : default(Color);
+			object v;
+			return m_Properties.TryGetValue(name, out v) && v is T ? (T)v : default(T);
 		}
 
-		public void SetColor(string name, Color value) { m_Colors[name] = value; }
+		public Color GetColor(string name) { return Get<Color>(name); }
 
-		internal float GetFloat(string name)
-		{
-			float f;
-			return m_Floats.TryGetValue(name, out f) ? f : 0f;
-		}
+		public void SetColor(string name, Color value) { m_Properties[name] = value; }
 
-		public void SetFloat(string name, float value) { m_Floats[name] = value; }
+		public void SetFloat(string name, float value) { m_Properties[name] = value; }
 
-		internal Vector2 GetTextureOffset(string name)
-		{
-			Vector2 v;
-			return m_Offsets.TryGetValue(name, out v) ? v : Vector2.zero;
-		}
+		internal Vector2 GetTextureOffset(string name) { return Get<Vector2>(name); }
 
-		public void SetTextureOffset(string name, Vector2 value) { m_Offsets[name] = value; }
+		public void SetTextureOffset(string name, Vector2 value) { m_Properties[name] = value; }
 	}
 
-	public sealed class Mesh : Object
-	{
-		/// Local bounds of the vertices; a unit cube unless the host gives the mesh a size.
-		internal Bounds bounds = new Bounds(Vector3.zero, Vector3.one);
-	}
+	public sealed class Mesh : Object { }
 
 	public sealed class MeshFilter : Component
 	{
@@ -127,11 +108,7 @@ namespace UnityEngine
 			{
 				if (m_Mesh != null && ReferenceEquals(m_Mesh, m_Instance)) return m_Mesh;
 				Mesh copy = new Mesh();
-				if (m_Mesh != null)
-				{
-					copy.name = m_Mesh.name + " Instance";
-					copy.bounds = m_Mesh.bounds;
-				}
+				if (m_Mesh != null) copy.name = m_Mesh.name + " Instance";
 				m_Mesh = m_Instance = copy;
 				return copy;
 			}
@@ -144,8 +121,6 @@ namespace UnityEngine
 		[SerializeField] bool m_Enabled = true;
 		[SerializeField] Material m_Material;
 		Material m_Instance;
-		[SerializeField] bool m_HasBounds;
-		[SerializeField] Bounds m_Bounds;
 
 		public bool enabled
 		{
@@ -153,41 +128,9 @@ namespace UnityEngine
 			set { m_Enabled = value; }
 		}
 
-		internal virtual Mesh RenderedMesh
-		{
-			get
-			{
-				MeshFilter filter = GetComponent<MeshFilter>();
-				return filter == null ? null : filter.sharedMesh;
-			}
-		}
-
-		/// The world box around the mesh bounds as the transform places them, unless the host set one.
-		public Bounds bounds
-		{
-			get
-			{
-				if (m_HasBounds) return m_Bounds;
-				Mesh mesh = RenderedMesh;
-				Bounds local = mesh == null ? new Bounds(Vector3.zero, Vector3.one) : mesh.bounds;
-				Vector3 min = new Vector3(float.MaxValue, float.MaxValue, float.MaxValue);
-				Vector3 max = new Vector3(float.MinValue, float.MinValue, float.MinValue);
-				for (int i = 0; i < 8; i++)
-				{
-					Vector3 corner = local.center + Vector3.Scale(local.size * 0.5f,
-						new Vector3((i & 1) == 0 ? -1 : 1, (i & 2) == 0 ? -1 : 1, (i & 4) == 0 ? -1 : 1));
-					Vector3 p = transform.TransformPoint(corner);
-					min = new Vector3(Mathf.Min(min.x, p.x), Mathf.Min(min.y, p.y), Mathf.Min(min.z, p.z));
-					max = new Vector3(Mathf.Max(max.x, p.x), Mathf.Max(max.y, p.y), Mathf.Max(max.z, p.z));
-				}
-				return new Bounds((min + max) * 0.5f, max - min);
-			}
-			internal set
-			{
-				m_HasBounds = true;
-				m_Bounds = value;
-			}
-		}
+		/// The world box around the mesh as the transform places it; a mesh holds no vertices here,
+		/// so it is a unit cube.
+		public Bounds bounds { get { return transform.WorldBounds(Vector3.zero, Vector3.one); } }
 
 		/// As in Unity, the first read makes this renderer its own copy ("name (Instance)") of the material.
 		public Material material
@@ -224,8 +167,6 @@ namespace UnityEngine
 			get { return m_Mesh; }
 			set { m_Mesh = value; }
 		}
-
-		internal override Mesh RenderedMesh { get { return m_Mesh; } }
 	}
 
 	public sealed class ParticleSystem : Component
@@ -280,7 +221,6 @@ namespace UnityEngine
 		[SerializeField] MinMaxCurve m_RateOverTime = new MinMaxCurve(10f);
 		[SerializeField] Mesh m_ShapeMesh;
 		bool m_Playing;
-		float m_Time;
 
 		public EmissionModule emission { get { return new EmissionModule(this); } }
 
@@ -294,9 +234,6 @@ namespace UnityEngine
 
 		internal bool isPlaying { get { return m_Playing; } }
 
-		/// Seconds the system has run since it was last restarted.
-		internal float time { get { return m_Time; } }
-
 		public void Play()
 		{
 			if (gameObject.activeInHierarchy) m_Playing = true;
@@ -305,11 +242,7 @@ namespace UnityEngine
 		public void Stop() { m_Playing = false; }
 
 		/// Fast-forwards from a restart by t seconds and leaves the system paused, as Unity does.
-		public void Simulate(float t)
-		{
-			m_Time = t;
-			m_Playing = false;
-		}
+		public void Simulate(float t) { m_Playing = false; }
 	}
 
 	public class Texture : Object
@@ -405,48 +338,31 @@ namespace UnityEngine
 		}
 	}
 
+	/// Nothing is drawn, so a sprite only has its name.
 	public sealed class Sprite : Object
 	{
-		internal Texture2D texture;
-		internal Rect rect;
-		internal Vector2 pivot;
-		internal float pixelsPerUnit;
-
 		internal Sprite() { }
 
-		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit)
-		{
-			return new Sprite { texture = texture, rect = rect, pivot = pivot, pixelsPerUnit = pixelsPerUnit };
-		}
+		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit) { return new Sprite(); }
 	}
 
 	public sealed class RenderSettings : Object
 	{
 		RenderSettings() { }
 
-		public static Color ambientLight { get; set; }
-		public static Color fogColor { get; set; }
-		public static float fogStartDistance { get; set; }
-		public static float fogEndDistance { get; set; }
-
-		static RenderSettings() { Reset(); }
-
 		/// Unity's defaults for a new scene.
-		internal static void Reset()
-		{
-			ambientLight = new Color(0.212f, 0.227f, 0.259f, 1f);
-			fogColor = new Color(0.5f, 0.5f, 0.5f, 1f);
-			fogStartDistance = 0f;
-			fogEndDistance = 300f;
-		}
+		public static Color ambientLight { get; set; } = new Color(0.212f, 0.227f, 0.259f, 1f);
+		public static Color fogColor { get; set; } = new Color(0.5f, 0.5f, 0.5f, 1f);
+		public static float fogStartDistance { get; set; }
+		public static float fogEndDistance { get; set; } = 300f;
 	}
 
-	/// A fixed screen; the host may set another size.
+	/// A fixed screen.
 	public sealed class Screen
 	{
 		Screen() { }
 
-		public static int width { get; internal set; } = 1280;
-		public static int height { get; internal set; } = 720;
+		public static int width { get { return 1280; } }
+		public static int height { get { return 720; } }
 	}
 }

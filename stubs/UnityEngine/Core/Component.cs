@@ -3,6 +3,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine
 {
@@ -31,27 +32,18 @@ namespace UnityEngine
 		public T GetComponent<T>() { return m_GameObject.GetComponent<T>(); }
 
 		/// Searches this object and then its active children, depth first.
-		public T GetComponentInChildren<T>()
-		{
-			foreach (GameObject go in m_GameObject.SelfAndDescendants())
-			{
-				if (go != m_GameObject && !go.activeInHierarchy) continue;
-				T c = go.GetComponent<T>();
-				if (c != null) return c;
-			}
-			return default(T);
-		}
+		public T GetComponentInChildren<T>() { return InChildren<T>().FirstOrDefault(); }
 
-		public T[] GetComponentsInChildren<T>()
+		public T[] GetComponentsInChildren<T>() { return InChildren<T>().ToArray(); }
+
+		IEnumerable<T> InChildren<T>()
 		{
-			List<T> found = new List<T>();
 			foreach (GameObject go in m_GameObject.SelfAndDescendants())
 			{
 				if (go != m_GameObject && !go.activeInHierarchy) continue;
 				foreach (Component c in go.m_Components)
-					if (c is T && !c.m_Destroyed) found.Add((T)(object)c);
+					if (c is T && !c.m_Destroyed) yield return (T)(object)c;
 			}
-			return found.ToArray();
 		}
 
 		public T GetComponentInParent<T>()
@@ -76,7 +68,7 @@ namespace UnityEngine
 			{
 				if (m_Enabled == value) return;
 				m_Enabled = value;
-				if (this is MonoBehaviour) PlayerLoop.EnabledChanged((MonoBehaviour)this);
+				if (this is MonoBehaviour) PlayerLoop.Refresh((MonoBehaviour)this);
 			}
 		}
 	}

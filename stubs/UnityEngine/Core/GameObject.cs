@@ -17,15 +17,13 @@ namespace UnityEngine
 		internal bool m_IsAsset;
 		internal int m_Serial;
 
-		public GameObject(string name) : this(name, true) { }
-
-		internal GameObject(string name, bool register)
+		public GameObject(string name)
 		{
 			this.name = name;
 			Transform t = new Transform();
 			t.m_GameObject = this;
 			m_Components.Add(t);
-			if (register) PlayerLoop.Register(this);
+			PlayerLoop.Register(this);
 		}
 
 		public Transform transform { get { return (Transform)m_Components[0]; } }
@@ -60,7 +58,7 @@ namespace UnityEngine
 		{
 			if (m_IsActive == value) return;
 			m_IsActive = value;
-			PlayerLoop.Activated(this);
+			PlayerLoop.Refresh(this);
 		}
 
 		public T AddComponent<T>() where T : Component
@@ -71,7 +69,7 @@ namespace UnityEngine
 		public Component AddComponent(Type componentType)
 		{
 			foreach (RequireComponent rc in componentType.GetCustomAttributes(typeof(RequireComponent), true))
-				if (rc.m_Type != null && GetComponent(rc.m_Type) == null) AddComponent(rc.m_Type);
+				if (GetComponent(rc.m_Type) == null) AddComponent(rc.m_Type);
 			if (componentType == typeof(RectTransform) && !(transform is RectTransform))
 			{
 				transform.BecomeRect();
@@ -95,11 +93,6 @@ namespace UnityEngine
 		{
 			object c = GetComponent(typeof(T));
 			return c == null ? default(T) : (T)c;
-		}
-
-		internal T[] GetComponents<T>()
-		{
-			return m_Components.Where(c => c is T && !c.m_Destroyed).Cast<T>().ToArray();
 		}
 
 		public Component GetComponent(string type)

@@ -31,26 +31,7 @@ namespace UnityEngine
 		internal virtual Vector3 LocalCenter { get { return Vector3.zero; } }
 		internal virtual Vector3 LocalSize { get { return Vector3.one; } }
 
-		/// The world box around the collider's local box.
-		internal Bounds bounds
-		{
-			get
-			{
-				Transform t = transform;
-				Vector3 pos = t.position, scale = t.lossyScale;
-				Quaternion rot = t.rotation;
-				Vector3 c = LocalCenter, h = LocalSize * 0.5f;
-				Vector3 lo = new Vector3(float.MaxValue, float.MaxValue, float.MaxValue), hi = lo * -1f;
-				for (int i = 0; i < 8; i++)
-				{
-					Vector3 corner = c + new Vector3((i & 1) == 0 ? -h.x : h.x, (i & 2) == 0 ? -h.y : h.y, (i & 4) == 0 ? -h.z : h.z);
-					Vector3 w = pos + rot * Vector3.Scale(scale, corner);
-					lo = Vector3.Min(lo, w);
-					hi = Vector3.Max(hi, w);
-				}
-				return new Bounds((lo + hi) * 0.5f, hi - lo);
-			}
-		}
+		internal Bounds bounds { get { return transform.WorldBounds(LocalCenter, LocalSize); } }
 
 		internal bool Live { get { return m_Enabled && !m_Destroyed && m_GameObject.activeInHierarchy && !m_GameObject.IsAsset; } }
 	}
@@ -76,28 +57,12 @@ namespace UnityEngine
 		internal override Vector3 LocalSize { get { return m_Size; } }
 	}
 
-	public class SphereCollider : Collider
+	/// A capsule of Unity's default size (radius 0.5, height 2); moves with its transform and counts as a
+	/// moving body for trigger messages, like Unity's.
+	public class CharacterController : Collider
 	{
-		[SerializeField] internal Vector3 center;
-		[SerializeField] internal float radius = 0.5f;
+		internal override Vector3 LocalSize { get { return new Vector3(1, 2, 1); } }
 
-		internal override Vector3 LocalCenter { get { return center; } }
-		internal override Vector3 LocalSize { get { return Vector3.one * (radius * 2); } }
-	}
-
-	public class CapsuleCollider : Collider
-	{
-		[SerializeField] internal Vector3 center;
-		[SerializeField] internal float radius = 0.5f;
-		[SerializeField] internal float height = 2f;
-
-		internal override Vector3 LocalCenter { get { return center; } }
-		internal override Vector3 LocalSize { get { return new Vector3(radius * 2, Math.Max(height, radius * 2), radius * 2); } }
-	}
-
-	/// Moves with its transform; counts as a moving body for trigger messages, like Unity's.
-	public class CharacterController : CapsuleCollider
-	{
 		/// A disabled controller does not move, as in Unity.
 		internal void Move(Vector3 motion) { if (enabled) transform.position += motion; }
 	}
@@ -105,8 +70,7 @@ namespace UnityEngine
 	public enum RigidbodyInterpolation
 	{
 		None,
-		Interpolate,
-		Extrapolate
+		Interpolate
 	}
 
 	public class Rigidbody : Component
@@ -117,7 +81,6 @@ namespace UnityEngine
 		[SerializeField] bool m_UseGravity = true;
 		[SerializeField] bool m_IsKinematic;
 		[SerializeField] float m_Drag;
-		[SerializeField] internal float mass = 1;
 		[SerializeField] RigidbodyInterpolation m_Interpolation;
 		Vector3 m_Force;
 		Vector3 m_Torque;
@@ -165,10 +128,9 @@ namespace UnityEngine
 		{
 			if (m_IsKinematic || m_Sleeping || m_Destroyed || !m_GameObject.activeInHierarchy) { m_Force = m_Torque = Vector3.zero; return; }
 			ConstantForce cf = GetComponent<ConstantForce>();
-			if (cf != null && cf.enabled) m_Force += cf.force + transform.rotation * cf.relativeForce;
-			float m = mass > 0 ? mass : 1;
-			m_Velocity += m_Force * (dt / m);
-			angularVelocity += m_Torque * (dt / m);
+			if (cf != null && cf.enabled) m_Force += transform.rotation * cf.relativeForce;
+			m_Velocity += m_Force * dt;
+			angularVelocity += m_Torque * dt;
 			m_Force = m_Torque = Vector3.zero;
 			m_Velocity = m_Velocity * (1f / (1f + m_Drag * dt));
 			angularVelocity = angularVelocity * (1f / (1f + angularDrag * dt));
@@ -178,11 +140,10 @@ namespace UnityEngine
 		}
 	}
 
-	/// Pushes the Rigidbody on its object each fixed step while enabled: force in world space,
-	/// relativeForce in the object's own axes.
+	/// Pushes the Rigidbody on its object each fixed step while enabled, by relativeForce in the
+	/// object's own axes.
 	public class ConstantForce : Behaviour
 	{
-		[SerializeField] internal Vector3 force;
 		[SerializeField] internal Vector3 relativeForce;
 	}
 
@@ -204,14 +165,12 @@ namespace UnityEngine
 		public Collider collider { get { return m_Collider; } }
 		public Vector3 point { get { return m_Point; } }
 		public Rigidbody rigidbody { get { return m_Collider == null ? null : m_Collider.attachedRigidbody; } }
-		internal float distance { get { return m_Distance; } }
-		internal Transform transform { get { return m_Collider == null ? null : m_Collider.transform; } }
 	}
 
 	public static class Physics
 	{
 		const int DefaultRaycastLayers = ~(1 << 2);
-		static readonly HashSet<(Collider, Collider)> s_Overlaps = new HashSet<(Collider, Collider)>();
+		internal static readonly HashSet<(Collider, Collider)> s_Overlaps = new HashSet<(Collider, Collider)>();
 
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask)
 		{
@@ -308,8 +267,7 @@ namespace UnityEngine
 		/// A collider that is destroyed leaves its pairs without an exit message, as in Unity.
 		internal static void Forget(Collider c)
 		{
-			if ((object)c == null) s_Overlaps.Clear();
-			else s_Overlaps.RemoveWhere(p => p.Item1 == (object)c || p.Item2 == (object)c);
+			s_Overlaps.RemoveWhere(p => p.Item1 == (object)c || p.Item2 == (object)c);
 		}
 	}
 }

@@ -63,12 +63,6 @@ namespace UnityEngine
 			if (c is Rigidbody) s_Bodies.Add((Rigidbody)c);
 		}
 
-		internal static void EnabledChanged(MonoBehaviour mb) { Refresh(mb); }
-
-		internal static void Activated(GameObject go) { Refresh(go); }
-
-		internal static void Reparented(GameObject go, bool wasActive, bool wasAsset) { Refresh(go); }
-
 		/// Brings every script below the object in line with its active and enabled state:
 		/// Awake the first time its object is active, then OnEnable or OnDisable.
 		internal static void Refresh(GameObject root)
@@ -79,7 +73,7 @@ namespace UnityEngine
 					if (c is MonoBehaviour) Refresh((MonoBehaviour)c);
 		}
 
-		static void Refresh(MonoBehaviour mb)
+		internal static void Refresh(MonoBehaviour mb)
 		{
 			if (s_Loading || mb.m_Destroyed) return;
 			GameObject go = mb.m_GameObject;
@@ -123,8 +117,6 @@ namespace UnityEngine
 			s_Messages[(type, message)] = m;
 			return m;
 		}
-
-		internal static bool HasMessage(MonoBehaviour mb, string message) { return FindMessage(mb.GetType(), message) != null; }
 
 		/// Calls the script's method of that name, if it has one; an exception is logged, not thrown.
 		internal static void Send(MonoBehaviour mb, string message, object arg = null)
@@ -196,7 +188,7 @@ namespace UnityEngine
 			s_DestroyQueue.Clear();
 			foreach (Object o in queue)
 				if (!o.m_Destroyed) DestroyNow(o);
-			PlayerPrefs.Flush();
+			PlayerPrefs.Save();
 			ProcessPendingLoad();
 		}
 
@@ -409,7 +401,7 @@ namespace UnityEngine
 		/// Loads a scene at once, outside the frame (the host's first load, a test's setup).
 		internal static void LoadNow(int buildIndex)
 		{
-			RequestLoad(s_Scenes.FirstOrDefault(s => s.buildIndex == buildIndex));
+			SceneManagement.SceneManager.LoadScene(buildIndex);
 			ProcessPendingLoad();
 		}
 
@@ -430,7 +422,7 @@ namespace UnityEngine
 			s_Active = null;
 			s_Pending = null;
 			s_FixedAccumulator = 0;
-			Physics.Forget(null);
+			Physics.s_Overlaps.Clear();
 			Time.Reset();
 			PlayerPrefs.Reload();
 			CytarexCrossPromo.Reset();

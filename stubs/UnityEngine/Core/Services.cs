@@ -170,7 +170,7 @@ namespace UnityEngine
 		}
 
 		/// Writes the values when something changed (the loop calls it at the end of every frame).
-		internal static void Flush()
+		internal static void Save()
 		{
 			if (!s_Dirty || s_Values == null) return;
 			s_Dirty = false;
@@ -205,22 +205,15 @@ namespace UnityEngine
 		public static float GetFloat(string key) { return GetFloat(key, 0f); }
 		public static string GetString(string key) { return GetString(key, ""); }
 
-		public static int GetInt(string key, int defaultValue)
-		{
-			object v;
-			return Values.TryGetValue(key, out v) && v is int ? (int)v : defaultValue;
-		}
+		public static int GetInt(string key, int defaultValue) { return Get(key, defaultValue); }
+		public static float GetFloat(string key, float defaultValue) { return Get(key, defaultValue); }
+		public static string GetString(string key, string defaultValue) { return Get(key, defaultValue); }
 
-		public static float GetFloat(string key, float defaultValue)
+		/// The value kept under the key, when it is of that type.
+		static T Get<T>(string key, T defaultValue)
 		{
 			object v;
-			return Values.TryGetValue(key, out v) && v is float ? (float)v : defaultValue;
-		}
-
-		public static string GetString(string key, string defaultValue)
-		{
-			object v;
-			return Values.TryGetValue(key, out v) && v is string ? (string)v : defaultValue;
+			return Values.TryGetValue(key, out v) && v is T ? (T)v : defaultValue;
 		}
 
 		public static bool HasKey(string key) { return Values.ContainsKey(key); }
@@ -235,8 +228,6 @@ namespace UnityEngine
 			Values.Clear();
 			s_Dirty = true;
 		}
-
-		internal static void Save() { Flush(); }
 	}
 
 	public class TextAsset : Object
@@ -244,23 +235,16 @@ namespace UnityEngine
 		internal string m_Text;
 
 		public string text { get { return m_Text; } }
-
-		public override string ToString() { return m_Text; }
 	}
 
 	public static class Resources
 	{
-		/// A text file from the Resources folder beside the build, or null.
+		/// A text file (.txt) from the Resources folder beside the build, or null.
 		public static Object Load(string path)
 		{
-			string dir = Path.Combine(AppContext.BaseDirectory, "Resources");
-			foreach (string ext in new[] { "", ".txt", ".bytes", ".json", ".csv", ".tsv", ".xml" })
-			{
-				string file = Path.Combine(dir, path + ext);
-				if (File.Exists(file))
-					return new TextAsset { name = Path.GetFileNameWithoutExtension(file), m_Text = File.ReadAllText(file, Encoding.UTF8) };
-			}
-			return null;
+			string file = Path.Combine(AppContext.BaseDirectory, "Resources", path + ".txt");
+			if (!File.Exists(file)) return null;
+			return new TextAsset { name = Path.GetFileName(path), m_Text = File.ReadAllText(file, Encoding.UTF8) };
 		}
 
 		/// A placeholder of that type (fonts and the like are built into the engine).
@@ -310,7 +294,6 @@ namespace UnityEngine.SceneManagement
 		internal PlayerLoop.SceneInfo m_Info;
 
 		public int buildIndex { get { return m_Info == null ? -1 : m_Info.buildIndex; } }
-		internal string name { get { return m_Info == null ? null : m_Info.name; } }
 	}
 
 	public static class SceneManager

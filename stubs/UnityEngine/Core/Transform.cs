@@ -7,8 +7,7 @@ namespace UnityEngine
 {
 	public enum Space
 	{
-		World,
-		Self
+		Self = 1
 	}
 
 	public class Transform : Component
@@ -74,6 +73,22 @@ namespace UnityEngine
 
 		internal Vector3 TransformPoint(Vector3 p) { return position + rotation * Vector3.Scale(lossyScale, p); }
 
+		/// The world box around a box given in this transform's own space.
+		internal Bounds WorldBounds(Vector3 center, Vector3 size)
+		{
+			Vector3 pos = position, scale = lossyScale, h = size * 0.5f;
+			Quaternion rot = rotation;
+			Vector3 lo = new Vector3(float.MaxValue, float.MaxValue, float.MaxValue), hi = lo * -1f;
+			for (int i = 0; i < 8; i++)
+			{
+				Vector3 corner = center + new Vector3((i & 1) == 0 ? -h.x : h.x, (i & 2) == 0 ? -h.y : h.y, (i & 4) == 0 ? -h.z : h.z);
+				Vector3 w = pos + rot * Vector3.Scale(scale, corner);
+				lo = Vector3.Min(lo, w);
+				hi = Vector3.Max(hi, w);
+			}
+			return new Bounds((lo + hi) * 0.5f, hi - lo);
+		}
+
 		internal Vector3 InverseTransformPoint(Vector3 p)
 		{
 			Vector3 s = lossyScale;
@@ -135,8 +150,6 @@ namespace UnityEngine
 			Vector3 pos = position;
 			Quaternion rot = rotation;
 			Vector3 scale = lossyScale;
-			bool wasActive = m_GameObject.activeInHierarchy;
-			bool wasAsset = m_GameObject.IsAsset;
 			if (m_Parent != null) m_Parent.m_Children.Remove(this);
 			m_Parent = p;
 			if (p != null) p.m_Children.Add(this);
@@ -147,16 +160,15 @@ namespace UnityEngine
 				Vector3 ps = p == null ? Vector3.one : p.lossyScale;
 				m_LocalScale = new Vector3(ps.x == 0 ? scale.x : scale.x / ps.x, ps.y == 0 ? scale.y : scale.y / ps.y, ps.z == 0 ? scale.z : scale.z / ps.z);
 			}
-			PlayerLoop.Reparented(m_GameObject, wasActive, wasAsset);
+			PlayerLoop.Refresh(m_GameObject);
 		}
 
 		public void Rotate(float xAngle, float yAngle, float zAngle) { Rotate(xAngle, yAngle, zAngle, Space.Self); }
 
+		/// About the object's own axes (Space.Self, the only space there is here).
 		public void Rotate(float xAngle, float yAngle, float zAngle, Space relativeTo)
 		{
-			Quaternion q = Quaternion.Euler(xAngle, yAngle, zAngle);
-			if (relativeTo == Space.Self) localRotation = Quaternion.Mul(m_LocalRotation, q);
-			else rotation = Quaternion.Mul(q, rotation);
+			localRotation = Quaternion.Mul(m_LocalRotation, Quaternion.Euler(xAngle, yAngle, zAngle));
 		}
 
 		public void Rotate(Vector3 axis, float angle)

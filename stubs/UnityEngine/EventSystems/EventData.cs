@@ -16,8 +16,6 @@ namespace UnityEngine.EventSystems
 		/// Screen position of the pointer (a screen-space overlay canvas uses it as world position).
 		public Vector2 position { get; set; }
 
-		internal PointerEventData() { }
-
 		internal PointerEventData(Vector2 position) { this.position = position; }
 	}
 }

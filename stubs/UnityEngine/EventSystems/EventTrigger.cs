@@ -7,27 +7,12 @@ namespace UnityEngine.EventSystems
 {
 	public enum EventTriggerType
 	{
-		PointerEnter = 0,
-		PointerExit = 1,
 		PointerDown = 2,
 		PointerUp = 3,
-		PointerClick = 4,
-		Drag = 5,
-		Drop = 6,
-		Scroll = 7,
-		UpdateSelected = 8,
-		Select = 9,
-		Deselect = 10,
-		Move = 11,
-		InitializePotentialDrag = 12,
-		BeginDrag = 13,
-		EndDrag = 14,
-		Submit = 15,
-		Cancel = 16
+		PointerClick = 4
 	}
 
-	public class EventTrigger : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler, IPointerDownHandler,
-		IPointerUpHandler, IPointerClickHandler, IBeginDragHandler, IDragHandler, IEndDragHandler, IDropHandler
+	public class EventTrigger : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, IPointerClickHandler
 	{
 		[Serializable]
 		public class TriggerEvent : UnityEvent<BaseEventData> { }
@@ -43,11 +28,7 @@ namespace UnityEngine.EventSystems
 
 		public List<Entry> triggers
 		{
-			get
-			{
-				if (m_Delegates == null) m_Delegates = new List<Entry>();
-				return m_Delegates;
-			}
+			get { return m_Delegates; }
 			set { m_Delegates = value; }
 		}
 
@@ -61,22 +42,10 @@ namespace UnityEngine.EventSystems
 			}
 		}
 
-		void IPointerEnterHandler.OnPointerEnter(PointerEventData eventData) { Execute(EventTriggerType.PointerEnter, eventData); }
-
-		void IPointerExitHandler.OnPointerExit(PointerEventData eventData) { Execute(EventTriggerType.PointerExit, eventData); }
-
 		void IPointerDownHandler.OnPointerDown(PointerEventData eventData) { Execute(EventTriggerType.PointerDown, eventData); }
 
 		void IPointerUpHandler.OnPointerUp(PointerEventData eventData) { Execute(EventTriggerType.PointerUp, eventData); }
 
 		void IPointerClickHandler.OnPointerClick(PointerEventData eventData) { Execute(EventTriggerType.PointerClick, eventData); }
-
-		void IBeginDragHandler.OnBeginDrag(PointerEventData eventData) { Execute(EventTriggerType.BeginDrag, eventData); }
-
-		void IDragHandler.OnDrag(PointerEventData eventData) { Execute(EventTriggerType.Drag, eventData); }
-
-		void IEndDragHandler.OnEndDrag(PointerEventData eventData) { Execute(EventTriggerType.EndDrag, eventData); }
-
-		void IDropHandler.OnDrop(PointerEventData eventData) { Execute(EventTriggerType.Drop, eventData); }
 	}
 }

@@ -56,16 +56,14 @@ namespace UnityEngine.EventSystems
 	/// the object given (no raycast); its position is that object's position.
 	internal static class PointerInput
 	{
-		/// A tap: enter, down, up, click (when the press and release hit the same handler), exit.
+		/// A tap: down, up, click (when the press and release hit the same handler).
 		internal static void Click(GameObject target)
 		{
 			PointerEventData data = new PointerEventData(target.transform.position);
-			Hover(null, target, data);
 			GameObject press = Press(target, data);
 			ExecuteEvents.Execute<IPointerUpHandler>(press, data, (h, d) => h.OnPointerUp(d));
 			if (press != null && press == ExecuteEvents.GetEventHandler<IPointerClickHandler>(target))
 				ExecuteEvents.Execute<IPointerClickHandler>(press, data, (h, d) => h.OnPointerClick(d));
-			Hover(target, null, data);
 		}
 
 		/// A drag from one object onto another: press on the first, begin drag and drag to the second,
@@ -73,12 +71,10 @@ namespace UnityEngine.EventSystems
 		internal static void Drag(GameObject from, GameObject to)
 		{
 			PointerEventData data = new PointerEventData(from.transform.position);
-			Hover(null, from, data);
 			GameObject press = Press(from, data);
 			GameObject drag = ExecuteEvents.GetEventHandler<IDragHandler>(from);
 			if (drag != null) ExecuteEvents.Execute<IBeginDragHandler>(drag, data, (h, d) => h.OnBeginDrag(d));
 			data.position = to.transform.position;
-			Hover(from, to, data);
 			if (drag != null) ExecuteEvents.Execute<IDragHandler>(drag, data, (h, d) => h.OnDrag(d));
 			ExecuteEvents.Execute<IPointerUpHandler>(press, data, (h, d) => h.OnPointerUp(d));
 			if (drag != null)
@@ -86,26 +82,12 @@ namespace UnityEngine.EventSystems
 				ExecuteEvents.ExecuteHierarchy<IDropHandler>(to, data, (h, d) => h.OnDrop(d));
 				ExecuteEvents.Execute<IEndDragHandler>(drag, data, (h, d) => h.OnEndDrag(d));
 			}
-			Hover(to, null, data);
 		}
 
 		static GameObject Press(GameObject target, PointerEventData data)
 		{
 			GameObject press = ExecuteEvents.ExecuteHierarchy<IPointerDownHandler>(target, data, (h, d) => h.OnPointerDown(d));
 			return press ?? ExecuteEvents.GetEventHandler<IPointerClickHandler>(target);
-		}
-
-		/// The pointer leaves one object for another: exit up to their common parent, then enter.
-		static void Hover(GameObject from, GameObject to, PointerEventData data)
-		{
-			Transform common = null;
-			for (Transform a = from == null ? null : from.transform; a != null && common == null; a = a.m_Parent)
-				for (Transform b = to == null ? null : to.transform; b != null; b = b.m_Parent)
-					if (a == b) { common = a; break; }
-			for (Transform t = from == null ? null : from.transform; t != null && t != common; t = t.m_Parent)
-				ExecuteEvents.Execute<IPointerExitHandler>(t.gameObject, data, (h, d) => h.OnPointerExit(d));
-			for (Transform t = to == null ? null : to.transform; t != null && t != common; t = t.m_Parent)
-				ExecuteEvents.Execute<IPointerEnterHandler>(t.gameObject, data, (h, d) => h.OnPointerEnter(d));
 		}
 	}
 }

@@ -12,7 +12,6 @@ namespace UnityEngine.Events
 
 	internal enum PersistentListenerMode
 	{
-		EventDefined,
 		Void,
 		Object,
 		Int,
@@ -35,12 +34,11 @@ namespace UnityEngine.Events
 		[SerializeField] internal bool m_BoolArgument;
 
 		/// The method Unity would bind: public or not, instance or static, on the target's type or a base.
-		internal MethodInfo FindMethod(Type[] eventTypes)
+		internal MethodInfo FindMethod()
 		{
 			Type[] types;
 			switch (m_Mode)
 			{
-				case PersistentListenerMode.EventDefined: types = eventTypes; break;
 				case PersistentListenerMode.Object: types = null; break;
 				case PersistentListenerMode.Int: types = new[] { typeof(int) }; break;
 				case PersistentListenerMode.Float: types = new[] { typeof(float) }; break;
@@ -72,11 +70,10 @@ namespace UnityEngine.Events
 			return null;
 		}
 
-		internal object[] Arguments(object[] eventArgs)
+		internal object[] Arguments()
 		{
 			switch (m_Mode)
 			{
-				case PersistentListenerMode.EventDefined: return eventArgs;
 				case PersistentListenerMode.Object: return new object[] { m_ObjectArgument };
 				case PersistentListenerMode.Int: return new object[] { m_IntArgument };
 				case PersistentListenerMode.Float: return new object[] { m_FloatArgument };
@@ -157,16 +154,16 @@ namespace UnityEngine.Events
 		/// Persistent calls first, then the runtime listeners as they stood when Invoke began. A call
 		/// whose target object is missing or destroyed is skipped (Unity's InvokableCall does the same);
 		/// a target on an inactive object or a disabled behaviour is still called.
-		internal void InvokeCalls(Type[] eventTypes, object[] eventArgs, Action<Delegate> invokeCall)
+		internal void InvokeCalls(Action<Delegate> invokeCall)
 		{
 			foreach (PersistentCall pc in m_PersistentCalls.ToArray())
 			{
 				if (pc.m_Target == null || string.IsNullOrEmpty(pc.m_MethodName)) continue;
-				MethodInfo method = pc.FindMethod(eventTypes);
+				MethodInfo method = pc.FindMethod();
 				if (method == null) continue;
 				try
 				{
-					method.Invoke(method.IsStatic ? null : pc.m_Target, pc.Arguments(eventArgs));
+					method.Invoke(method.IsStatic ? null : pc.m_Target, pc.Arguments());
 				}
 				catch (TargetInvocationException e)
 				{
@@ -197,7 +194,7 @@ namespace UnityEngine.Events
 
 		public void Invoke()
 		{
-			InvokeCalls(Type.EmptyTypes, new object[0], call => ((UnityAction)call)());
+			InvokeCalls(call => ((UnityAction)call)());
 		}
 	}
 
@@ -214,15 +211,9 @@ namespace UnityEngine.Events
 			RemoveCall(call);
 		}
 
-		/// A persistent listener that receives the event's own argument (a "dynamic" one in the inspector).
-		internal void AddDynamicPersistentListener(Object target, string methodName)
-		{
-			AddPersistent(target, methodName, PersistentListenerMode.EventDefined);
-		}
-
 		internal void Invoke(T0 arg0)
 		{
-			InvokeCalls(new[] { typeof(T0) }, new object[] { arg0 }, call => ((UnityAction<T0>)call)(arg0));
+			InvokeCalls(call => ((UnityAction<T0>)call)(arg0));
 		}
 	}
 }

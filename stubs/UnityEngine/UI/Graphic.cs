@@ -7,15 +7,8 @@ namespace UnityEngine
 
 	public enum TextAnchor
 	{
-		UpperLeft,
-		UpperCenter,
-		UpperRight,
-		MiddleLeft,
-		MiddleCenter,
-		MiddleRight,
-		LowerLeft,
-		LowerCenter,
-		LowerRight
+		UpperLeft = 0,
+		MiddleCenter = 4
 	}
 }
 

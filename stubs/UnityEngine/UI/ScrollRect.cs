@@ -15,7 +15,6 @@ namespace UnityEngine.UI
 		[SerializeField] RectTransform m_Viewport;
 		[SerializeField] bool m_Horizontal = true;
 		[SerializeField] ScrollRectEvent m_OnValueChanged = new ScrollRectEvent();
-		float m_HorizontalNormalizedPosition;
 		float m_VerticalNormalizedPosition = 1f;
 
 		public RectTransform content
@@ -50,7 +49,7 @@ namespace UnityEngine.UI
 			{
 				if (value == m_VerticalNormalizedPosition) return;
 				m_VerticalNormalizedPosition = value;
-				if (IsActive()) m_OnValueChanged.Invoke(new Vector2(m_HorizontalNormalizedPosition, value));
+				if (IsActive()) m_OnValueChanged.Invoke(new Vector2(0, value));
 			}
 		}
 	}

@@ -78,38 +78,14 @@ namespace UnityEngine.UI
 	[RequireComponent(typeof(RectTransform))]
 	public class Slider : Selectable, IPointerDownHandler, IDragHandler
 	{
-		[SerializeField] float m_MinValue;
 		[SerializeField] float m_MaxValue = 1f;
-		[SerializeField] bool m_WholeNumbers;
 		[SerializeField] float m_Value;
 
-		internal float minValue
-		{
-			get { return m_MinValue; }
-			set { m_MinValue = value; this.value = m_Value; }
-		}
-
-		internal float maxValue
-		{
-			get { return m_MaxValue; }
-			set { m_MaxValue = value; this.value = m_Value; }
-		}
-
-		internal bool wholeNumbers
-		{
-			get { return m_WholeNumbers; }
-			set { m_WholeNumbers = value; this.value = m_Value; }
-		}
-
-		/// Kept between minValue and maxValue, and whole when wholeNumbers is set.
+		/// Kept between 0 and the slider's maximum value.
 		public float value
 		{
-			get { return m_WholeNumbers ? Mathf.Round(m_Value) : m_Value; }
-			set
-			{
-				float v = Mathf.Clamp(value, m_MinValue, m_MaxValue);
-				m_Value = m_WholeNumbers ? Mathf.Round(v) : v;
-			}
+			get { return m_Value; }
+			set { m_Value = Mathf.Clamp(value, 0, m_MaxValue); }
 		}
 
 		void IPointerDownHandler.OnPointerDown(PointerEventData eventData) { Follow(eventData); }
@@ -123,7 +99,7 @@ namespace UnityEngine.UI
 			if (!IsActive() || !IsInteractable() || rt == null) return;
 			float width = rt.sizeDelta.x * transform.lossyScale.x;
 			if (width <= 0) return;
-			value = Mathf.Lerp(m_MinValue, m_MaxValue, (eventData.position.x - transform.position.x) / width + rt.pivot.x);
+			value = Mathf.Lerp(0, m_MaxValue, (eventData.position.x - transform.position.x) / width + rt.pivot.x);
 		}
 	}
 
