@@ -257,8 +257,8 @@ public class GameSaver : MonoBehaviour
 		}
 		
 		
-		// The count includes destroyed bots, whose slots are skipped and keep whatever was stored
-		// at that index before.
+		// Destroyed bots are left out, so every counted slot is written.
+		botList.RemoveAll (b => b == null);
 		PlayerPrefs.SetInt ("BotCount", botList.Count);
 		for (int c = 0; c < botList.Count; c++) {
 			string s = string.Empty;

@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -146,6 +147,31 @@ public class SavingTests
 				Assert.Equal(explored, second.Find<FogOfWar>().fillValue);
 				second.Run("click Pause", "click Replay", "wait 1");
 				Assert.Equal(fresh, second.Find<FogOfWar>().fillValue);
+			}
+		}
+	}
+
+	[Fact]
+	public void ABoughtAnimalThatIsGoneIsLeftOutOfTheSaveAndTheSaveStillLoads()
+	{
+		using (Play first = new Play())
+		{
+			GameController gc = first.Begin();
+			gc.LootTheItem(ItemType.Wood, 7);
+			gc.LootTheItem(ItemType.Leaf, 10);
+			first.Run("click Shop", "click MarketTab3", "click MarketPage3/BotChicken/Select");
+			UnityEngine.Object.Destroy(gc.saver.botList.Single().gameObject);
+			first.Run("wait 0.02");
+			first.Autosave();
+			first.Quit();
+
+			using (Play second = new Play(first.SaveFolder))
+			{
+				Assert.Empty(second.Begin().saver.botList);
+				string log = second.Run("show InventoryHotPanel", "show Weapon");
+				Assert.Contains("InventoryHotPanel:\n  Items/ItemPart(Clone): image Axe\n  Items/ItemPart(Clone): image PickAxe\n  Items/ItemPart(Clone): image Knife\n  Items/ItemPart(Clone): image FishingPole", log);
+				Assert.Contains("Weapon:\n  image Axe", log);
+				Assert.Equal(7, Play.Count(ItemType.Wood));
 			}
 		}
 	}
