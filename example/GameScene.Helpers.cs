@@ -83,7 +83,7 @@ static partial class GameScene
 		GameObject icon = Prefab("StatusIcon"), row = Prefab("StatusLine");
 		Add<StatusItem>(icon, s => s.statusIcon = Add<Image>(icon));
 		Add<StatusItem>(row, s => { s.statusIcon = Picture(row, "Icon"); s.statusText = Label(row, "Text"); });
-		StatusController sc = Add<StatusController>(Obj("StatusController", Playing), s =>
+		StatusController sc = Add<StatusController>(Obj("StatusController", Canvas), s =>
 		{
 			s.iconContainer = Obj("StatusIcons", Playing).transform;
 			s.statusContainer = Obj("Statuses", c.inventorywindow).transform;

@@ -111,5 +111,6 @@ public class ClothController : MonoBehaviour {
 	public void RemoveCloth(ClothesStats stats){
 		weared.Remove (stats.slot);
 		UpdateWarmResistance ();
+		UpdateArmor ();
 	}
 }

@@ -48,6 +48,8 @@ public class IntroAndSkip:MonoBehaviour
 		timerCurrent = timeout;
 		if(objectsToSkip.Length>0)
 		{
+			objectsToSkip[currentPage].SetActive(false);
+			currentPage = 0;
 			objectsToSkip[0].SetActive(true);
 		}
 		else

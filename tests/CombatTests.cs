@@ -283,10 +283,10 @@ public class CombatTests
 			gc.LootTheItem(ItemType.YHat, 1);
 			gc.LootTheItem(ItemType.SmallBag, 1);
 			int size = InventoryBackpack.Instance.maxSize;
-			string shown = play.Run("click Inventory", "click InventoryBackpack/YHat/Use", "click InventoryBackpack/SmallBag/Use", "show Head", "show Armor", "click Bag", "click Head", "show Head");
+			string shown = play.Run("click Inventory", "click InventoryBackpack/YHat/Use", "click InventoryBackpack/SmallBag/Use", "show Head", "show Armor", "click Bag", "click Head", "show Head", "show Armor");
 			Assert.Contains("Head:\n  image YHat", shown);
 			Assert.Contains("Armor:\n  \"5%\"", shown);
-			Assert.Contains("Head:\n  image EmptyHead", shown);
+			Assert.Contains("Head:\n  image EmptyHead\nArmor:\n  \"0%\"", shown);
 			Assert.Equal(size + 5, InventoryBackpack.Instance.maxSize);
 			Assert.True(gc.clothController.weared.ContainsKey(Slot.bag));
 			Assert.Equal(1, Count(ItemType.YHat));

@@ -104,8 +104,10 @@ public class HelpersTests
 			play.Run("click CloseTutor");
 			Assert.Equal(1, Time.timeScale);
 			Assert.True(gc.joy.GetComponent<Canvas>().enabled);
-			play.Run("click Help", "wait 4.5");
-			Assert.False(gc.intro.activeSelf || gc.tutor.activeSelf);
+			Assert.Equal("Intro:\n  Page1/Text: \"Gather wood and stone\"\n", play.Run("click Help", "show Intro"));
+			Assert.Equal("Intro:\n  Page2/Text: \"Craft tools, build a shelter\"\n", play.Run("wait 4.5", "show Intro"));
+			play.Run("click Skip", "click Skip");
+			Assert.True(!gc.intro.activeSelf && !gc.tutor.activeSelf && gc.ScreenGameGUI.activeSelf);
 			Assert.Equal(1, Time.timeScale);
 		}
 	}
@@ -184,7 +186,7 @@ public class HelpersTests
 	{
 		using (Play play = new Play())
 		{
-			GameController gc = play.Begin();
+			GameController gc = play.Begin("click Inventory", "click CloseInventory");
 			PlayerData pd = gc.playerData;
 			foreach (ItemType t in new[] { ItemType.YHat, ItemType.YBody, ItemType.YHands, ItemType.YLags, ItemType.YSteps })
 			{
