@@ -104,8 +104,10 @@ public class InventoryBackpackBox : InventoryPanel
         }
         if (GameController.Instance.canloot)
         {
-            // Whatever the box takes is mirrored into the backpack by the same amount.
+            // Whatever the box takes is mirrored into the backpack by the same amount, and the hot
+            // panel follows the backpack's count.
             InventoryBackpack.Instance.UpdateItemCount(type, movedItems);
+            InventoryHotPanel.Instance.UpdateItemCount(type, InventoryBackpack.Instance.GetItemCount(type));
             itemParent.usingType = ItemUsingType.Poot;
         }
 

@@ -193,13 +193,14 @@ public class InventoryItemPart : InventoryItem
     public void Poot()
     {
         var countPoot = 0;
-        // Only the amount the box actually accepted is taken from both backpack views, and only
-        // when the box reports success.
+        // Only the amount the box actually accepted is taken from both backpack views and the hot
+        // panel, and only when the box reports success.
         var success = BoxPack.Instance.UpdateItemCount(type, this.count, out countPoot);
         if (success)
         {
             InventoryBackpack.Instance.RemoveItem(type, countPoot);
             InventoryBackpackBox.Instance.RemoveItem(type, countPoot);
+            InventoryHotPanel.Instance.RemoveItem(type, countPoot);
         }
         print("Poot " + type.ToString() + " " + countPoot);
     }
@@ -223,11 +224,14 @@ public class InventoryItemPart : InventoryItem
         weapon.durability = weapon.durabilityMax;   
         weapon.isEnchanted = true;
         GameController.Instance.ConsumeItem(ItemType.MagicCrystal);
-        // Hiding and then showing the first equipped slot re-runs its OnEnable, so its durability
-        // bar and crystal icon pick up the repair and the enchantment.
-        var itemInventory = InventoryEquipped.Instance.itemsDictionary.ElementAt(0);
-        itemInventory.Value.gameObject.SetActive(false);
-        InventoryEquipped.Instance.itemsDictionary.ElementAt(0).Value.gameObject.SetActive(true);
+        // Hiding and then showing the first equipped slot, when the panel holds one, re-runs its
+        // OnEnable, so its durability bar and crystal icon pick up the repair and the enchantment.
+        if (InventoryEquipped.Instance.itemsDictionary.Count > 0)
+        {
+            var itemInventory = InventoryEquipped.Instance.itemsDictionary.ElementAt(0);
+            itemInventory.Value.gameObject.SetActive(false);
+            InventoryEquipped.Instance.itemsDictionary.ElementAt(0).Value.gameObject.SetActive(true);
+        }
         // Other backpack slots may also show crystal icons, so they are all refreshed.
         InventoryBackpack.Instance.CheckAllCrystals();
         AnalyticsPack.Analytics.Instance.events.SurvivalGetItem((int)type);

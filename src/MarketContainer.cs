@@ -87,5 +87,15 @@ public class MarketContainer: MonoBehaviour {
 
     public void UpdateItems()
     {
+        if (list != null)
+        {
+            foreach (List<MarketItem> page in list)
+            {
+                foreach (MarketItem item in page)
+                {
+                    item.UpdateUI();
+                }
+            }
+        }
     }
 }

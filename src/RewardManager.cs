@@ -50,7 +50,7 @@ public class RewardManager : MonoBehaviour
 		MarketContainer.Instance.ChangePage(MarketContainer.Instance.numPage);
 
 
-		FlurryManager.Instance.pSetEventStr("Gold Earned Shop");
+		FlurryManager.Instance.pSetEventStr("Reward Shop Earned");
 	}
 	#endregion
 }

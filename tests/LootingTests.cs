@@ -69,6 +69,13 @@ public class LootingTests
 			string shown = play.Run("goto 44 1 40", "click Loot", "wait 3", "show InventoryHotPanel/Coconut");
 			Assert.Equal(5, InventoryHotPanel.Instance.GetItemCount(ItemType.Coconut));
 			Assert.Contains("Count: \"5\"", shown);
+
+			play.Run("goto 48 1 40", "click Loot", "wait 3", "click BoxPack/MagicCrystal", "click BackpackItems/Coconut", "click CloseBox");
+			Assert.False(InventoryHotPanel.Instance.HaveItem(ItemType.Coconut));
+			GameController.Instance.LootTheItem(ItemType.Coconut, 1);
+			play.Run("click Inventory", "drag InventoryBackpack/Coconut InventoryHotPanel", "click CloseInventory");
+			play.Run("goto 0 1 0", "wait 1", "goto 48 1 40", "click Loot", "wait 3", "click BoxPack/Coconut", "click CloseBox");
+			Assert.Equal((6, 6), (Count(ItemType.Coconut), InventoryHotPanel.Instance.GetItemCount(ItemType.Coconut)));
 		}
 	}
 
@@ -144,6 +151,20 @@ public class LootingTests
 			play.Run("click Inventory", "click InventoryBackpack/MagicCrystal/Use", "click Deny");
 			Assert.False(gc.weaponController.GetWeapon(ItemType.Axe).isEnchanted);
 			Assert.Equal(1, Count(ItemType.MagicCrystal));
+		}
+	}
+
+	[Fact]
+	public void EnchantingWithTheEquippedPanelEmptyCastsOnTheToolInHand()
+	{
+		using (Play play = NewGame())
+		{
+			GameController.Instance.LootTheItem(ItemType.MagicCrystal, 1);
+			string log = play.Run("click Inventory", "click InventoryBackpack/MagicCrystal/Use", "click Accept", "show ConfirmWindow");
+			Assert.Contains("cast spell on Axe", log);
+			Assert.Contains("ConfirmWindow is hidden", log);
+			Assert.True(GameController.Instance.weaponController.GetWeapon(ItemType.Axe).isEnchanted);
+			Assert.Equal(0, Count(ItemType.MagicCrystal));
 		}
 	}
 

@@ -143,11 +143,13 @@ public class MarketTests
 			BuyResource offer = play.Named("BuyOffer").GetComponent<BuyResource>();
 			play.Run("click Shop");
 			Loot first = offer.loots.Single();
+			MarketItem priced = play.Find<MarketContainer>().list.SelectMany(p => p).First(m => m.priceImage.sprite == ItemsSetup.Instance.GetItemSprite(first.item));
 			play.Run("click BuyOffer");
 			Assert.True(play.Named("NoMoneyPanel").activeSelf);
 			play.Run("click WatchAdForGold", "click BuyOffer");
 			Assert.False(play.Named("NoMoneyPanel").activeSelf);
 			Assert.Equal(first.minCount, Count(first.item));
+			Assert.StartsWith(first.minCount + " / ", priced.priceText.text);
 			Assert.Equal(0, gc.playerData.scores);
 			Assert.NotSame(first, offer.loots.Single());
 			Assert.Contains("ResCost: \"50\"", play.Run("show BuyOffer"));
@@ -177,6 +179,8 @@ public class MarketTests
 			string log = play.Run("click FreeResources", "show MarketPage0");
 			Assert.Equal(5, kinds.Sum(k => Count(k)));
 			Assert.DoesNotContain("stale", log);
+			Assert.Contains("Analytics event Reward menu=ShopWindow id=2\nAnalytics event CompleteReward menu=ShopWindow id=2", log);
+			Assert.DoesNotContain("Нет события", log);
 			Assert.Contains("PriceText: \"" + Count(ItemType.Wood) + " / 10\"", log);
 		}
 	}
