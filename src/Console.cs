@@ -491,12 +491,11 @@ public class Console : MonoBehaviour
 			// smooths spikes without keeping a buffer.
 			fpsDeltaTime += (Time.unscaledDeltaTime - fpsDeltaTime) * 0.1f; //сглаживание без выделения памяти
 			
-			// This is compared with scaled Time.time, so at timeScale 0 the text stops refreshing
-			// even though the average keeps updating. The next refresh time starts at 0, so the
-			// first call refreshes at once.
-			if (fpsUpdateTime <= Time.time)
+			// Unscaled time, so the text still refreshes at timeScale 0. The next refresh time
+			// starts at 0, so the first call refreshes at once.
+			if (fpsUpdateTime <= Time.unscaledTime)
 			{
-				fpsUpdateTime += FPS_UPDATE_EVERY;
+				fpsUpdateTime = Time.unscaledTime + FPS_UPDATE_EVERY;
 				float ms = fpsDeltaTime * 1000;
 				// With 0.016 s smoothed delta this shows "16.0 ms (63 fps)". Before any frame has
 				// passed, the delta is 0 and fps becomes infinity.
@@ -608,6 +607,7 @@ public class Console : MonoBehaviour
     private void OnOpenButtonDown(PointerEventData data)
     {
     	if (!firstTap && dragTimer < 0){
+    		firstTap = true;
     		dragTimer = 0.2f;
     	}
     	else if (!firstTap){
@@ -1039,13 +1039,12 @@ public class Console : MonoBehaviour
 
 		bool debugLog = false; //если хочешь добавлять файл из которого пришла из ошибки - включи.
         
-        // The loop reads stackTrace lines 0 and 1, so a trace with no newline makes toDebug
-        // shorter than 2 and indexing [1] throws.
+        // The loop reads at most stackTrace lines 0 and 1; an empty or one-line trace gives one.
         if (Debug.isDebugBuild || debugLog){
 			debug +=  " // ";
 			string[] toDebug = stackTrace.Split('\n');
 			
-			for (int i = 0; i < 2; i++){
+			for (int i = 0; i < Mathf.Min(2, toDebug.Length); i++){
 				string debugLine = toDebug[i]; 
 				// Splitting on '/' and ')' leaves the file-and-line fragment second from the end.
 				// It is used only when there are more than 3 pieces.
@@ -1084,12 +1083,13 @@ public class Console : MonoBehaviour
 	    	// together with the per-index keys.
 	    	PlayerPrefs.SetInt("Console_logCount", Mathf.Min(LOG_SAVE_MAX + 1, textList.Count));
 	    	
-	    	// Saves at most LOG_SAVE_MAX + 1 entries (indices 0..100), always the oldest ones.
+	    	// Saves at most LOG_SAVE_MAX + 1 entries (indices 0..100), always the newest ones.
+	    	int skipped = textList.Count - Mathf.Min(LOG_SAVE_MAX + 1, textList.Count);
 	    	for (int i = Mathf.Min(LOG_SAVE_MAX, textList.Count - 1); i >= 0; i--)
 	    	{
-	    		PlayerPrefs.SetString("Console_log" + i, textList[i].text);
-	    		PlayerPrefs.SetInt("Console_type" + i, (int) textList[i].type);
-	    		PlayerPrefs.SetInt("Console_rows" + i, textList[i].rows);
+	    		PlayerPrefs.SetString("Console_log" + i, textList[skipped + i].text);
+	    		PlayerPrefs.SetInt("Console_type" + i, (int) textList[skipped + i].type);
+	    		PlayerPrefs.SetInt("Console_rows" + i, textList[skipped + i].rows);
 	    	}
     	}
     }
@@ -1150,12 +1150,11 @@ public class Console : MonoBehaviour
     
     public void ChangeMode(Mode mode)
     {
-		// Hidden forces TempLog here, but the switch below still uses the requested mode, and
-		// currentMode is overwritten with it at the end.
+		// Hidden forces TempLog here, for the switch below and for currentMode.
 		currentMode = mode;
 		
 		if (hided){
-			currentMode = Mode.TempLog;
+			mode = Mode.TempLog;
 		}
 		
 		// Saving before boxes are released keeps storage current whenever the mode changes.

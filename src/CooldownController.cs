@@ -31,8 +31,8 @@ public class CooldownController : MonoBehaviour
     var wait = workTime / ITER_COUNT;
     for (int i = 0; i < ITER_COUNT; ++i) {
       yield return StartCoroutine(CoroutineUtil.WaitForRealSeconds(wait));
-      // The last step reaches -(N-1)/N of a full turn, not a whole turn.
-      arrowTransform.rotation = Quaternion.Euler(0,0,-i * 360f / ITER_COUNT);
+      // Each step turns the arrow to the time elapsed; the last step makes a whole turn.
+      arrowTransform.rotation = Quaternion.Euler(0,0,-(i + 1) * 360f / ITER_COUNT);
     }
     cooldown.SetActive(false);
     cooldownArrow.SetActive(false);

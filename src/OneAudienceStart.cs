@@ -33,6 +33,10 @@ public class OneAudienceStart : MonoBehaviour {
 		oa_Instance = GetComponent<OneAudienceUnity>();
 	}
 	
+	void OnDestroy (){
+		MessageBroker.RemoveEventListener("StartAgeDependentPlugins", StartPlugin);
+	}
+	
 	public static void OptOut() {
 		try {
 			OneAudienceStart.Instance.optout();

@@ -38,6 +38,7 @@ public class RestartButton : MonoBehaviour {
     void OnEnable() {
         loadingPanel.SetActive(true);
         CytarexCrossPromo.AddOnLoadListener(OnAdsLoad);
+        EXoLoaderController.FetchBook(bookId, OnLoad);
     }
 
     void OnDisable() {
@@ -47,7 +48,9 @@ public class RestartButton : MonoBehaviour {
     void OnAdsLoad(bool ok) {
         charText.text += !ok ? "Не загружены данные по Crosspromo и Youtube\n" : "Загружены данные по Crosspromo и Youtube\n";
         adsLoaded = true;
-        loadingPanel.SetActive(false);
+        if (balanceLoaded) {
+            loadingPanel.SetActive(false);
+        }
     }
 
     /// <summary>

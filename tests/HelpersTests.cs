@@ -28,9 +28,9 @@ public class HelpersTests
 			Assert.Contains("\"Hello from the console// time: 1", shown);
 			Assert.DoesNotContain("Hello", play.Run("wait 5.1", "show Console/Scroll Log View"));
 
-			play.Run(OpenButton, OpenButton, OpenButton);
+			play.Run(OpenButton, OpenButton);
 			Assert.True(!play.Named("Scroll Info View").activeSelf && play.Named("OpenButton").activeSelf);
-			play.Run(OpenButton, OpenButton, OpenButton);
+			play.Run(OpenButton, OpenButton);
 			Assert.True(play.Named("Scroll Info View").activeSelf && !play.Named("OpenButton").activeSelf);
 
 			PlayerData pd = play.Find<PlayerData>();
@@ -70,7 +70,7 @@ public class HelpersTests
 			for (int i = 0; i < 120; i++) Debug.Log("line " + i);
 			Assert.Equal(101, PlayerPrefs.GetInt("Console_logCount"));
 			string last = PlayerPrefs.GetString("Console_log100");
-			Assert.StartsWith("line ", last);
+			Assert.StartsWith("line 11", last);
 
 			play.Find<GameController>().LoadMenu();
 			shown = play.Run("wait 1", "click Start", "wait 1", "click Console/Say hello/btn", "show Console/Scroll Log View");

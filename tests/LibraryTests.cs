@@ -48,7 +48,7 @@ public class LibraryTests
 	}
 
 	[Fact]
-	public void SurvivalParametersReportEveryField()
+	public void ParameterSetsReportEveryField()
 	{
 		CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
 		EventsSurvival e = new EventsSurvival();
@@ -58,5 +58,9 @@ public class LibraryTests
 		Assert.Equal("120", p["money"]);
 		Assert.Equal("0.76", p["energy"]);
 		Assert.Equal("4", p["level"]);
+
+		EventsFightings f = new EventsFightings();
+		f.shooting_gallery = 3;
+		Assert.Equal("3", f.GetAllParams()["shooting_gallery"]);
 	}
 }

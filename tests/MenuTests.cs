@@ -95,7 +95,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void DataStatusWaitsForCrossPromoThenRestartReloadsTheMenu()
+	public void DataStatusWaitsForCrossPromoAndTheBookThenRestartReloadsTheMenu()
 	{
 		foreach (string promo in new[] { null, "more games\n" })
 			Play.With("GAME_CROSSPROMO_FILE", promo, () =>
@@ -104,7 +104,7 @@ public class MenuTests
 				play.Host.Click("DataStatus");
 				Assert.True(play.Named("DataLoading").activeInHierarchy);
 				string shown = play.Run("wait 0.02", "show DataStatusScreen");
-				Assert.Contains((promo == null ? "Не загружены" : "\"Загрузка данных..\\nЗагружены") + " данные по Crosspromo и Youtube", shown);
+				Assert.Contains((promo == null ? "Не загружены" : "\"Загрузка данных..\\nЗагружены") + " данные по Crosspromo и Youtube\\nОблако доступно\\nДанных нет", shown);
 				Assert.DoesNotContain("Loading...", shown);
 				play.Run("click Restart");
 				Assert.Equal(0, SceneManager.GetActiveScene().buildIndex);

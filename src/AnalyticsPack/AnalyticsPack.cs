@@ -107,6 +107,7 @@ namespace AnalyticsPack
             mParams.Add("time_to_end", time_before_end_round.ToString());
             mParams.Add("char_health_curr", character_health_current.ToString("0.00"));
             mParams.Add("enemy_health_curr", enemy_health_current.ToString("0.00"));
+            mParams.Add("shooting_gallery", shooting_gallery.ToString());
             mParams.Add("power", power.ToString("0.00"));
             mParams.Add("score_get", score_get.ToString());
             mParams.Add("hit_count", hit_count.ToString());
