@@ -69,9 +69,9 @@ public class BoxPack : InventoryPanel
 
             if (canLoot)
             {
-                // The stack is removed and destroyed here, yet its count is still changed
-                // afterwards.
-                if (count <= 0)
+                // A stack that the change empties is removed and destroyed here, yet its count is
+                // still changed afterwards.
+                if (itemParent.count + movedItems <= 0)
                 {
                     itemsDictionary.Remove(type);
                     Destroy(itemParent.gameObject);

@@ -31,9 +31,9 @@ public class DataLoader : MonoBehaviour
 			if (k == 10)
 			{
 				TextAsset TA = Resources.Load("Data/CraftData") as TextAsset;
-				// One recipe per line; a trailing newline yields an extra empty line that later
-				// parsing must handle.
-				strLines = TA.text.Split('\n');
+				// One recipe per line; empty lines, such as the one after a trailing newline, are
+				// dropped.
+				strLines = TA.text.Split(new[] { '\n' }, StringSplitOptions.RemoveEmptyEntries);
 
 				recipes = new CraftingRecipe[strLines.Length];
 

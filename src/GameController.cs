@@ -771,8 +771,9 @@ public class GameController : MonoBehaviour
 				
 			}
 			
-			// canloot holds the result of the last LootTheItem call made above.
-			if(canloot)
+			// canloot holds the result of the last LootTheItem call made above; a collider without
+			// a LootItem makes no such call, so it is dropped whatever canloot holds.
+			if(canloot || li == null)
 			{
 				if(li == null && lootsInRange.Contains(other))
 				{

@@ -153,9 +153,9 @@ public class GradeGenerator : MonoBehaviour {
 		// that grade.
 		loot.item = list[UnityEngine.Random.Range(0, list.Count)];
 		loot.name = loot.item.ToString();
-		// The integer Random.Range excludes max, so a range of 1 to 2 always yields 1 and a range
-		// of 2 to 8 yields 2 to 7.
-		loot.maxCount = UnityEngine.Random.Range(min, max);
+		// The integer Random.Range excludes its upper bound, so max + 1 lets a range of 1 to 2 yield
+		// 1 or 2 and a range of 2 to 8 yield 2 to 8.
+		loot.maxCount = UnityEngine.Random.Range(min, max + 1);
 		loot.minCount = loot.maxCount;
 		    
 		return loot;

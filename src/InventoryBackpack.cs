@@ -103,9 +103,8 @@ public class InventoryBackpack : InventoryPanel
     #region Update ALL item count when load inventory
     public void UpdateItemsCount()
     {
-        // Only the first itemsDictionary.Count item types are scanned for saved counts, so types
-        // with higher enum values are found only if already in the pack.
-        var range = itemsDictionary.Count;
+        // Every saved count is scanned, whether or not its type already has a stack in the pack.
+        var range = GameController.Instance.playerData.counterGathered.Count;
         var needUpdateItems = new List<ItemType>();
         for (var i = 0; i < range; i++)
         {
@@ -128,7 +127,8 @@ public class InventoryBackpack : InventoryPanel
         foreach (ItemType type in toUpdate)
         {
             var count = GameController.Instance.playerData.counterGathered[(int)type];
-            // Adds the saved count to the stack rather than setting it.
+            // The stack is replaced by one holding the saved count.
+            RemoveItem(type, GetItemCount(type));
             UpdateItemCount(type, count); // Обновить с загрузкой 
         }
         UpdateUI();

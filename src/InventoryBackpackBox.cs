@@ -64,7 +64,7 @@ public class InventoryBackpackBox : InventoryPanel
 
             if (GameController.Instance.canloot)
             {
-                if (count <= 0)
+                if (itemParent.count + movedItems <= 0)
                 {
                     itemsDictionary.Remove(type);
                     Destroy(itemParent.gameObject);
@@ -167,8 +167,8 @@ public class InventoryBackpackBox : InventoryPanel
     #region  Update count and manadger Gameontroller  
     public void UpdateItemsCount()
     {
-        // Only the first itemsDictionary.Count item types are scanned for saved counts.
-        var range = itemsDictionary.Count;
+        // Every saved count is scanned, whether or not its type already has a stack in the box.
+        var range = GameController.Instance.playerData.counterGathered.Count;
         var needUpdateItems = new List<ItemType>();
         for (var i = 0; i < range; i++)
         {
@@ -189,9 +189,8 @@ public class InventoryBackpackBox : InventoryPanel
         foreach (ItemType type in toUpdate)
         {
             var count = GameController.Instance.playerData.counterGathered[(int)type];
-            // This overload adds the count, goes through the space check, and also adds the moved
-            // amount to the backpack.
-            UpdateItemCount(type, count);
+            // The bool overload sets the count outright and leaves the backpack alone.
+            UpdateItemCount(type, count, true);
         }
         UpdateUI();
     }

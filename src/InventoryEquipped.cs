@@ -17,10 +17,9 @@ public class InventoryEquipped : InventoryPanel {
         }
     }
     public override void OnDrop(PointerEventData eventData) {
-        // The weapon switch runs after the base add, whenever a drag is in progress, whether or
-        // not AddItem accepted the item.
+        // The weapon switch runs after the base add, only when AddItem accepted the dragged item.
         base.OnDrop(eventData);
-        if (InventoryItem.itemBeingDragged != null) {
+        if (InventoryItem.itemBeingDragged != null && InventoryItem.itemBeingDragged.parentInventory == this) {
             GameController.Instance.weaponController.ChangeWeaponTo(InventoryItem.itemBeingDragged.type);
         }
     }

@@ -106,7 +106,7 @@ public class ItemsSetup : MonoBehaviour
     {
         try
         {
-            return GetStats(type).itemName;
+            return itemsDictionary[type].itemName;
         }
         catch
         {

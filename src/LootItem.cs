@@ -21,13 +21,15 @@ public class LootItem : MonoBehaviour {
 
 	protected virtual void Start () {
 		tag = "Loot";
-		// Loot that is already rolled, for example by AddLoot, is not rolled again.
+		// Loot that is already rolled is not rolled again; entries AddLoot rolled keep their count
+		// when the rest are rolled.
 		if (!isRandomized) {
 			RandomizeAll ();
 		}
 	}
 
 	public void RandomizeAll(){
+		isRandomized = true;
 		foreach (Loot lt in loot) {
 			RandomizeLoot (lt);
 		}
@@ -38,7 +40,6 @@ public class LootItem : MonoBehaviour {
 	/// result is 2–5. Setting min = max and chance to 0 makes later rolls keep that count.
 	/// </summary>
 	void RandomizeLoot(Loot ci){
-		isRandomized = true;
 		int res = ci.minCount;
 		for (int i = ci.minCount + 1; i <= ci.maxCount; i++) {
 			if (Random.Range (0, 100) < ci.chance) {

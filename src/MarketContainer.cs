@@ -57,6 +57,7 @@ public class MarketContainer: MonoBehaviour {
             {
                 Destroy(list[page][i].gameObject);
             }
+            list[page].Clear();
         }
     }
 

@@ -155,6 +155,7 @@ public class CraftingTests
 	{
 		using (Play play = new Play())
 		{
+			Assert.EndsWith("\n", ((TextAsset)Resources.Load("Data/CraftData")).text);
 			play.Run("click Start", "wait 5");
 			CraftingRecipe[] read = play.Find<DataLoader>().recipes;
 			Assert.Equal(16, read.Length);

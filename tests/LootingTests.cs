@@ -109,7 +109,7 @@ public class LootingTests
 		{
 			var rolled = BoxPack.Instance.itemsDictionary.Values.Select(i => (i.itemStats.Grade, i.count)).ToList();
 			Assert.True(rolled.Count(r => r.Grade == itemsGrade.Low) >= 2);
-			Assert.All(rolled, r => Assert.InRange(r.count, 1, r.Grade == itemsGrade.Low ? 7 : 1));
+			Assert.All(rolled, r => Assert.InRange(r.count, 1, r.Grade == itemsGrade.Low ? 8 : 2));
 			Assert.DoesNotContain(rolled, r => r.Grade == itemsGrade.Map);
 		}
 	}
