@@ -90,10 +90,10 @@ public class BuildSaver : MonoBehaviour {
 	public void LoadAllBuilds(){
 		builds=new List<Build>();
 		
-		currentNum = PlayerPrefs.GetInt("currentNum",0);
+		currentNum = 0;
 		
-		// i holds the saved count fixed, since AddBuild raises currentNum while the loop runs.
-		for (int i=currentNum,j=0; j < i; j++) {
+		// i holds the saved count, and AddBuild counts currentNum up again for each build loaded.
+		for (int i=PlayerPrefs.GetInt("currentNum",0),j=0; j < i; j++) {
 			if(PlayerPrefs.HasKey("bd"+j+"t")){
 				if(PlayerPrefs.GetString("bd"+j+"t")!=ItemType.Fists.ToString())
 				{

@@ -163,7 +163,7 @@ public class Creator : MonoBehaviour
         GetComponent<MeshRenderer>().enabled = true;
         buildMode = bMode;
         this.gameObject.AddComponent<BoxCollider>().isTrigger = true;
-        this.gameObject.AddComponent<BoxCollider>().size = new Vector3(1.1f, 1.1f, 1.1f);
+        this.gameObject.GetComponent<BoxCollider>().size = new Vector3(1.1f, 1.1f, 1.1f);
         rend.mesh = obj.GetComponent<ReferenceOnMeshFilter>().Mesh.sharedMesh;
         transform.localScale = obj.transform.localScale;
         transform.rotation = obj.transform.rotation;
@@ -256,8 +256,10 @@ public class Creator : MonoBehaviour
     {
 		if (IsBoat (objtype)) {
 			Debug.Log ("- " + other.name);
-			if (other.gameObject.layer == LayerMask.NameToLayer ("Water"))
+			if (other.gameObject.layer == LayerMask.NameToLayer ("Water")) {
 				canbuild = false;
+				return;
+			}
 		}
 
         if (buildMode != buildMode.None)
@@ -287,7 +289,7 @@ public class Creator : MonoBehaviour
 		for (int i = 0; i < tree.Length; i++) {
 			if (tree [i].layer == 8) {
 				if (tree [i] == obj) {
-					break;
+					continue;
 				}
 				if (Vector3.Distance (transform.position - offsetPosition, tree [i].transform.position) < 0.1f) {
 					return;

@@ -49,7 +49,9 @@ public class FogOfWar : MonoBehaviour {
         FillAtPoint( maskWidth, maskHeight );
         mask.Apply();
         CalcFill();
-        // A new sprite is created on every update so the Image picks up the changed texture.
+        // A new sprite is created on every update so the Image picks up the changed texture; the
+        // previous one is destroyed.
+        Destroy( maskSprite.sprite );
         maskSprite.sprite = Sprite.Create( mask, new Rect( 0f, 0f, mask.width, mask.height ), new Vector2( 0.5f, 0.5f ), 100.0f );
     }
     /// <summary>

@@ -1208,6 +1208,7 @@ public class GameController : MonoBehaviour
 			
 		}else
 		{
+			Destroy(tex);
 			tex = null;
 		}
 		return tex;

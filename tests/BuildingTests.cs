@@ -36,6 +36,7 @@ public class BuildingTests
 			play.Begin("goto 0 1 97");
 			Creator cr = Use(play, ItemType.Bench1);
 			GameObject bench = cr.obj;
+			Assert.Equal(new[] { true, true }, cr.GetComponentsInChildren<BoxCollider>().Select(b => b.isTrigger));
 			Assert.Equal(new Vector3(0, -1000, 0), bench.transform.position);
 			play.Run("click RotateSlider", "goto 0.3 1 97.2");
 			Assert.Equal(new Vector3(0, 0, 100), cr.transform.position);
@@ -56,6 +57,7 @@ public class BuildingTests
 			Assert.False(play.Named("CancelBuild").activeSelf);
 			Assert.Equal(999, Count(ItemType.Bench1));
 			Assert.Single(BuildSaver.Instance.builds);
+			Assert.Single(cr.GetComponentsInChildren<BoxCollider>());
 		}
 	}
 
@@ -112,6 +114,7 @@ public class BuildingTests
 				Assert.Equal(1, tree.GetComponent<PositiveCounter>().coeffReward);
 				Assert.Equal(0.5f, bench.GetComponent<PositiveCounter>().coeffReward);
 				Assert.Equal(2, GameController.Instance.totalCount);
+				Assert.Equal(3, BuildSaver.Instance.currentNum);
 			}
 		}
 	}
