@@ -6,17 +6,24 @@ using UnityEngine.UI;
 using static Kit;
 
 /// <summary>
-/// Travel: on the z = -70 row a boat with its enter and exit buttons, and a car and a plane boarded
-/// by touch and left by ButtonExitFromVehicle; on the z = -100 row a ladder with a climb button at
-/// each end and two star points whose stars fly to the map button. The map is the fog of war's point
-/// holder, with an icon per map point and the fog mask over it; debug buttons count mission quests.
+/// Travel: on the z = -70 row a boat with its seat, the place beside it that leaving puts the player
+/// at, and its enter and exit buttons, and a car and a plane boarded by touch and left by
+/// ButtonExitFromVehicle; on the z = -100 row a ladder with a climb button at each end and two star
+/// points whose stars fly to the map button. The map is the fog of war's point holder, with an icon
+/// per map point and the fog mask over it; debug buttons count mission quests.
 /// </summary>
 static partial class GameScene
 {
 	static partial void Travel()
 	{
 		GameObject boat = Body("Boat", -20, 0.5f, new Vector3(2, 1, 4));
-		VehicleBoat b = Add<VehicleBoat>(boat, v => { v.inVehiclePosition = Obj("BoatSeat", boat, 0, 0.7f, 0).transform; v.speed = 10; v.speedRot = 0.5f; });
+		VehicleBoat b = Add<VehicleBoat>(boat, v =>
+		{
+			v.inVehiclePosition = Obj("BoatSeat", boat, 0, 0.7f, 0).transform;
+			v.outVehiclePosition = Obj("BoatSide", boat, 2, 0.5f, 0).transform;
+			v.speed = 10;
+			v.speedRot = 0.5f;
+		});
 		b.enterButton = Captioned(Playing, "EnterBoat", b, "Enter", caption: "Board").gameObject;
 		b.exitButton = Captioned(Playing, "ExitBoat", b, "Exit", caption: "Leave boat").gameObject;
 		b.exitButton.SetActive(false);

@@ -48,16 +48,16 @@ public class Arrow : MonoBehaviour {
 	public void Shoot(){
 		Transform cam = Camera.main.transform;
 		RaycastHit[] hits = Physics.RaycastAll(cam.position, cam.forward, 500);
-		// Aims at the first hit that is not the player; the RaycastAll order is not sorted by
+		// Aims at the nearest hit that is not the player; the RaycastAll order is not sorted by
 		// distance.
-		var target = hits.FirstOrDefault(h => h.rigidbody == null || !h.collider.GetComponent<FirstPersonController>());
+		var target = hits.OrderBy(h => Vector3.Distance(cam.position, h.point)).FirstOrDefault(h => !h.collider.GetComponent<FirstPersonController>());
 		if (target.collider != null)
 		{
 			transform.parent.LookAt(target.point);
 			Debug.DrawLine(cam.position, target.point, Color.red, 2.0f);
 		}
 		transform.parent = null;
-		transform.position += Vector3.forward * 0.1f;
+		transform.position += transform.forward * 0.1f;
 		Destroy(parentObject);
 		coll.enabled = true;
 		force.enabled = true;

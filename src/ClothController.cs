@@ -80,7 +80,7 @@ public class ClothController : MonoBehaviour {
 				RemoveCloth(ct.Stats);
 				// The shared instance is reset to full durability, so wearing that type again
 				// starts fresh.
-				ct.Durability = 1f;
+				ct.Durability = ct.Stats.DurabilityMax;
 			}
 		}
 		UpdateArmor ();

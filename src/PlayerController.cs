@@ -81,9 +81,8 @@ public class PlayerController : MonoBehaviour
     {
         isActive = false;
         Debug.LogWarning("YOU WIN!");
-        // Win shows the same lose screen and also pauses the game by setting the timescale to
-        // zero.
-        GameController.Instance.ScreenLose.SetActive(true);
+        // Win shows the win screen and also pauses the game by setting the timescale to zero.
+        GameController.Instance.ScreenWin.SetActive(true);
         GameController.Instance.HideJOY();
         Time.timeScale = 0;
     }

@@ -52,6 +52,7 @@ public class Vehicle : MonoBehaviour
         GameController.Instance.playerController.fps.UpdateCameraPosition(0);
 
         inVehicle = false;
+        player.position = outVehiclePosition.position;
         player.GetComponent<Rigidbody>().useGravity = true;
         player.GetComponent<CharacterController>().enabled = true;
         player.GetComponent<FirstPersonController>().enabled = true;

@@ -35,6 +35,7 @@ public class VehicleAirplane : MonoBehaviour
         // 0. The exit button is hidden by scaling it to zero.
         timer = 5;
         inAirplane = false;
+        pltr.GetComponent<AudioSource>().enabled = true;
         pltr.GetComponent<Rigidbody>().useGravity = true;
         pltr.GetComponent<FirstPersonController>().m_UseHeadBob = true;
         pltr.GetComponent<CharacterController>().enabled = true;

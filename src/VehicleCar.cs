@@ -30,6 +30,7 @@ public class VehicleCar : MonoBehaviour
     public void SetInCarFalse() {
         timer = 5;
         inCar = false;
+        pltr.GetComponent<AudioSource>().enabled = true;
         pltr.GetComponent<Rigidbody>().useGravity = true;
         pltr.GetComponent<FirstPersonController>().m_UseHeadBob = true;
         btn.transform.localScale = new Vector3(0f,0f,0f);

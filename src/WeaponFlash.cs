@@ -17,13 +17,13 @@ public class WeaponFlash : MonoBehaviour
 
 
 	/// <summary>
-	/// Stores the starting light intensity and hides the flash each time it is enabled; a Light
-	/// component is required.
+	/// Stores the starting light intensity the first time it is enabled and hides the flash each
+	/// time it is enabled; a Light component is required.
 	/// </summary>
 	void OnEnable() 
 	{
 		lightObject = GetComponent<Light>();
-		lightInvensity = lightObject.intensity;
+		if (lightInvensity == 0) lightInvensity = lightObject.intensity;
 		lightObject.intensity = 0;
 
 		material = GetComponent<MeshRenderer>().material;

@@ -41,6 +41,7 @@ public class WeaponsStrenght : MonoBehaviour
             weapon.durability -= damage;
             if (weapon.durability <= 0) {
                 weapon.isEnchanted = false;
+                itcurrent = weapon.itemType;
                 flag = true;
                 t = 1;
             }
@@ -57,7 +58,7 @@ public class WeaponsStrenght : MonoBehaviour
 
     void BreakWeapon (ItemType it)
     {
-        Weapon weapon = WeaponController.Instance.currentWeapon;
+        Weapon weapon = WeaponController.Instance.GetWeapon (it);
         // Durability is refilled so this weapon is not left at zero.
         weapon.durability = weapon.durabilityMax;
         GameController.Instance.Equip(ItemType.Fists);
@@ -71,8 +72,8 @@ public class WeaponsStrenght : MonoBehaviour
         if (flag) {
             t -= Time.deltaTime;
             if (t < 0) {
-                // The type is read when the timer expires, not when durability hit zero.
-                BreakWeapon (GameController.Instance.weaponController.currentWeaponType);
+                // The type is the one whose durability hit zero, even if another weapon is held now.
+                BreakWeapon (itcurrent);
             }
         }
     }

@@ -148,11 +148,14 @@ public class CombatTests
 			Assert.Contains("Weapon:\n  image Bow", shown);
 			Assert.Contains("WeaponReload:\n  \"10\"", shown);
 			BotController lamb = Lamb(play);
-			play.Run("wait 4", "goto -40 1 12", "hold Attack 0.5");
+			play.Run("wait 4", "goto -40 0.5 12", "hold Attack 0.5");
 			Bow bow = (Bow)play.Find<WeaponController>().currentWeapon;
 			Assert.True(bow.charged);
-			Assert.NotNull(bow.arrowPlace.GetComponentInChildren<Arrow>());
+			Arrow arrow = bow.arrowPlace.GetComponentInChildren<Arrow>();
+			Assert.NotNull(arrow);
 			shown = play.Run("hold Attack 0.5", "show WeaponReload", "wait 1");
+			// The bow sits under the sight, so the arrow rises to the lamb in sight, not to the pond behind it.
+			Assert.True(arrow.transform.forward.y > 0.05f);
 			Assert.False(bow.charged);
 			Assert.Equal(9, Count(ItemType.Arrow));
 			Assert.Contains("WeaponReload:\n  \"9\"", shown);

@@ -237,6 +237,9 @@ public class HelpersTests
 			WeaponFlash flash = play.Find<WeaponFlash>();
 			Light light = flash.GetComponent<Light>();
 			Assert.Equal(0, light.intensity);
+			// Switched off and on, as a weapon's model is when weapons change, the flash keeps its light.
+			flash.gameObject.SetActive(false);
+			flash.gameObject.SetActive(true);
 			flash.Show();
 			play.Find<FireFlare>().Show();
 			gc.simpleFader.StartFade(Color.red, 1, 1);

@@ -32,7 +32,9 @@ public class TravelTests
 			Assert.InRange(boat.transform.eulerAngles.y, 10, 40);
 			Assert.Equal(boat.inVehiclePosition.position, player.position);
 
-			play.Run("click ExitBoat", "goto -20 1 -90", "axis Vertical 1", "wait 0.5", "axis Vertical 0");
+			play.Run("click ExitBoat");
+			Assert.InRange(Vector3.Distance(boat.outVehiclePosition.position, player.position), 0, 0.1f);
+			play.Run("goto -20 1 -90", "axis Vertical 1", "wait 0.5", "axis Vertical 0");
 			Assert.False(boat.inVehicle);
 			Assert.True(play.Named("Jump").activeSelf && play.Named("EnterBoat").activeSelf);
 			Assert.False(play.Named("ExitBoat").activeSelf);
