@@ -7,6 +7,7 @@ public class AdsCounter : MonoBehaviour
     public float lastHurtTimer;
     private static AdsCounter _instance;
     public float lastHurt;
+    private int adsCounter;
 
     public static AdsCounter Instance {
         get {
@@ -31,8 +32,7 @@ public class AdsCounter : MonoBehaviour
     }
 
     public void ADSCounter( string type ) {
-        int adsCounter = 0;
-        // adsCounter is always 0 here, so this branch never runs and lastHurt never changes.
+        adsCounter++;
         if ( type == "hurt" && adsCounter != 0 && (adsCounter % 1) == 0 ) {
             lastHurt = Time.time;
         }

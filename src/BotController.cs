@@ -521,7 +521,7 @@ public class BotController : MonoBehaviour
 		if (!canMoveInWater && col.tag != "Player" && HealthCurrent > 0)
 		{
 			if (col.tag == "botBorder" && Type != BotType.Fish)
-				uwtmr = 0;
+				uwtmr = 0.01f;
 		}
 
 
