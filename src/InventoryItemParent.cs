@@ -32,7 +32,7 @@ public class InventoryItemParent : InventoryItem {
     public void UpdateChildrens() {
         // Number of stacks needed, e.g. count 2500 with countInStack 1000 gives 3; count 0 gives 0
         // and removes every part.
-        int number = Mathf.CeilToInt((float)count / (float)itemStats.countInStack);
+        int number = Mathf.CeilToInt((float)count / itemStats.countInStack);
 
         InventoryItemPart part;
         if (parts.Count > number) {
