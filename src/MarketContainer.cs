@@ -27,7 +27,7 @@ public class MarketContainer: MonoBehaviour {
 
 	public void CreateMarketItem(FieldMarket fm)
 	{
-		GameObject go = Instantiate (marketItemPrefab) as GameObject;
+		GameObject go = Instantiate (marketItemPrefab);
 		// SetParent keeps the world scale by default, so the local scale is reset to one to match
 		// the prefab under the page content.
 		go.transform.SetParent (contents[fm.page]);
