@@ -23,8 +23,8 @@ public class InventoryBackpackBox : InventoryPanel
     #region Update Item 
     public void UpdateItemCount(ItemType type, int count)
     {
-        var a = 0;
-        UpdateItemCount(type, count, out a);
+        var movedItems = 0;
+        UpdateItemCount(type, count, out movedItems);
     }
 
     public void UpdateItemCount(ItemType type, int count, out int movedItems) //Update item with out int
