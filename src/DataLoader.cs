@@ -7,28 +7,28 @@ public class DataLoader : MonoBehaviour
 
 	string[] strLines;
 	string[] strLine;
-	int k = 0;
+	int loadFrame = 0;
 
-	int t = 0;
+	int waitFrames = 0;
 
-	bool b = false;
+	bool waited = false;
 
 	private void Update()
 	{
 		// Waits about ten frames before starting, then spreads parsing over later frames.
-		if(!b)
+		if(!waited)
 		{
-			t++;
-			if(t>10)
+			waitFrames++;
+			if(waitFrames>10)
 			{
-				b = true;
+				waited = true;
 			}
 		}
 
-		if (b)
+		if (waited)
 		{
-			k++;
-			if (k == 10)
+			loadFrame++;
+			if (loadFrame == 10)
 			{
 				TextAsset TA = Resources.Load("Data/CraftData") as TextAsset;
 				// One recipe per line; empty lines, such as the one after a trailing newline, are
@@ -43,7 +43,7 @@ public class DataLoader : MonoBehaviour
 					recipes[i] = new CraftingRecipe();
 				}
 			}
-			else if (k == 50)
+			else if (loadFrame == 50)
 			{
 				for (int i = 0; i < strLines.Length; i++)
 				{
@@ -53,7 +53,7 @@ public class DataLoader : MonoBehaviour
 					recipes[i].ingredients = new CraftingIngredient[(strLine.Length - 1) / 2];
 				}
 			}
-			else if (k == 100)
+			else if (loadFrame == 100)
 			{
 				for (int i = 0; i < strLines.Length; i++)
 				{
@@ -65,7 +65,7 @@ public class DataLoader : MonoBehaviour
 					recipes[i].result = (ItemType)Enum.Parse(typeof(ItemType), strLine[0]);
 				}
 			}
-			else if (k == 200)
+			else if (loadFrame == 200)
 			{
 				for (int i = 0; i < strLines.Length; i++)
 				{
