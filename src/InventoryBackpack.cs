@@ -93,11 +93,11 @@ public class InventoryBackpack : InventoryPanel
 
     public void CheckAllCrystals()
     {
-        var a = itemsDictionary.Values.ToList();
+        var itemParents = itemsDictionary.Values.ToList();
         // Every part of every stack rechecks its crystal state.
-        for (var i = 0; i < a.Count; i++)
-            for (var j = 0; j < a[i].parts.Count; j++)
-                a[i].parts[j].CheckCrystal();
+        for (var i = 0; i < itemParents.Count; i++)
+            for (var j = 0; j < itemParents[i].parts.Count; j++)
+                itemParents[i].parts[j].CheckCrystal();
     }
     #endregion Update all cruistal 
     #region Update ALL item count when load inventory
