@@ -46,8 +46,7 @@ public class ResourceObject : MonoBehaviour {
     }
     void Start () {
         // A missing key means the resource is present, so a fresh save fills the world.
-        int b = PlayerPrefs.GetInt (this.name, 1);
-        if (b == 1) {
+        if (PlayerPrefs.GetInt (this.name, 1) == 1) {
             Create ();
         }
 
