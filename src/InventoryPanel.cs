@@ -184,9 +184,7 @@ public abstract class InventoryPanel : MonoBehaviour, IDropHandler {
     public virtual void UpdateEmptyButtons() {
         // Empty cells fill the unused capacity, e.g. maxSize 20 with 17 stacks gives 3; when
         // stacks exceed maxSize, none are made.
-        int s = maxSize;
-        int curr = currentSize;
-        int diff = s - curr;
+        int diff = maxSize - currentSize;
 
         // Always takes index 0 so the list shrinks as it goes; Destroy itself only takes effect at
         // the end of the frame.
