@@ -203,8 +203,8 @@ public abstract class InventoryPanel : MonoBehaviour, IDropHandler {
     }
 
     public virtual void UpdateBars() {
-        foreach (var item2 in itemsDictionary) {
-            item2.Value.UpdateChildrens();
+        foreach (var item in itemsDictionary) {
+            item.Value.UpdateChildrens();
         }
     }
 }
