@@ -71,8 +71,7 @@ public class IngredientItem : MonoBehaviour
     }
     public string SetName(ItemType type)
     {
-        ItemStats i = ItemsSetup.Instance.GetStats(type);
-         return i.itemName;
+         return ItemsSetup.Instance.GetStats(type).itemName;
         
         
     }
