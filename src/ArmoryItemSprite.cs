@@ -47,8 +47,7 @@ public class ArmoryItemSprite : MonoBehaviour
 	{
 		if (GameController.Instance.clothController.weared.ContainsKey(slot))
 		{
-			var stats = ItemsSetup.Instance.GetStats(Type) ;
-			var sStats = stats as ClothesStats;
+			var sStats = ItemsSetup.Instance.GetStats(Type) as ClothesStats;
 			// Bags are never taken off through this button.
 			if(sStats.slot == Slot.bag)
 			{
