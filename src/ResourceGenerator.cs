@@ -35,8 +35,7 @@ public class ResourceGenerator : MonoBehaviour
 		{
 			
 			// Copies keep the inspector list from being shared with the container.
-			Loot l = loots[i].GetCopy();
-			loot.AddLoot(l);
+			loot.AddLoot(loots[i].GetCopy());
 		}
 	}
 }
