@@ -228,8 +228,7 @@ public class InventoryItemPart : InventoryItem
         // OnEnable, so its durability bar and crystal icon pick up the repair and the enchantment.
         if (InventoryEquipped.Instance.itemsDictionary.Count > 0)
         {
-            var itemInventory = InventoryEquipped.Instance.itemsDictionary.ElementAt(0);
-            itemInventory.Value.gameObject.SetActive(false);
+            InventoryEquipped.Instance.itemsDictionary.ElementAt(0).Value.gameObject.SetActive(false);
             InventoryEquipped.Instance.itemsDictionary.ElementAt(0).Value.gameObject.SetActive(true);
         }
         // Other backpack slots may also show crystal icons, so they are all refreshed.
