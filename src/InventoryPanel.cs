@@ -189,8 +189,7 @@ public abstract class InventoryPanel : MonoBehaviour, IDropHandler {
         // Always takes index 0 so the list shrinks as it goes; Destroy itself only takes effect at
         // the end of the frame.
         for (int i = 0, e = emptyList.Count; i < e; ++i) {
-            GameObject item = emptyList[0];
-            Destroy(item);
+            Destroy(emptyList[0]);
             emptyList.RemoveAt(0);
         }
 
