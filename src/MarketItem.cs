@@ -194,31 +194,31 @@ public class MarketItem : MonoBehaviour {
         }
     }
     bool IsBuild (int n) {
-        if (n >= 1000 && n <= 1107) {
+        if (n >= (int) ItemType.Bookcase1 && n <= (int) ItemType.DoorFrame13) {
             return true;
         }
         return false;
     }
     bool IsBot (int n) {
-        if ((n >= 1400 && n <= 1408) || (n >= 1540 && n <= 1549)) {
+        if ((n >= (int) ItemType.BotTiger && n <= (int) ItemType.BotHuman) || (n >= (int) ItemType.BotPonyBrown && n <= (int) ItemType.BotUniRain)) {
             return true;
         }
         return false;
     }
     bool IsSkin (int n) {
-        if (n >= 1500 && n <= 1530) {
+        if (n >= (int) ItemType.Girl1 && n <= (int) ItemType.Runner1) {
             return true;
         }
         return false;
     }
     bool IsFish (int n) {
-        if (n >= 1534 && n <= 1539) {
+        if (n >= (int) ItemType.Fish11 && n <= (int) ItemType.Fish23) {
             return true;
         }
         return false;
     }
     bool IsFishingPod (int n) {
-        if (n >= 1531 && n <= 1533) {
+        if (n >= (int) ItemType.FishingTackle1 && n <= (int) ItemType.FishingTackle3) {
             return true;
         }
         return false;
