@@ -51,7 +51,7 @@ public class DropDownMenu : MonoBehaviour
 
     public void Drop()
     {
-        GameObject box = Instantiate( ItemsSetup.Instance.GetStats(skinType).prefab, GameController.Instance.pltr.position, Quaternion.identity) as GameObject;
+        GameObject box = Instantiate( ItemsSetup.Instance.GetStats(skinType).prefab, GameController.Instance.pltr.position, Quaternion.identity);
         // Parenting to the player first puts the box two units ahead of the player, in the
         // player's rotation; unparenting keeps that world pose.
         box.transform.SetParent(GameController.Instance.pltr);
