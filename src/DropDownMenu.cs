@@ -65,7 +65,7 @@ public class DropDownMenu : MonoBehaviour
         
         // Skin type values are offset by 1500, so mats must list skins in enum order: type 1502
         // uses mats[2].
-        int startIndex = 1500;
+        int startIndex = (int)ItemType.Girl1;
         int currentSkinIndex = (int)skinType;
         
         rMat.target.material = rMat.mats[currentSkinIndex-startIndex];
@@ -102,7 +102,7 @@ public class DropDownMenu : MonoBehaviour
             
          RandomMaterial rMat = skin.GetComponentInChildren<RandomMaterial>();
     
-        int startIndex = 1500;
+        int startIndex = (int)ItemType.Girl1;
         int currentSkinIndex = (int)skinType;
         Material mat = rMat.mats[currentSkinIndex-startIndex];
         
