@@ -12,11 +12,11 @@ public class FloatedTextItem : MonoBehaviour
         pos.y -= 20*Time.deltaTime;
         transform.position = pos;
 
-        var noco = GetComponent<Text>().color;
-        noco.a -=0.5f*Time.deltaTime;
+        var color = GetComponent<Text>().color;
+        color.a -=0.5f*Time.deltaTime;
 
-        GetComponent<Text>().color = noco;
-        if (noco.a <= 0f)
+        GetComponent<Text>().color = color;
+        if (color.a <= 0f)
         {
             Destroy(gameObject);
         }
