@@ -20,9 +20,9 @@ public class MonoSingleton<T> : MonoBehaviour where T : MonoBehaviour
                 // If none exists in the scene, one is created on a new GameObject named after T.
                 if (s_Instance == null)
                 {
-                    GameObject mDyamicAnalyticsRoot = new GameObject(typeof(T).Name);
-                    DontDestroyOnLoad(mDyamicAnalyticsRoot);
-                    s_Instance = mDyamicAnalyticsRoot.AddComponent(typeof(T)) as T;
+                    GameObject root = new GameObject(typeof(T).Name);
+                    DontDestroyOnLoad(root);
+                    s_Instance = root.AddComponent(typeof(T)) as T;
                 }
                 else
                 {
