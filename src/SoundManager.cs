@@ -68,9 +68,9 @@ public class SoundManager : MonoBehaviour
         }
     }
 
-    public void SetVolume(string namem, float value)
+    public void SetVolume(string name, float value)
     {
-        Transform tr = transform.Find(namem);
+        Transform tr = transform.Find(name);
         if (tr)
         {
             tr.GetComponent<AudioSource>().volume = value;
