@@ -48,7 +48,7 @@ public class EXLLoader : MonoBehaviour {
         EXLLoader[] o = FindObjectsOfType<EXLLoader>();
         if (o.Length == 1) {
             EXoLoaderController.Init();
-            EXoLoaderController.FetchBook(cloudId, AdsDataLoaded);
+            EXoLoaderController.FetchBook(cloudId, BookLoaded);
             DontDestroyOnLoad(gameObject);
             // Start stays disabled until the fetch reports success.
             startGame.interactable = false;
@@ -71,7 +71,7 @@ public class EXLLoader : MonoBehaviour {
     /// Sheets are read once and reused on every later load of scene 1. After a failed fetch the
     /// arrays stay null and each Read method only logs the exception.
     /// </summary>
-    void AdsDataLoaded(string id, bool success) {
+    void BookLoaded(string id, bool success) {
         if (success) {
             startGame.interactable = true;
             marketData = EXoLoaderController.ReadSheet<FieldMarket>(cloudId, "Market");
