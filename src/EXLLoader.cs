@@ -45,8 +45,7 @@ public class EXLLoader : MonoBehaviour {
 
         // Only a sole instance initialises, fetches and persists. After a reload the kept instance
         // makes the count 2, so the new copy does none of this.
-        EXLLoader[] o = FindObjectsOfType<EXLLoader>();
-        if (o.Length == 1) {
+        if (FindObjectsOfType<EXLLoader>().Length == 1) {
             EXoLoaderController.Init();
             EXoLoaderController.FetchBook(cloudId, BookLoaded);
             DontDestroyOnLoad(gameObject);
