@@ -30,8 +30,6 @@ public class FlyingStarPoint : MonoBehaviour
     public void UpdateState()
     {
         // The trigger shows only while the map point has the inactive type.
-        bool flag = mapaPoint.type == inactivePointType;
-
-        buttonTrigger.SetActive(flag);
+        buttonTrigger.SetActive(mapaPoint.type == inactivePointType);
     }
 }
