@@ -501,9 +501,7 @@ public class Console : MonoBehaviour
 				// passed, the delta is 0 and fps becomes infinity.
 				float fps = 1 / fpsDeltaTime;
 				
-				string text = string.Format("{0:0.0} ms ({1:0.} fps)", ms, fps);
-				
-				txt.text = text;
+				txt.text = string.Format("{0:0.0} ms ({1:0.} fps)", ms, fps);
 			}
 		}
 	}
