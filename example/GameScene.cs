@@ -37,7 +37,6 @@ static partial class GameScene
 		Items.Fill(Catalogue);
 	}
 
-	// The areas of the later jobs, each in its own partial file.
 	static partial void Saving();
 	static partial void Survival();
 	static partial void Looting();
