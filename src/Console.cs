@@ -1158,13 +1158,13 @@ public class Console : MonoBehaviour
 		// Saving before boxes are released keeps storage current whenever the mode changes.
 		SaveLogs();
     	
-    	int count2 = 0;
+    	int deleted = 0;
     	// Every visible box goes back to the pool before a fresh set is created, so no box stays
     	// attached to two entries.
     	while (0 < visibleLogs.Count) //Очищаю все что видно
     	{
     		DeleteVisibleLog(0);
-    		count2++;
+    		deleted++;
     	}
     	
     	switch (mode)
