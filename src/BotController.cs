@@ -93,7 +93,7 @@ public class BotController : MonoBehaviour
 	{
 		GetComponent<LootItem>().enabled = false;
 		HealthCurrent = HealthMax;
-		pltr = GameController.Instance.pltr;
+		pltr = GameController.Instance.playerTransform;
 		tq = transform.rotation;
 		sound = GetComponent<AudioSource>();
 
@@ -112,7 +112,7 @@ public class BotController : MonoBehaviour
 	// Use this for initialization
 	void Start()
 	{
-		pltr = GameController.Instance.pltr;
+		pltr = GameController.Instance.playerTransform;
 	}
 	void OnEnable()
 	{
@@ -175,7 +175,7 @@ public class BotController : MonoBehaviour
 					Destroy(this.gameObject);
 				}
 
-				CurrentDistance = Vector3.Distance(GameController.Instance.pltr.position, AttackingPlace.position);
+				CurrentDistance = Vector3.Distance(GameController.Instance.playerTransform.position, AttackingPlace.position);
 				if (CurrentDistance > FarDistance)
 				{
 					if (BotSpawnPoint.allBots != null)
@@ -252,7 +252,7 @@ public class BotController : MonoBehaviour
 						{
 							runSpeed = MoveSpeed;
 							// calc rotation
-							transform.rotation = Quaternion.LookRotation(GameController.Instance.pltr.position - transform.position, Vector3.up);
+							transform.rotation = Quaternion.LookRotation(GameController.Instance.playerTransform.position - transform.position, Vector3.up);
 							tq = transform.rotation;
 							transform.rotation = Quaternion.Euler(new Vector3(0, tq.eulerAngles.y, 0));
 
@@ -275,7 +275,7 @@ public class BotController : MonoBehaviour
 						else if (CurrentDistance < DistanceToFollow && BehaviourType == BotAggressiveness.Calm)
 						{
 							transform.rotation = Quaternion.Euler(new Vector3(0, tq.eulerAngles.y, 0));
-							transform.rotation = Quaternion.LookRotation(GameController.Instance.pltr.position - transform.position, Vector3.up);
+							transform.rotation = Quaternion.LookRotation(GameController.Instance.playerTransform.position - transform.position, Vector3.up);
 							tq = transform.rotation;
 							transform.rotation = Quaternion.Euler(new Vector3(0, tq.eulerAngles.y + 180, 0));
 							runSpeed = MoveSpeed;
@@ -314,7 +314,7 @@ public class BotController : MonoBehaviour
 	{
 		if (canShoot)
 		{
-			Vector3 dir = GameController.Instance.pltr.position - transform.position;
+			Vector3 dir = GameController.Instance.playerTransform.position - transform.position;
 			Ray ray = new Ray(transform.position + Vector3.up * 0.6f, dir);
 			Debug.DrawRay(ray.origin, ray.direction, Color.white, ray.direction.magnitude);
 
@@ -461,7 +461,7 @@ public class BotController : MonoBehaviour
 		rb.Sleep();
 		tq = rotationOnDeath;
 		deadTimer -= Time.deltaTime;
-		if (Vector3.Distance(transform.position, GameController.Instance.pltr.position) > 100)
+		if (Vector3.Distance(transform.position, GameController.Instance.playerTransform.position) > 100)
 			deadTimer = 0f;
 		if (deadTimer <= 0)
 		{

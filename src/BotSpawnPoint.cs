@@ -45,8 +45,8 @@ public class BotSpawnPoint: MonoBehaviour
         // The marker mesh is only for placing the point in the editor and is removed at runtime.
         Destroy(GetComponent<MeshRenderer>());
         Destroy(GetComponent<MeshFilter>());
-        pltr = GameController.Instance.pltr;
-        wtrtr = GameController.Instance.wttr;
+        pltr = GameController.Instance.playerTransform;
+        wtrtr = GameController.Instance.waterTransform;
         currentBots = new List<GameObject>();
         // allBots is static and reset by every point's Start, so bots registered by points that
         // started earlier are forgotten.

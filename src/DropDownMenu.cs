@@ -51,10 +51,10 @@ public class DropDownMenu : MonoBehaviour
 
     public void Drop()
     {
-        GameObject box = Instantiate( ItemsSetup.Instance.GetStats(skinType).prefab, GameController.Instance.pltr.position, Quaternion.identity);
+        GameObject box = Instantiate( ItemsSetup.Instance.GetStats(skinType).prefab, GameController.Instance.playerTransform.position, Quaternion.identity);
         // Parenting to the player first puts the box two units ahead of the player, in the
         // player's rotation; unparenting keeps that world pose.
-        box.transform.SetParent(GameController.Instance.pltr);
+        box.transform.SetParent(GameController.Instance.playerTransform);
         box.transform.localPosition = Vector3.forward*2;
         box.transform.localRotation = Quaternion.identity;
         box.transform.SetParent(null);

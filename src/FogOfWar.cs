@@ -35,7 +35,7 @@ public class FogOfWar : MonoBehaviour {
         mask.Apply();
     }
     public void UpdateFog( ) {
-        Vector3 playerPostion = stats.GlobalToMap( GameController.Instance.pltr.position );
+        Vector3 playerPostion = stats.GlobalToMap( GameController.Instance.playerTransform.position );
         float mapWidth = maskSprite.GetComponent<RectTransform>().rect.width;
         float mapHeight = maskSprite.GetComponent<RectTransform>().rect.height;
 

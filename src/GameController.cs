@@ -63,8 +63,8 @@ public class GameController : MonoBehaviour
 	public MissionController missionController;
 	public PlayerData playerData;
 	public GameSaver saver;
-	[HideInInspector]public Transform pltr;
-	[HideInInspector]public Transform wttr;
+	[HideInInspector]public Transform playerTransform;
+	[HideInInspector]public Transform waterTransform;
 	private InventoryBackpack inventoryBackpack;
 	
 	[Header("Префабы ботов")]
@@ -165,8 +165,8 @@ public class GameController : MonoBehaviour
 		playerData = GetComponent<PlayerData>();
 		playerController.playerData = playerData;
 		inventoryBackpack = InventoryBackpack.Instance;
-		pltr = playerController.transform;
-		wttr = GameObject.Find("WaterProDaytime").transform;
+		playerTransform = playerController.transform;
+		waterTransform = GameObject.Find("WaterProDaytime").transform;
 
 		creator = FindObjectOfType<Creator>();
 		

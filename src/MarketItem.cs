@@ -154,8 +154,8 @@ public class MarketItem : MonoBehaviour {
         } else if (this.IsBot ((int) type)) {
             // The bot is parented to the player for a moment to place it two units ahead in the
             // player's local space, then detached.
-            GameObject bot = Instantiate (ItemsSetup.Instance.GetStats (type).prefab, GameController.Instance.pltr.position, Quaternion.identity);
-            bot.transform.SetParent (GameController.Instance.pltr);
+            GameObject bot = Instantiate (ItemsSetup.Instance.GetStats (type).prefab, GameController.Instance.playerTransform.position, Quaternion.identity);
+            bot.transform.SetParent (GameController.Instance.playerTransform);
             bot.transform.localPosition =Vector3.forward * 2;
             bot.transform.localRotation = Quaternion.identity;
             bot.transform.SetParent (null);
@@ -168,9 +168,9 @@ public class MarketItem : MonoBehaviour {
             // Fish can only be placed while the player is in water; otherwise nothing happens and
             // the window stays open.
             if (GameController.Instance.playerController.GetComponent<SwimmingController> ().inWater) {
-                GameObject bot = Instantiate (ItemsSetup.Instance.GetStats (type).prefab, new Vector3 (GameController.Instance.pltr.position.x, GameController.Instance.pltr.position.y, GameController.Instance.pltr.position.z), Quaternion.identity);
+                GameObject bot = Instantiate (ItemsSetup.Instance.GetStats (type).prefab, new Vector3 (GameController.Instance.playerTransform.position.x, GameController.Instance.playerTransform.position.y, GameController.Instance.playerTransform.position.z), Quaternion.identity);
                 bot.GetComponent<BotSimpleFish> ().isInstance = true;
-                bot.transform.SetParent (GameController.Instance.pltr);
+                bot.transform.SetParent (GameController.Instance.playerTransform);
                 bot.transform.localPosition =  Vector3.forward * 2;
                 bot.transform.SetParent (null);
                 // After detaching, localPosition is a world position, so this drops the fish 20

@@ -66,7 +66,7 @@ public class Vehicle : MonoBehaviour
 
     void Start()
     {
-        player = GameController.Instance.pltr;
+        player = GameController.Instance.playerTransform;
         rbVehicle = GetComponent<Rigidbody>();
     }
 

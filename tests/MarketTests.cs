@@ -13,7 +13,7 @@ public class MarketTests
 {
 	static float Ahead(GameController gc, Component c)
 	{
-		return Vector3.Distance(gc.pltr.position + gc.pltr.forward * 2, c.transform.position);
+		return Vector3.Distance(gc.playerTransform.position + gc.playerTransform.forward * 2, c.transform.position);
 	}
 
 	[Fact]
