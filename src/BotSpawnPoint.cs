@@ -34,7 +34,7 @@ public class BotSpawnPoint: MonoBehaviour
     public static List<GameObject> allBots;
 
     // текущие трансформы для сравнения позиций
-    private Transform pltr, wtrtr;
+    private Transform playerTransform, waterTransform;
     
     // таймер спавна от набора ботов
     private float spawnTimer;
@@ -45,8 +45,8 @@ public class BotSpawnPoint: MonoBehaviour
         // The marker mesh is only for placing the point in the editor and is removed at runtime.
         Destroy(GetComponent<MeshRenderer>());
         Destroy(GetComponent<MeshFilter>());
-        pltr = GameController.Instance.playerTransform;
-        wtrtr = GameController.Instance.waterTransform;
+        playerTransform = GameController.Instance.playerTransform;
+        waterTransform = GameController.Instance.waterTransform;
         currentBots = new List<GameObject>();
         // allBots is static and reset by every point's Start, so bots registered by points that
         // started earlier are forgotten.
@@ -154,7 +154,7 @@ public class BotSpawnPoint: MonoBehaviour
         var bots = botlist.bots;
         if (allBots.Count < botlist.maxBotsInScene)
         {
-            var dist = Vector3.Distance(pltr.position, transform.position);
+            var dist = Vector3.Distance(playerTransform.position, transform.position);
             // если расстояние соответсвует, то регистрируем ближний объект
             if (botlist.minInstanceDistance < dist && dist < botlist.maxInstanceDistance)
             {
@@ -204,7 +204,7 @@ public class BotSpawnPoint: MonoBehaviour
                     if (botcont)
                     {
                         // Bots are told the water surface lies 2 units below the water transform.
-                        botcont.WaterHeight = wtrtr.position.y - 2;
+                        botcont.WaterHeight = waterTransform.position.y - 2;
                     }
 
                     bot.transform.SetParent(transform);
