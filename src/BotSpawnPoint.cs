@@ -78,14 +78,14 @@ public class BotSpawnPoint: MonoBehaviour
         }
 
         // преобразует шансы в диапазон от 0 до 100 в зависимости от общего шанса
-        var temp = 0;
+        var previousTotal = 0;
         for (var i = 0; i < bots.Count; i++)
         {
             // Turns each chance into a running total of rounded-up percentages, e.g. 1, 1, 2
             // become 25, 50, 100; a list whose chances sum to zero divides by zero and gives no
             // usable totals.
-            bots[i].chance = Mathf.CeilToInt(((float)bots[i].chance / commonChance) * 100) + temp;
-            temp = bots[i].chance;
+            bots[i].chance = Mathf.CeilToInt(((float)bots[i].chance / commonChance) * 100) + previousTotal;
+            previousTotal = bots[i].chance;
         }
     }
 
@@ -159,18 +159,17 @@ public class BotSpawnPoint: MonoBehaviour
             if (botlist.minInstanceDistance < dist && dist < botlist.maxInstanceDistance)
             {
                 // убираем объекты нулл из списка
-                var maxDisFromPlayer = 99999f;
+                var nearestBotDistance = 99999f;
                 for (var i = 0; i < currentBots.Count; i++)
                 {
                     if (currentBots[i] != null)
                     {
                         dist = Vector3.Distance(currentBots[i].transform.position, transform.position);
-                        // Despite its name, maxDisFromPlayer holds the smallest distance from this
-                        // point to any of its living bots; 0.001 skips bots standing exactly on
-                        // the point.
-                        if (0.001f < dist && dist < maxDisFromPlayer)
+                        // nearestBotDistance holds the smallest distance from this point to any of
+                        // its living bots; 0.001 skips bots standing exactly on the point.
+                        if (0.001f < dist && dist < nearestBotDistance)
                         {
-                            maxDisFromPlayer = dist;
+                            nearestBotDistance = dist;
                         }
                     }
                     else
@@ -183,7 +182,7 @@ public class BotSpawnPoint: MonoBehaviour
                 }
 
                 // не заспавнит нового бота, пока у игрока не появится 8 метров между ним и другими заспавненными компами
-                if (maxDisFromPlayer > 8f)
+                if (nearestBotDistance > 8f)
                 {
                     int botId;
                     float rand = UnityEngine.Random.Range(0, 100);
