@@ -70,15 +70,15 @@ public class BotController : MonoBehaviour
 	float turnSpeed = 0f;
 	float attackTimer = 0f;
 	public float wtmr = 0f;
-	float tmr = 0;
-	float uwtmr = 0;
+	float decisionTimer = 0;
+	float outOfBorderTimer = 0;
 
 	public float lastSeenPlayer = 0f;
 
 	//other
 	HealthBarResources botHealthBar;
-	Transform pltr;
-	Quaternion tq;
+	Transform playerTransform;
+	Quaternion savedRotation;
 	AudioSource sound;
 	Animator animatorbot;
 	Animation animationbot;
@@ -93,8 +93,8 @@ public class BotController : MonoBehaviour
 	{
 		GetComponent<LootItem>().enabled = false;
 		HealthCurrent = HealthMax;
-		pltr = GameController.Instance.playerTransform;
-		tq = transform.rotation;
+		playerTransform = GameController.Instance.playerTransform;
+		savedRotation = transform.rotation;
 		sound = GetComponent<AudioSource>();
 
 		// Only the death sound depends on this flag. PlaySound itself skips whichever source is
@@ -112,7 +112,7 @@ public class BotController : MonoBehaviour
 	// Use this for initialization
 	void Start()
 	{
-		pltr = GameController.Instance.playerTransform;
+		playerTransform = GameController.Instance.playerTransform;
 	}
 	void OnEnable()
 	{
@@ -128,9 +128,9 @@ public class BotController : MonoBehaviour
 	/// Each Walk or Run entry picks a new constant turn rate in degrees per second, so the bot
 	/// circles until the next change.
 	/// </summary>
-	void ChangeState(BotState a)
+	void ChangeState(BotState newState)
 	{
-		State = a;
+		State = newState;
 		if (State == BotState.Idle)
 		{
 			PlayAnimation("idle");
@@ -162,10 +162,10 @@ public class BotController : MonoBehaviour
 		{
 			if (HealthCurrent > 0)
 			{
-				if (uwtmr > 0)
-					uwtmr += Time.deltaTime;
-				else uwtmr = 0;
-				if (uwtmr > 3)
+				if (outOfBorderTimer > 0)
+					outOfBorderTimer += Time.deltaTime;
+				else outOfBorderTimer = 0;
+				if (outOfBorderTimer > 3)
 				{
 					if (BotSpawnPoint.allBots != null)
 						if (BotSpawnPoint.allBots.Contains(this.gameObject))
@@ -219,12 +219,12 @@ public class BotController : MonoBehaviour
 				if (wtmr == 0)
 				{
 					
-					tmr += Time.deltaTime;
+					decisionTimer += Time.deltaTime;
 					// Every 2 seconds, the roll picks 0 to 9. The values 1, 2 and 3 each have a
 					// 10% chance; the other 70% keep the current state.
-					if (tmr > 2)
+					if (decisionTimer > 2)
 					{
-						tmr = 0;
+						decisionTimer = 0;
 						int r = Random.Range(0, 10);
 						if (r == 1)
 						{
@@ -253,8 +253,8 @@ public class BotController : MonoBehaviour
 							runSpeed = MoveSpeed;
 							// calc rotation
 							transform.rotation = Quaternion.LookRotation(GameController.Instance.playerTransform.position - transform.position, Vector3.up);
-							tq = transform.rotation;
-							transform.rotation = Quaternion.Euler(new Vector3(0, tq.eulerAngles.y, 0));
+							savedRotation = transform.rotation;
+							transform.rotation = Quaternion.Euler(new Vector3(0, savedRotation.eulerAngles.y, 0));
 
 
 							// With DistanceToAttack 2.2, the bot stops inside 1.76 and walks
@@ -274,10 +274,10 @@ public class BotController : MonoBehaviour
 
 						else if (CurrentDistance < DistanceToFollow && BehaviourType == BotAggressiveness.Calm)
 						{
-							transform.rotation = Quaternion.Euler(new Vector3(0, tq.eulerAngles.y, 0));
+							transform.rotation = Quaternion.Euler(new Vector3(0, savedRotation.eulerAngles.y, 0));
 							transform.rotation = Quaternion.LookRotation(GameController.Instance.playerTransform.position - transform.position, Vector3.up);
-							tq = transform.rotation;
-							transform.rotation = Quaternion.Euler(new Vector3(0, tq.eulerAngles.y + 180, 0));
+							savedRotation = transform.rotation;
+							transform.rotation = Quaternion.Euler(new Vector3(0, savedRotation.eulerAngles.y + 180, 0));
 							runSpeed = MoveSpeed;
 						}
 						else
@@ -296,7 +296,7 @@ public class BotController : MonoBehaviour
 			else
 			{
 				// isAlive turns false in Death, so this branch runs once.
-				rotationOnDeath = tq;
+				rotationOnDeath = savedRotation;
 				Death();
 			}
 		}
@@ -459,7 +459,7 @@ public class BotController : MonoBehaviour
 	void DelayedDestroy()
 	{
 		rb.Sleep();
-		tq = rotationOnDeath;
+		savedRotation = rotationOnDeath;
 		deadTimer -= Time.deltaTime;
 		if (Vector3.Distance(transform.position, GameController.Instance.playerTransform.position) > 100)
 			deadTimer = 0f;
@@ -503,15 +503,15 @@ public class BotController : MonoBehaviour
 				// Water turns the bot exactly around and pauses its decisions for 5 seconds.
 				wtmr = 5;
 				turnSpeed = 0.0f;
-				tq = transform.rotation;
-				transform.rotation = Quaternion.Euler(new Vector3(0, tq.eulerAngles.y + 180, 0));
+				savedRotation = transform.rotation;
+				transform.rotation = Quaternion.Euler(new Vector3(0, savedRotation.eulerAngles.y + 180, 0));
 			}
 			else if (!WithAnimation && Type != BotType.Simple)
 			{
 				wtmr = 10;
 				turnSpeed = 0.0f;
-				tq = transform.rotation;
-				transform.rotation = Quaternion.Euler(new Vector3(0, tq.eulerAngles.y + 180 + Random.Range(-50, 50), 0));
+				savedRotation = transform.rotation;
+				transform.rotation = Quaternion.Euler(new Vector3(0, savedRotation.eulerAngles.y + 180 + Random.Range(-50, 50), 0));
 			}
 		}
 	}
@@ -521,7 +521,7 @@ public class BotController : MonoBehaviour
 		if (!canMoveInWater && col.tag != "Player" && HealthCurrent > 0)
 		{
 			if (col.tag == "botBorder" && Type != BotType.Fish)
-				uwtmr = 0.01f;
+				outOfBorderTimer = 0.01f;
 		}
 
 
@@ -537,8 +537,8 @@ public class BotController : MonoBehaviour
 			{
 				wtmr = 3;
 				turnSpeed = 0.0f;
-				tq = transform.rotation;
-				transform.rotation = Quaternion.Euler(new Vector3(0, tq.eulerAngles.y + 180 + Random.Range(-50, 50), 0));
+				savedRotation = transform.rotation;
+				transform.rotation = Quaternion.Euler(new Vector3(0, savedRotation.eulerAngles.y + 180 + Random.Range(-50, 50), 0));
 			}
 		}
 	}
