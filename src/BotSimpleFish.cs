@@ -26,7 +26,7 @@ public class BotSimpleFish : MonoBehaviour
 		upPosition = UnityEngine.Random.Range(0, 1.5f);
 		coefPos = UnityEngine.Random.Range(1.1f, 2.2f);
 		// Turns by 160 to 200 degrees.
-		this.transform.Rotate(Vector3.up, (float)UnityEngine.Random.Range(150 + 10, 200));
+		this.transform.Rotate(Vector3.up, UnityEngine.Random.Range(150 + 10, 200));
 	}
 
 	void Update()
@@ -42,7 +42,7 @@ public class BotSimpleFish : MonoBehaviour
 				// Turns once when leaving the radius, then not again until back inside.
 				if (isFar == false)
 				{
-					this.transform.Rotate(Vector3.up, (float)UnityEngine.Random.Range(150 + 10, 200));
+					this.transform.Rotate(Vector3.up, UnityEngine.Random.Range(150 + 10, 200));
 					isFar = true;
 				}
 			}
