@@ -11,7 +11,7 @@ public class BotSimpleFish : MonoBehaviour
 	private float distanceFromStartPoint;
 	private bool isFar = false;
 	const int STEPS_DELAY = 5;
-	int k = 0; // счетчик на то чтобы выполнения функции была не каждый шаг а через определенное количество шагов
+	int stepCounter = 0; // счетчик на то чтобы выполнения функции была не каждый шаг а через определенное количество шагов
 	public bool isInstance = false;
 	/// <summary>
 	/// Start overwrites the inspector values for speed and maxDistanceFromStartPoint.
@@ -31,11 +31,11 @@ public class BotSimpleFish : MonoBehaviour
 
 	void Update()
 	{
-		k++;
+		stepCounter++;
 		// The distance check runs on every sixth frame.
-		if (k > STEPS_DELAY)
+		if (stepCounter > STEPS_DELAY)
 		{
-			k = 0;
+			stepCounter = 0;
 			distanceFromStartPoint = (this.transform.position - startPoint).magnitude;
 			if (!(distanceFromStartPoint < maxDistanceFromStartPoint))
 			{
