@@ -20,7 +20,7 @@ public class BuildSaver : MonoBehaviour {
 
 	public List<Build>builds=new List<Build>();
 	public int currentNum=0;
-	int k;
+	int updateCount;
 	GameObject g;
 	public void AddBuild(ItemType it){
 		Build b=new Build();
@@ -120,12 +120,12 @@ public class BuildSaver : MonoBehaviour {
 	void Update () {
 	
 		// Counts frames so builds are recreated on the eleventh Update, a few frames after start;
-		// setting k to 20 stops any later load.
-		if(k<10){
-			k++;
+		// setting updateCount to 20 stops any later load.
+		if(updateCount<10){
+			updateCount++;
 		}
-		else if(k==10){
-			k=20;
+		else if(updateCount==10){
+			updateCount=20;
 			LoadAllBuilds();
 		}
 	}
