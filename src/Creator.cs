@@ -22,9 +22,9 @@ public class Creator : MonoBehaviour
     public Material Of;
     public Material Out;
 
-    private float tk;
-    private MeshFilter rend;
-    private MeshRenderer RendMesh;
+    private float gridStep;
+    private MeshFilter meshFilter;
+    private MeshRenderer meshRenderer;
     private Slider hSlide;
     private Slider vSlide;
     public Vector3 offsetPosition;
@@ -53,10 +53,10 @@ public class Creator : MonoBehaviour
         horizontalSlider.SetActive(false);
         verticalSlider.SetActive(false);
 
-        tk = fbGridSize * 2;
+        gridStep = fbGridSize * 2;
 
-        rend = GetComponent<MeshFilter>();
-        RendMesh = GetComponent<MeshRenderer>();
+        meshFilter = GetComponent<MeshFilter>();
+        meshRenderer = GetComponent<MeshRenderer>();
         hSlide = horizontalSlider.GetComponent<Slider>();
         vSlide = verticalSlider.GetComponent<Slider>();
 
@@ -68,9 +68,9 @@ public class Creator : MonoBehaviour
 	}
     void UpdateObj(ItemType it, Transform tr, int k = 2)
     {
-        tk = fbGridSize * k;
+        gridStep = fbGridSize * k;
         tr.eulerAngles = new Vector3(offsetRotation.x, hSlide.value * 12 + offsetRotation.y, offsetRotation.z);
-        tr.position = new Vector3(Mathf.Round(target.position.x / tk) * tk, Mathf.Round(target.position.y / tk) * tk, Mathf.Round(target.position.z / tk) * tk);
+        tr.position = new Vector3(Mathf.Round(target.position.x / gridStep) * gridStep, Mathf.Round(target.position.y / gridStep) * gridStep, Mathf.Round(target.position.z / gridStep) * gridStep);
 
 		if (IsBoat(objtype)) { 
 			if (tr.position.y <= 0) {
@@ -87,7 +87,7 @@ public class Creator : MonoBehaviour
 				if (hit.collider.gameObject.layer == 4 && !IsBoat(objtype))
                 {
                     buildNow = false;
-                    RendMesh.material = Of;
+                    meshRenderer.material = Of;
                     return;
                 }
 
@@ -99,7 +99,7 @@ public class Creator : MonoBehaviour
 
         buildNow = true;
 
-        creatorCollider.UpdateSizes(RendMesh.bounds, transform.rotation);
+        creatorCollider.UpdateSizes(meshRenderer.bounds, transform.rotation);
     }
 
     public void FindAllFloor()
@@ -109,7 +109,7 @@ public class Creator : MonoBehaviour
         {
             for (int k = 0; k < cmp[i].meshes.Length; k++)
             {
-                if (cmp[i].meshes[k].name + " Instance" == rend.mesh.name)
+                if (cmp[i].meshes[k].name + " Instance" == meshFilter.mesh.name)
                 {
                     cmp[i].GetComponent<MeshRenderer>().enabled = true;
                     cmp[i].GetComponent<BoxCollider>().enabled = true;
@@ -132,24 +132,24 @@ public class Creator : MonoBehaviour
             {
                 if (creatorCollider.list.Count == 0)
                 {
-                    RendMesh.material = On;
+                    meshRenderer.material = On;
 
                     if (!creatorCollider.inGood || creatorCollider.inBad)
                     {
-                        RendMesh.material = Out;
+                        meshRenderer.material = Out;
                     }
                     btnCreator.SetActive(true);
                     btnCreatorCancel.SetActive(true);
                 }
                 else
                 {
-                    RendMesh.material = Of;
+                    meshRenderer.material = Of;
                     btnCreator.SetActive(false);
                 }
             }
             else
             {
-                RendMesh.material = Of;
+                meshRenderer.material = Of;
             }
         }
         else
@@ -164,7 +164,7 @@ public class Creator : MonoBehaviour
         buildMode = bMode;
         this.gameObject.AddComponent<BoxCollider>().isTrigger = true;
         this.gameObject.GetComponent<BoxCollider>().size = new Vector3(1.1f, 1.1f, 1.1f);
-        rend.mesh = obj.GetComponent<ReferenceOnMeshFilter>().Mesh.sharedMesh;
+        meshFilter.mesh = obj.GetComponent<ReferenceOnMeshFilter>().Mesh.sharedMesh;
         transform.localScale = obj.transform.localScale;
         transform.rotation = obj.transform.rotation;
         offsetPosition = obj.GetComponent<ReferenceOnMeshFilter>().offsetPosition;
@@ -361,7 +361,7 @@ public class Creator : MonoBehaviour
 		offsetRotation = Vector3.zero;
 		offsetScale = Vector3.zero;
 		objtype = ItemType.Fists;
-		rend.mesh = null;
+		meshFilter.mesh = null;
 		FindAllFloor();
 
 
