@@ -59,9 +59,9 @@ public class DayNightSurvival : MonoBehaviour
 		return this.speed * 4000;
 	}
 	
-	public void AddTime(float tm){
-		// tm is a fraction of a full day; 0.25 advances a quarter turn, 90 degrees.
-		stime+=tm*360;
+	public void AddTime(float dayFraction){
+		// dayFraction is a fraction of a full day; 0.25 advances a quarter turn, 90 degrees.
+		stime+=dayFraction*360;
 		if (stime > 360) stime -= 360;
 	}
 	void Update()
