@@ -137,8 +137,7 @@ public class DayNightSurvival : MonoBehaviour
 		
 		
 		float lerp = EaseInOut(time,0,1,1);
-		Color buff = fogDayColor*lerp+(1.0f-lerp)*fogNightColor;		
-		RenderSettings.fogColor = buff;
+		RenderSettings.fogColor = fogDayColor*lerp+(1.0f-lerp)*fogNightColor;
 		// Curves are read with 1-time, so key 0 is full day and key 1 is deepest night.
 		RenderSettings.fogStartDistance = (startFogCurve.Evaluate(1-time));
 		RenderSettings.fogEndDistance = (endFogCurve.Evaluate(1-time));
