@@ -79,7 +79,7 @@ public class FogOfWar : MonoBehaviour {
             }
         }
 
-        fillValue = emptyPixCount / ( float )TEXTURE_WIDTH / ( float )TEXTURE_HEIGHT;
+        fillValue = emptyPixCount / ( float )TEXTURE_WIDTH / TEXTURE_HEIGHT;
     }
     /// <summary>
     /// Clears an 8x8 block from -4 to +3 around the point, then adds short edges above, below, left
