@@ -41,12 +41,12 @@ public class FogOfWar : MonoBehaviour {
 
         // Maps the player's map position to a mask pixel, treating the map as centred on its
         // RectTransform; e.g. x = 0 gives 32 and x = mapWidth/2 gives 64.
-        int maskWidth = Mathf.RoundToInt( ( ( playerPostion.x / mapWidth * 2 + 1 ) / 2 ) * TEXTURE_WIDTH );
-        int maskHeight = Mathf.RoundToInt( ( ( playerPostion.y / mapHeight * 2 + 1 ) / 2 ) * TEXTURE_HEIGHT );
+        int maskX = Mathf.RoundToInt( ( ( playerPostion.x / mapWidth * 2 + 1 ) / 2 ) * TEXTURE_WIDTH );
+        int maskY = Mathf.RoundToInt( ( ( playerPostion.y / mapHeight * 2 + 1 ) / 2 ) * TEXTURE_HEIGHT );
 
         // The pixels must be applied before CalcFill and before the sprite is rebuilt, or both
         // would read the old state.
-        FillAtPoint( maskWidth, maskHeight );
+        FillAtPoint( maskX, maskY );
         mask.Apply();
         CalcFill();
         // A new sprite is created on every update so the Image picks up the changed texture; the
