@@ -600,7 +600,7 @@ public class GameController : MonoBehaviour
 			// isBuild is decided only by whether a prefab exists, and the argument passed in is
 			// overwritten.
 			isBuild = true;
-			go = (GameObject) Instantiate(go,
+			go = Instantiate(go,
 											 position + playerController.transform.forward,
 											 go.transform.rotation);
 			creator.UpdateObj2(go, ItemsSetup.Instance.itemsDictionary[it].buildMode);
