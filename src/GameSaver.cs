@@ -80,7 +80,7 @@ public class GameSaver : MonoBehaviour
 			Vector3 v = new Vector3 (int.Parse (s [0]), int.Parse (s [1]), int.Parse (s [2]));
 			GameObject go; 
 		
-			go = (GameObject)Instantiate (ItemsSetup.Instance.GetStats (it).prefab, v, Quaternion.identity);
+			go = Instantiate (ItemsSetup.Instance.GetStats (it).prefab, v, Quaternion.identity);
 					
 			go.transform.localRotation = Quaternion.Euler (0, UnityEngine.Random.Range (0, 359), 0);
 			
