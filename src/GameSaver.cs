@@ -89,9 +89,7 @@ public class GameSaver : MonoBehaviour
 			// SKIN BOT
 			if (1500 <= (int)it && (int)it <= 1530) {
 				var sk = go.GetComponentInChildren<RandomMaterial> ();
-				int res = 1500;
-				int res2 = (int)it;
-				sk.target.material = sk.mats [res2 - res];
+				sk.target.material = sk.mats [(int)it - 1500];
 				
 			}
 		
