@@ -87,9 +87,9 @@ public class GameSaver : MonoBehaviour
 			go.GetComponent<BotController> ().botType = it;
 		
 			// SKIN BOT
-			if (1500 <= (int)it && (int)it <= 1530) {
+			if ((int)ItemType.Girl1 <= (int)it && (int)it <= (int)ItemType.Runner1) {
 				var sk = go.GetComponentInChildren<RandomMaterial> ();
-				sk.target.material = sk.mats [(int)it - 1500];
+				sk.target.material = sk.mats [(int)it - (int)ItemType.Girl1];
 				
 			}
 		
@@ -102,7 +102,7 @@ public class GameSaver : MonoBehaviour
 		ItemType skin = (ItemType)PlayerPrefs.GetInt ("currentSkin", 1521);
 		var skinPrefab = ItemsSetup.Instance.GetStats (skin).prefab;
 		var sk2 = skinPrefab.GetComponentInChildren<RandomMaterial> ();
-		var mat = sk2.mats [(int)skin - 1500];
+		var mat = sk2.mats [(int)skin - (int)ItemType.Girl1];
 		foreach (var item in GameController.Instance.hands) {
 			item.material = mat;
 		}
