@@ -99,7 +99,7 @@ public class GameSaver : MonoBehaviour
 		}
 		// SKIN PLAYER
 		
-		ItemType skin = (ItemType)PlayerPrefs.GetInt ("currentSkin", 1521);
+		ItemType skin = (ItemType)PlayerPrefs.GetInt ("currentSkin", (int)ItemType.Biker2);
 		var skinPrefab = ItemsSetup.Instance.GetStats (skin).prefab;
 		var sk2 = skinPrefab.GetComponentInChildren<RandomMaterial> ();
 		var mat = sk2.mats [(int)skin - (int)ItemType.Girl1];
