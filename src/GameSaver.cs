@@ -501,14 +501,14 @@ public class GameSaver : MonoBehaviour
 	{
 		
 		float time = 1;
-		int t = 50;
+		int steps = 50;
 		savingBar.gameObject.SetActive (true);
-		savingBar.SetMax (t);
+		savingBar.SetMax (steps);
 		savingBar.SetMin (0);
 		
-		for (int i = 0; i < t; i++) {
+		for (int i = 0; i < steps; i++) {
 			savingBar.SetCurrent (i);
-			yield return new WaitForSeconds (time / t);
+			yield return new WaitForSeconds (time / steps);
 		}
 		
 		savingBar.gameObject.SetActive (false);
