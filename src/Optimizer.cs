@@ -20,10 +20,10 @@ public class Optimizer : MonoBehaviour
     public int steps;
     public string hidedTag;
 
-    private int x;
+    private int cursor;
     private float d;
     private float dx;
-    private float dy;
+    private float dz;
 
     GameObject[] gos;
     void Start()
@@ -51,39 +51,39 @@ public class Optimizer : MonoBehaviour
         {
             // A round-robin cursor that keeps its place between frames, so the work per frame
             // stays fixed.
-            x++;
-            if (x >= gos.Length)
+            cursor++;
+            if (cursor >= gos.Length)
             {
-                x = 0;
+                cursor = 0;
             }
 
-            if (gos[x] != null)
+            if (gos[cursor] != null)
             {
                 // Objects on these two layers are never toggled.
-                if (gos[x].layer == 17 || gos[x].layer == 4)
+                if (gos[cursor].layer == 17 || gos[cursor].layer == 4)
                 {
                     continue;
                 }
 
-                dx = transform.position.x - gos[x].transform.position.x;
-                dy = transform.position.z - gos[x].transform.position.z;
+                dx = transform.position.x - gos[cursor].transform.position.x;
+                dz = transform.position.z - gos[cursor].transform.position.z;
 
                 // Only the horizontal plane is used and no square root is taken, so height
                 // differences are ignored.
-                d = dx * dx + dy * dy;
+                d = dx * dx + dz * dz;
 
                 if (d < dist)
                 {
-                    if (!gos[x].activeSelf)
+                    if (!gos[cursor].activeSelf)
                     {
-                        gos[x].SetActive(true);
+                        gos[cursor].SetActive(true);
                     }
                 }
                 else
                 {
-                    if (gos[x].activeSelf)
+                    if (gos[cursor].activeSelf)
                     {
-                        gos[x].SetActive(false);
+                        gos[cursor].SetActive(false);
                     }
                 }
             }
