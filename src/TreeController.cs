@@ -25,21 +25,21 @@ public class TreeController : MonoBehaviour {
 	public bool addSkill = true;
 
 	void Start () {
-		string skillX = string.Empty;
+		string healthKey = string.Empty;
 		switch (skill) {
 		case Skills.Lumbering:
-			skillX = "treeH";
+			healthKey = "treeH";
 			break;
 		case Skills.Mining:
-			skillX = "rockH";
+			healthKey = "rockH";
 			break;
 		case Skills.Squirrel:
-			skillX = "leafH";
+			healthKey = "leafH";
 			break;
 		}
 		// Replaces the inspector max with the saved value per skill, defaulting to 2 when the key
 		// is unset.
-		treeHealthMax = PlayerPrefs.GetInt (skillX, 2);
+		treeHealthMax = PlayerPrefs.GetInt (healthKey, 2);
 		treeHealth = treeHealthMax;
 
 		tag = "Tree";
