@@ -66,9 +66,9 @@ public class Creator : MonoBehaviour
 	private bool IsBoat (ItemType type) {
 		return type == ItemType.Boat;
 	}
-    void UpdateObj(ItemType it, Transform tr, int k = 2)
+    void UpdateObj(ItemType it, Transform tr, int gridMultiplier = 2)
     {
-        gridStep = fbGridSize * k;
+        gridStep = fbGridSize * gridMultiplier;
         tr.eulerAngles = new Vector3(offsetRotation.x, hSlide.value * 12 + offsetRotation.y, offsetRotation.z);
         tr.position = new Vector3(Mathf.Round(target.position.x / gridStep) * gridStep, Mathf.Round(target.position.y / gridStep) * gridStep, Mathf.Round(target.position.z / gridStep) * gridStep);
 
