@@ -18,13 +18,13 @@ public class Arrow : MonoBehaviour {
 
 	public Vector3 targetPosition;
 
-	private float tdestr;
+	private float hitDelay;
 
 
 	void Awake(){
 		// Hits in the first 0.3 seconds are ignored, so the arrow cannot hit the shooter on
 		// launch.
-		tdestr = 0.3f;
+		hitDelay = 0.3f;
 		coll = GetComponent<Collider>();
 		rbody = GetComponent<Rigidbody>();
 		force = GetComponent<ConstantForce>();
@@ -33,7 +33,7 @@ public class Arrow : MonoBehaviour {
 	}
 
 	void Update(){
-		tdestr -= Time.deltaTime;
+		hitDelay -= Time.deltaTime;
 	
 		if (hasHit) {
 			
@@ -67,7 +67,7 @@ public class Arrow : MonoBehaviour {
 
 	public void OnCollisionEnter(Collision other){
 		print (other.gameObject.name);
-		if(tdestr<0){
+		if(hitDelay<0){
 			if (!other.collider.GetComponent<FirstPersonController> ()) {
 				if (other.gameObject.tag == "Animal") {
 					// отнимаем энергию
