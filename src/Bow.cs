@@ -31,8 +31,7 @@ public class Bow : Weapon {
         {
             charged = false;
         }
-        bool returnStatus = false;
-        return !returnStatus;
+        return true;
     }
 
     protected override void ActionSound ()

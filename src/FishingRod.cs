@@ -20,8 +20,7 @@ public class FishingRod : Weapon {
         {
             charged = false;
         }
-        bool returnStatus = false;
-        return !returnStatus;
+        return true;
     }
 
     /// <summary>
