@@ -46,7 +46,7 @@ public class Bow : Weapon {
         base.BeforeAction ();
         if(!charged)
         {
-            arrowObject = Instantiate(arrowPrefab, arrowPlace.position, arrowPlace.rotation) as GameObject;
+            arrowObject = Instantiate(arrowPrefab, arrowPlace.position, arrowPlace.rotation);
             arrowObject.transform.parent = arrowPlace;
             arrowObject.transform.localPosition = Vector3.zero;
             arrowObject.transform.localRotation = Quaternion.identity;
