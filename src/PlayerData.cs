@@ -49,7 +49,7 @@ public class PlayerData : MonoBehaviour
     public float warmTimer = -1;
 
     [HideInInspector]
-    int _scores2;
+    int _scores;
     [HideInInspector]
     int _playerXP;
     [HideInInspector]
@@ -205,12 +205,12 @@ public class PlayerData : MonoBehaviour
     }
     public int scores
     {
-        get { return _scores2; }
+        get { return _scores; }
         set
         {
-            _scores2 = value;
-            scoreText.text = _scores2.ToString();
-            scoreMarketText.text =_scores2.ToString();
+            _scores = value;
+            scoreText.text = _scores.ToString();
+            scoreMarketText.text =_scores.ToString();
         }
     }
     public int playerXP
