@@ -639,14 +639,14 @@ public class PlayerData : MonoBehaviour
         lastHit = Time.time;
         lastHitReason = reason;
 
-        float t = amount;
+        float healthChange = amount;
         if(amount < 0)
         {
             // Only damage is reduced by clothing; a total resistance of 1 or more cancels it.
-            t *= Mathf.Max(0,1 - cc.GetFullResistance());
+            healthChange *= Mathf.Max(0,1 - cc.GetFullResistance());
         }
 
-        healthCurrent += t;
+        healthCurrent += healthChange;
         if (amount < 0)
         {
             // The skill gain uses the damage before the reduction.
