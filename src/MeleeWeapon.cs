@@ -31,20 +31,20 @@ public class MeleeWeapon : Weapon {
 
 		if (trig.objects.Count > 0) {
 
-			var armyBot = trig.GetComponentInTrigger<BotController>();
-            var objB = trig.GetComponentInTrigger<TreeController>();
-            if (armyBot != null)
+			var bot = trig.GetComponentInTrigger<BotController>();
+            var tree = trig.GetComponentInTrigger<TreeController>();
+            if (bot != null)
             {
-                if (armyBot != null)
+                if (bot != null)
                 {
                     miss = false;
-					float ch = Random.Range(damage * 0.75f, damage);
-					if (armyBot.GetHit(ch)) trig.RemoveItem(armyBot.gameObject);
+					float hitDamage = Random.Range(damage * 0.75f, damage);
+					if (bot.GetHit(hitDamage)) trig.RemoveItem(bot.gameObject);
 				}
             } else
-            if (objB != null)
+            if (tree != null)
             {
-                if (objB != null)
+                if (tree != null)
                 {
                     miss = false;
                     float wood = baseDamage * damageCoefW;
@@ -54,16 +54,16 @@ public class MeleeWeapon : Weapon {
 
                     // Each armor class weighs its own damage kind. Example: baseDamage 10, wood
                     // coefficient 2, ArmorClassW 1 and the rest 0 gives 20.
-                    float val = objB.ArmorClassW * wood +
-                                objB.ArmorClassS * stone +
-                                objB.ArmorClassB * biom +
-                                objB.ArmorClassF * fur;
+                    float val = tree.ArmorClassW * wood +
+                                tree.ArmorClassS * stone +
+                                tree.ArmorClassB * biom +
+                                tree.ArmorClassF * fur;
 
-                    if (objB.ChangeHealth(-val))
+                    if (tree.ChangeHealth(-val))
                     {
                         // A tree whose health runs out is removed from the trigger list so it is
                         // not hit again.
-                        trig.RemoveItem(objB.gameObject);
+                        trig.RemoveItem(tree.gameObject);
                     }
 
                 }
