@@ -204,9 +204,9 @@ public class SkillController : MonoBehaviour
         s.prefab.bar.SetCurrent(s.steps);
     }
 
-    public float Get3xValue(Skills recipe)
+    public float Get3xValue(Skills skill)
     {
-        Skill s = GetSkill(recipe);
+        Skill s = GetSkill(skill);
         // Level 0 gives 0.33 + 0.67 = 1.0, and each level subtracts 0.067 down to 0.33 at level
         // 10.
         float v = 0.33f + 0.067f * ((10) - s.level);
