@@ -209,8 +209,7 @@ public class SkillController : MonoBehaviour
         Skill s = GetSkill(skill);
         // Level 0 gives 0.33 + 0.67 = 1.0, and each level subtracts 0.067 down to 0.33 at level
         // 10.
-        float v = 0.33f + 0.067f * ((10) - s.level);
-        return v;
+        return 0.33f + 0.067f * ((10) - s.level);
     }
 
     public void ModifyLoot(List<Loot> loot, Skills skills, bool add = true)
