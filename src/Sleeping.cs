@@ -17,7 +17,7 @@ public class Sleeping : MonoBehaviour
     private float timer;
 
     private PlayerData pd;
-    private bool b;
+    private bool restorePending;
     private float a;
     private float sleepTime = 3f;
 
@@ -45,7 +45,7 @@ public class Sleeping : MonoBehaviour
         GameController.Instance.cameraAnimator.SetTrigger("Sleep");
 
         // Ensures stats are restored only once, on the first frame the fade is fully black.
-        b = true;
+        restorePending = true;
 
         GameController.Instance.cooldown.StartCooldown(null, sleepTime);
     }
@@ -97,7 +97,7 @@ public class Sleeping : MonoBehaviour
             else if (a < 0)
             {
                 a = 0;
-                if (b)
+                if (restorePending)
                 {
                     // Restores a quarter of max health and full energy, and advances the day-night
                     // clock by 0.3.
@@ -106,7 +106,7 @@ public class Sleeping : MonoBehaviour
                     pd.ChangeEnergy(pd.energyMax);
                     daynight.AddTime(sleepTime * 0.1f);
 
-                    b = false;
+                    restorePending = false;
                 }
                 
             }
