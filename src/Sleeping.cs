@@ -18,7 +18,7 @@ public class Sleeping : MonoBehaviour
 
     private PlayerData pd;
     private bool restorePending;
-    private float a;
+    private float transparency;
     private float sleepTime = 3f;
 
     void Awake()
@@ -89,14 +89,14 @@ public class Sleeping : MonoBehaviour
         {
             timer -= Time.deltaTime;
 
-            a = Mathf.Abs(timer - sleepTime) - 1;
+            transparency = Mathf.Abs(timer - sleepTime) - 1;
 
-            if (a > 1)
-                a = 1;
+            if (transparency > 1)
+                transparency = 1;
 
-            else if (a < 0)
+            else if (transparency < 0)
             {
-                a = 0;
+                transparency = 0;
                 if (restorePending)
                 {
                     // Restores a quarter of max health and full energy, and advances the day-night
@@ -111,8 +111,8 @@ public class Sleeping : MonoBehaviour
                 
             }
 
-            faderBlack1.color = new Color(0, 0, 0, 1 - a);
-            faderBlack2.color = new Color(0, 0, 0, 1 - a);
+            faderBlack1.color = new Color(0, 0, 0, 1 - transparency);
+            faderBlack2.color = new Color(0, 0, 0, 1 - transparency);
 
 
             if (timer <= 0)
