@@ -16,7 +16,7 @@ public class StatBar : MonoBehaviour {
 	int pmin = 0;        [SerializeField]
 	bool isCurrentAndMax = false;        [SerializeField]
 	bool inverse = false;        
-	float dx=0;
+	float fill=0;
 
 	void Awake () {
 
@@ -54,11 +54,11 @@ public class StatBar : MonoBehaviour {
 
 		// Fraction of the min..max range, e.g. pcur 30, pmin 10, pmax 50 gives 20/40 = 0.5. If
 		// pmax equals pmin the division yields infinity or NaN before the clamp.
-		dx = ((float)pcur-(float)pmin)/(pmax-pmin);
+		fill = ((float)pcur-(float)pmin)/(pmax-pmin);
 
-		dx = Mathf.Clamp01(dx);
+		fill = Mathf.Clamp01(fill);
 
-		indicatorImage.fillAmount = dx;
+		indicatorImage.fillAmount = fill;
 
 		if (textIndicator!=null){
 			if (isCurrentAndMax){
@@ -66,7 +66,7 @@ public class StatBar : MonoBehaviour {
 			} else
 			if (inPercent){
 				// Shows the fill fraction as a whole percentage, e.g. 0.456 becomes "46".
-				textIndicator.text = Mathf.Round(dx * 100f).ToString();
+				textIndicator.text = Mathf.Round(fill * 100f).ToString();
 			} else {
 				textIndicator.text = Mathf.Round(pcur).ToString();
 			}
