@@ -54,7 +54,7 @@ public class StatBar : MonoBehaviour {
 
 		// Fraction of the min..max range, e.g. pcur 30, pmin 10, pmax 50 gives 20/40 = 0.5. If
 		// pmax equals pmin the division yields infinity or NaN before the clamp.
-		fill = ((float)pcur-(float)pmin)/(pmax-pmin);
+		fill = ((float)pcur-pmin)/(pmax-pmin);
 
 		fill = Mathf.Clamp01(fill);
 
