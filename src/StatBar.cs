@@ -22,30 +22,30 @@ public class StatBar : MonoBehaviour {
 
 	}
 
-	public void SetCurrent (float a) {
-		SetCurrent(Mathf.FloorToInt(a));
+	public void SetCurrent (float value) {
+		SetCurrent(Mathf.FloorToInt(value));
 	}
 
-	public void SetCurrent (int a) {        //pcur
+	public void SetCurrent (int value) {        //pcur
 		// Clamped to 0..pmax, so set the max before the current value or it gets cut to the old
 		// max.
-		pcur = Mathf.Clamp(a,0, pmax);
+		pcur = Mathf.Clamp(value,0, pmax);
 		UpdateValue();
 	}
 
 	/// <summary>
 	/// Zero or negative values are ignored, so the min can never be reset to 0 through this call.
 	/// </summary>
-	public void SetMin (int a){        //pmin
-		if (a>0){
-			pmin = a;
+	public void SetMin (int value){        //pmin
+		if (value>0){
+			pmin = value;
 		}
 		UpdateValue();
 	}
 
-	public void SetMax(int a){        //pmax
-		if (a > 0) {
-			pmax = a;
+	public void SetMax(int value){        //pmax
+		if (value > 0) {
+			pmax = value;
 		}
 		UpdateValue();
 	}
