@@ -45,7 +45,7 @@ public class VehicleAirplane : MonoBehaviour
 
     private void Awake()
     {
-        lerpSpeed = 0.0025f;
+        lerpSpeed = Vehicle.LERP_SPEED;
         btn = GameObject.Find("ButtonExitFromVehicle");
         pltr = GameObject.Find("FPSController").transform;
         rb = GetComponent<Rigidbody>();
