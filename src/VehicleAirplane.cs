@@ -25,7 +25,7 @@ public class VehicleAirplane : MonoBehaviour
     private float v;
     private float acc;
     private float acct;
-    private float accc;
+    private float thrust;
     private float qe;
 
 
@@ -104,24 +104,24 @@ public class VehicleAirplane : MonoBehaviour
 
                 if (Mathf.Abs(acc) > 0.1f)
                 {
-                    accc += Time.fixedDeltaTime;
+                    thrust += Time.fixedDeltaTime;
 
-                    // accc is kept within 0..5. At 5 the thrust term equals speed, added to the
+                    // thrust is kept within 0..5. At 5 the thrust term equals speed, added to the
                     // constant 0.5 x speed cruise force, for 1.5 x speed in total.
-                    if (accc > 5f) { accc = 5; }
-                    rb.AddForce(transform.up * accc / 4.5f);
+                    if (thrust > 5f) { thrust = 5; }
+                    rb.AddForce(transform.up * thrust / 4.5f);
                     transform.Rotate(speedRot * -0.011f * Time.fixedDeltaTime, 0, 0);
                 }
                 else
                 {
                     // Decays four times slower than it builds: from 5 to 0 takes 20 seconds.
-                    accc -= Time.fixedDeltaTime * 0.25f;
-                    if (accc < 0f) { accc = 0f; }
+                    thrust -= Time.fixedDeltaTime * 0.25f;
+                    if (thrust < 0f) { thrust = 0f; }
                 }
 
                 rb.AddForce(transform.forward * speed * 0.5f);
 
-                rb.AddForce(transform.forward * speed * accc / 5f);
+                rb.AddForce(transform.forward * speed * thrust / 5f);
                 
 
             }
@@ -142,9 +142,9 @@ public class VehicleAirplane : MonoBehaviour
 
                 if (Mathf.Abs(acc) > 0.1f)
                 {
-                    accc += Time.fixedDeltaTime;
+                    thrust += Time.fixedDeltaTime;
 
-                    if (accc > 5f) { accc = 5; }
+                    if (thrust > 5f) { thrust = 5; }
                     rb.AddForce(transform.up * rb.velocity.sqrMagnitude * 0.15f * acc);
                     
                     rb.AddTorque(transform.right * speedRot * -0.07f);
@@ -152,11 +152,11 @@ public class VehicleAirplane : MonoBehaviour
                 }
                 else
                 {
-                    accc -= Time.fixedDeltaTime * 0.25f;
-                    if (accc < 0f) { accc = 0f; }
+                    thrust -= Time.fixedDeltaTime * 0.25f;
+                    if (thrust < 0f) { thrust = 0f; }
                 }
 
-                rb.AddForce(transform.forward * speed * accc / 5f);
+                rb.AddForce(transform.forward * speed * thrust / 5f);
 
                 
             }
