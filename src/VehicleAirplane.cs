@@ -23,7 +23,7 @@ public class VehicleAirplane : MonoBehaviour
 
     private float h;
     private float v;
-    private float acc;
+    private float throttle;
     private float acct;
     private float thrust;
     private float qe;
@@ -71,7 +71,7 @@ public class VehicleAirplane : MonoBehaviour
     {
         h = CrossPlatformInputManager.GetAxis("Horizontal");
         v = CrossPlatformInputManager.GetAxis("Vertical");
-        acc = 0;
+        throttle = 0;
         qe = 0;
         
         // Grounded when anything lies within 1 unit along the wheel's own down axis, so the check
@@ -102,7 +102,7 @@ public class VehicleAirplane : MonoBehaviour
                 if (Mathf.Abs(qe) > 0.1f)
                     transform.Rotate(0, speedRot * qe * 0.8f * Time.fixedDeltaTime, 0);
 
-                if (Mathf.Abs(acc) > 0.1f)
+                if (Mathf.Abs(throttle) > 0.1f)
                 {
                     thrust += Time.fixedDeltaTime;
 
@@ -140,12 +140,12 @@ public class VehicleAirplane : MonoBehaviour
                     transform.Rotate(0, speedRot * h * 0.04f * rb.velocity.sqrMagnitude * Time.fixedDeltaTime, 0);
                 }
 
-                if (Mathf.Abs(acc) > 0.1f)
+                if (Mathf.Abs(throttle) > 0.1f)
                 {
                     thrust += Time.fixedDeltaTime;
 
                     if (thrust > 5f) { thrust = 5; }
-                    rb.AddForce(transform.up * rb.velocity.sqrMagnitude * 0.15f * acc);
+                    rb.AddForce(transform.up * rb.velocity.sqrMagnitude * 0.15f * throttle);
                     
                     rb.AddTorque(transform.right * speedRot * -0.07f);
 
