@@ -7,9 +7,9 @@ public class WeaponsStrenght : MonoBehaviour
     public float strenght = 10f;
     public float strenghtMax = 10f;
     public ScreenItem screenItem;
-    bool flag;
-    float t;
-    ItemType itcurrent;
+    bool isBreaking;
+    float breakTimer;
+    ItemType brokenType;
 
     /// <summary>
     /// Searched with FindObjectOfType until found, then cached.
@@ -31,19 +31,19 @@ public class WeaponsStrenght : MonoBehaviour
     }
 
     /// <summary>
-    /// Fists never wear. Once durability reaches zero, flag blocks further damage until BreakWeapon
+    /// Fists never wear. Once durability reaches zero, isBreaking blocks further damage until BreakWeapon
     /// runs after the one-second timer.
     /// </summary>
     public void Breaking (float damage)
     {
-        if (!flag && GameController.Instance.weaponController.currentWeaponType != ItemType.Fists) {
+        if (!isBreaking && GameController.Instance.weaponController.currentWeaponType != ItemType.Fists) {
             Weapon weapon = WeaponController.Instance.currentWeapon;
             weapon.durability -= damage;
             if (weapon.durability <= 0) {
                 weapon.isEnchanted = false;
-                itcurrent = weapon.itemType;
-                flag = true;
-                t = 1;
+                brokenType = weapon.itemType;
+                isBreaking = true;
+                breakTimer = 1;
             }
 
         }
@@ -64,16 +64,16 @@ public class WeaponsStrenght : MonoBehaviour
         GameController.Instance.Equip(ItemType.Fists);
         GameController.Instance.ConsumeItem (it);
         LootJournal.Instance.AddText (it.ToString () + " is broken", ItemsSetup.Instance.GetItemSprite (it));
-        flag = false;
+        isBreaking = false;
     }
 
     public void Update ()
     {
-        if (flag) {
-            t -= Time.deltaTime;
-            if (t < 0) {
+        if (isBreaking) {
+            breakTimer -= Time.deltaTime;
+            if (breakTimer < 0) {
                 // The type is the one whose durability hit zero, even if another weapon is held now.
-                BreakWeapon (itcurrent);
+                BreakWeapon (brokenType);
             }
         }
     }
