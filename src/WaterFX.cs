@@ -8,7 +8,7 @@ public class WaterFX : MonoBehaviour {
 	public AudioSource sndDamage;
 	private PlayerData pld;
 	private Rigidbody rb;
-	private float th;
+	private float flashTimer;
 
 	// Use this for initialization
 	void Awake () {
@@ -18,8 +18,8 @@ public class WaterFX : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		th+=Time.deltaTime;
-		if (th>1) th = 0;
+		flashTimer+=Time.deltaTime;
+		if (flashTimer>1) flashTimer = 0;
 		// Below y 0 counts as underwater here, separate from UnderwaterCamera's surface check.
 		if (tr.position.y<0)
 		{
@@ -32,9 +32,9 @@ public class WaterFX : MonoBehaviour {
 				if (pld.energyCurrent<0) 
 				{
 					pld.ChangeHealth(-7*Time.deltaTime, false, true, "drowned");
-					// th is reset to exactly 0 once a second, so the red flash and damage sound
+					// flashTimer is reset to exactly 0 once a second, so the red flash and damage sound
 					// fire about once per second.
-					if (th==0){
+					if (flashTimer==0){
 						GameController.Instance.simpleFader.StartFade(Color.red, 1,1);
 						sndDamage.Play();
 					}
