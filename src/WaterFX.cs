@@ -6,14 +6,14 @@ public class WaterFX : MonoBehaviour {
 	public AudioSource sndWaterFX;
 	public AudioSource sndSteps;
 	public AudioSource sndDamage;
-	private PlayerData pld;
+	private PlayerData playerData;
 	private Rigidbody rb;
 	private float flashTimer;
 
 	// Use this for initialization
 	void Awake () {
 		rb = GameObject.Find("FPSController").GetComponent<Rigidbody>();
-		pld = GameObject.Find("GameController").GetComponent<PlayerData>();
+		playerData = GameObject.Find("GameController").GetComponent<PlayerData>();
 	}
 	
 	// Update is called once per frame
@@ -28,10 +28,10 @@ public class WaterFX : MonoBehaviour {
 			{
 				// Energy drains at 10 per second; health loss of 7 per second begins only once
 				// energy is below zero.
-				pld.energyCurrent-=10*Time.deltaTime;
-				if (pld.energyCurrent<0) 
+				playerData.energyCurrent-=10*Time.deltaTime;
+				if (playerData.energyCurrent<0) 
 				{
-					pld.ChangeHealth(-7*Time.deltaTime, false, true, "drowned");
+					playerData.ChangeHealth(-7*Time.deltaTime, false, true, "drowned");
 					// flashTimer is reset to exactly 0 once a second, so the red flash and damage sound
 					// fire about once per second.
 					if (flashTimer==0){
