@@ -9,7 +9,7 @@ public class WeaponFlash : MonoBehaviour
 	public float flashTime = 0.1f;
 
     private Light lightObject;
-    private float lightInvensity;
+    private float lightIntensity;
     private Material material;
     private Color materialColor;
     private float startTime;
@@ -23,7 +23,7 @@ public class WeaponFlash : MonoBehaviour
 	void OnEnable() 
 	{
 		lightObject = GetComponent<Light>();
-		if (lightInvensity == 0) lightInvensity = lightObject.intensity;
+		if (lightIntensity == 0) lightIntensity = lightObject.intensity;
 		lightObject.intensity = 0;
 
 		material = GetComponent<MeshRenderer>().material;
@@ -34,7 +34,7 @@ public class WeaponFlash : MonoBehaviour
 
 	public void Show()
 	{
-		lightObject.intensity = lightInvensity;		
+		lightObject.intensity = lightIntensity;		
 
 		materialColor.a = 1.0f;
 		material.SetColor("_TintColor", materialColor);
@@ -52,7 +52,7 @@ public class WeaponFlash : MonoBehaviour
 			float t = (Time.time - startTime) / flashTime;
 
 			materialColor.a = 1.0f - t;
-			lightObject.intensity = lightInvensity * (1.0f - t);
+			lightObject.intensity = lightIntensity * (1.0f - t);
 
 			material.SetColor("_TintColor", materialColor);
 			if(t >= 1.0f)
