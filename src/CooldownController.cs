@@ -27,12 +27,12 @@ public class CooldownController : MonoBehaviour
     RectTransform arrowTransform = cooldownArrow.GetComponent<RectTransform>();
     // 20 steps per second, e.g. 2 s gives 40 steps of 0.05 s. Below 0.05 s this is 0 and the
     // division gives a non-number wait.
-    int ITER_COUNT = Mathf.FloorToInt(20f * workTime);
-    var wait = workTime / ITER_COUNT;
-    for (int i = 0; i < ITER_COUNT; ++i) {
+    int stepCount = Mathf.FloorToInt(20f * workTime);
+    var wait = workTime / stepCount;
+    for (int i = 0; i < stepCount; ++i) {
       yield return StartCoroutine(CoroutineUtil.WaitForRealSeconds(wait));
       // Each step turns the arrow to the time elapsed; the last step makes a whole turn.
-      arrowTransform.rotation = Quaternion.Euler(0,0,-(i + 1) * 360f / ITER_COUNT);
+      arrowTransform.rotation = Quaternion.Euler(0,0,-(i + 1) * 360f / stepCount);
     }
     cooldown.SetActive(false);
     cooldownArrow.SetActive(false);
