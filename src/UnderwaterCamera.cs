@@ -24,10 +24,10 @@ public class UnderwaterCamera : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		Vector3 t= transform.position;
+		Vector3 position= transform.position;
 		// The isUnder checks make each branch fire once per crossing of the WaterUp surface, not
 		// every frame.
-		if (t.y<=WaterUp.transform.position.y && !isUnder){
+		if (position.y<=WaterUp.transform.position.y && !isUnder){
 			// The short far clip plane plus fog ending at 20 limits underwater view.
 			Camera.main.farClipPlane = 25;
 			RenderSettings.fogColor = this.fogColorUnder;
@@ -42,7 +42,7 @@ public class UnderwaterCamera : MonoBehaviour {
 			waterSound.PlayOneShot(splash, 0.6f);
 			GameController.Instance.soundMain.Pause();
 			onDown.Invoke();
-		}else if (t.y>WaterUp.transform.position.y && isUnder){
+		}else if (position.y>WaterUp.transform.position.y && isUnder){
 			Camera.main.farClipPlane = originalFarClipPlane;
 			cam.clearFlags = CameraClearFlags.Skybox;
 			// Restores the day fog right away, since DayNightSurvival skips fog while isUnder is
