@@ -16,7 +16,7 @@ public class VehicleAirplane : MonoBehaviour
     public Transform playerPlace;
 
     private Rigidbody rb;
-    private Transform pltr;
+    private Transform playerTransform;
     private GameObject btn;
     private float lerpSpeed;
     private Vector3 vdown = new Vector3(0, -1, 0);
@@ -35,19 +35,19 @@ public class VehicleAirplane : MonoBehaviour
         // 0. The exit button is hidden by scaling it to zero.
         timer = 5;
         inAirplane = false;
-        pltr.GetComponent<AudioSource>().enabled = true;
-        pltr.GetComponent<Rigidbody>().useGravity = true;
-        pltr.GetComponent<FirstPersonController>().m_UseHeadBob = true;
-        pltr.GetComponent<CharacterController>().enabled = true;
+        playerTransform.GetComponent<AudioSource>().enabled = true;
+        playerTransform.GetComponent<Rigidbody>().useGravity = true;
+        playerTransform.GetComponent<FirstPersonController>().m_UseHeadBob = true;
+        playerTransform.GetComponent<CharacterController>().enabled = true;
         btn.transform.localScale = new Vector3(0, 0, 0);
-        pltr.rotation = Quaternion.Euler(0, pltr.rotation.eulerAngles.y, 0);
+        playerTransform.rotation = Quaternion.Euler(0, playerTransform.rotation.eulerAngles.y, 0);
     }
 
     private void Awake()
     {
         lerpSpeed = Vehicle.LERP_SPEED;
         btn = GameObject.Find("ButtonExitFromVehicle");
-        pltr = GameObject.Find("FPSController").transform;
+        playerTransform = GameObject.Find("FPSController").transform;
         rb = GetComponent<Rigidbody>();
     }
 
@@ -58,12 +58,12 @@ public class VehicleAirplane : MonoBehaviour
         if (col.CompareTag("Player") && timer == 0)
         {
             inAirplane = true;
-            pltr.GetComponent<CharacterController>().enabled = false;
-            pltr.GetComponent<AudioSource>().enabled = false;
-            pltr.GetComponent<Rigidbody>().useGravity = false;
-            pltr.GetComponent<FirstPersonController>().m_UseHeadBob = false;
+            playerTransform.GetComponent<CharacterController>().enabled = false;
+            playerTransform.GetComponent<AudioSource>().enabled = false;
+            playerTransform.GetComponent<Rigidbody>().useGravity = false;
+            playerTransform.GetComponent<FirstPersonController>().m_UseHeadBob = false;
             btn.transform.localScale = new Vector3(1, 1, 1);
-            pltr.rotation = Quaternion.Euler(pltr.rotation.eulerAngles.x, transform.rotation.eulerAngles.y, pltr.rotation.eulerAngles.z);
+            playerTransform.rotation = Quaternion.Euler(playerTransform.rotation.eulerAngles.x, transform.rotation.eulerAngles.y, playerTransform.rotation.eulerAngles.z);
         }
     }
 
@@ -175,8 +175,8 @@ public class VehicleAirplane : MonoBehaviour
         {
             // The blend factor grows with total play time: 0.25 at 100 seconds, reaching 1 at 400
             // seconds, after which the rotation snaps straight to the seat.
-            pltr.rotation = Quaternion.Lerp(pltr.rotation, playerPlace.rotation, Time.time * lerpSpeed);
-            pltr.position = playerPlace.position;
+            playerTransform.rotation = Quaternion.Lerp(playerTransform.rotation, playerPlace.rotation, Time.time * lerpSpeed);
+            playerTransform.position = playerPlace.position;
         }
     }
 }

@@ -17,7 +17,7 @@ public class VehicleCar : MonoBehaviour
     
     public Transform playerPlace;
     private Rigidbody rb;
-    private Transform pltr;
+    private Transform playerTransform;
     private GameObject btn;
     private float lerpSpeed;
     private float h;
@@ -30,17 +30,17 @@ public class VehicleCar : MonoBehaviour
     public void SetInCarFalse() {
         timer = 5;
         inCar = false;
-        pltr.GetComponent<AudioSource>().enabled = true;
-        pltr.GetComponent<Rigidbody>().useGravity = true;
-        pltr.GetComponent<FirstPersonController>().m_UseHeadBob = true;
+        playerTransform.GetComponent<AudioSource>().enabled = true;
+        playerTransform.GetComponent<Rigidbody>().useGravity = true;
+        playerTransform.GetComponent<FirstPersonController>().m_UseHeadBob = true;
         btn.transform.localScale = new Vector3(0f,0f,0f);
-        pltr.rotation = Quaternion.Euler(0f, pltr.rotation.eulerAngles.y, 0f);
+        playerTransform.rotation = Quaternion.Euler(0f, playerTransform.rotation.eulerAngles.y, 0f);
 
     }
     void Awake() {
         lerpSpeed = Vehicle.LERP_SPEED;
         btn = GameObject.Find("ButtonExitFromVehicle");
-        pltr = GameObject.Find("FPSController").transform;
+        playerTransform = GameObject.Find("FPSController").transform;
         rb = GetComponent<Rigidbody>();
 
 
@@ -54,15 +54,15 @@ public class VehicleCar : MonoBehaviour
             if (timer == 0)
             {
                 inCar = true;
-                pltr.GetComponent<AudioSource>().enabled = false;
-                pltr.GetComponent<Rigidbody>().useGravity = false;
-                pltr.GetComponent<FirstPersonController>().m_UseHeadBob = false;
+                playerTransform.GetComponent<AudioSource>().enabled = false;
+                playerTransform.GetComponent<Rigidbody>().useGravity = false;
+                playerTransform.GetComponent<FirstPersonController>().m_UseHeadBob = false;
                 btn.transform.localScale = new Vector3(1f, 1f, 1f);
                 // Turns the player to face the car's heading and keeps the player's own pitch and
                 // roll.
-                pltr.rotation = Quaternion.Euler(pltr.rotation.eulerAngles.x,
+                playerTransform.rotation = Quaternion.Euler(playerTransform.rotation.eulerAngles.x,
                     transform.rotation.eulerAngles.y,
-                    pltr.rotation.eulerAngles.z);
+                    playerTransform.rotation.eulerAngles.z);
 
             }
 
@@ -111,8 +111,8 @@ public class VehicleCar : MonoBehaviour
         if (inCar) {
             // The lerp factor grows with Time.time, so the longer the game has run, the faster the
             // player snaps to the seat; after 400 s it reaches 1.
-            pltr.rotation = Quaternion.Lerp(pltr.rotation, playerPlace.rotation, Time.time*lerpSpeed);
-            pltr.position = playerPlace.position;
+            playerTransform.rotation = Quaternion.Lerp(playerTransform.rotation, playerPlace.rotation, Time.time*lerpSpeed);
+            playerTransform.position = playerPlace.position;
 
         }
     
