@@ -273,11 +273,11 @@ public class GameSaver : MonoBehaviour
 			
 			}
 		}
-		int i2 = 0;
+		int clothIndex = 0;
 		foreach (Cloth cl in clothController.clothes.Values) {
 			
-			PlayerPrefs.SetFloat ("ClothDurability" + i2, cl.Durability);
-			i2++;
+			PlayerPrefs.SetFloat ("ClothDurability" + clothIndex, cl.Durability);
+			clothIndex++;
 		}
 		
 		foreach (var item in skillController.skills) {
@@ -326,13 +326,13 @@ public class GameSaver : MonoBehaviour
 		gm.SaveTextureToFile (FindObjectOfType<FogOfWar> ().mask, "fogOfWar");
 
 		var hotp = InventoryHotPanel.Instance;
-		int m2 = 0;
+		int fastAccessCount = 0;
 		foreach (var item in hotp.itemsDictionary) {
-			PlayerPrefs.SetInt ("FastAccess" + m2, (int)item.Key);
-			m2++;			
+			PlayerPrefs.SetInt ("FastAccess" + fastAccessCount, (int)item.Key);
+			fastAccessCount++;			
 		}
 		
-		PlayerPrefs.SetInt ("FastAccessCount", m2);
+		PlayerPrefs.SetInt ("FastAccessCount", fastAccessCount);
 		
 	}
 	
